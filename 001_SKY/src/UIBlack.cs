@@ -1,0 +1,42 @@
+using SKY;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Black screen that closes on a tap and runs an optional callback.
+/// </summary>
+public class UIBlack : UIBase
+{
+    private Action _closeFunc = null;
+
+    public UIBlack()
+    {
+        _form = NGuiForm.FindForm("Black");
+        _form.isShow = false;
+
+        UIEventListener.Get(_form.Find("btnAnykey").gameObject).onClick = delegate (GameObject btn)
+        {
+            // The callback runs at most once and is then cleared. This handler does not hide the
+            // form itself.
+            if (_closeFunc != null)
+            {
+                _closeFunc();
+            }
+            _closeFunc = null;
+        };
+    }
+
+    public static UIBlack I()
+    {
+        return Singleton<UIBlack>.Instance;
+    }
+
+    /// <summary>
+    /// Calling Show again replaces a pending callback without running it.
+    /// </summary>
+    public void Show(Action closeFunc = null)
+    {
+        _closeFunc = closeFunc;
+        _form.isShow = true;
+    }
+}
