@@ -172,7 +172,7 @@ public class Player : MonsterObj
         // battery pedestals get a new battery from the saved "骨头战士1" entry when the save has one.
         Pedestal.ForEachPedstal((Pedestal p) =>
         {
-            if (p.style == Pedestal.STYPE.battery && p.battery != null)
+            if (p.style == Pedestal.Style.Battery && p.battery != null)
             {
                 p.battery.FullHp();
                 p.battery.StateAdd(state_id, new AttrParam(this, null, 0)); // 设置无敌
@@ -184,7 +184,7 @@ public class Player : MonsterObj
             TableBattery info = save.GetTable();
             Pedestal.ForEachPedstal((Pedestal p) =>
             {
-                if (p.style == Pedestal.STYPE.battery && p.battery == null)
+                if (p.style == Pedestal.Style.Battery && p.battery == null)
                 {
                     Battery battery = TableBattery.Create(info.id, p);
                     if (battery != null)
@@ -280,7 +280,7 @@ public class Player : MonsterObj
         Maths.RandomNowTickSeed();//以当前时间设置随机种子
         Define.SCENE_NORMAL.Reset(null);
         NewPlayerTime = Time.time;
-        GameTask tokenInstance = GameTask.tokenInstance;
+        TokenIntance tokenInstance = GameTask.tokenInstance;
         tokenInstance.Clear(true);
         Transform trans = Scene.itemRoot.transform;
         Vector3 zero = Vector3.zero;

@@ -53,7 +53,7 @@ public class TokenPlayerMoney : Token {
 				// If no UI target is found, the sender is neither moved nor destroyed.
 				if(uiT != null) {
 					HOTween.To(t.transform,0.3f,
-						new TweenParms().Prop("position",uiT.position.Pos2DTo3D(Camera.main,UICamera.mainCamera)).
+						new TweenParms().Prop("position",Define.Pos2DTo3D(uiT.position,Camera.main,UICamera.mainCamera)).
 						Ease(EaseType.EaseOutSine).
 						OnComplete(()=>{
 							GameObject.Destroy(t);

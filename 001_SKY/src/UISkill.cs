@@ -511,8 +511,8 @@ public class UISkill : UIBase {
         Transform skills = UnityTool.Find(skillRoot, "skillList");
         for (int i = 0; i < skills.childCount; ++i)
         {
-            Transform t = skills.GetChild(i);
-            string skillName = t.name;
+            Transform child = skills.GetChild(i);
+            string skillName = child.name;
             
             TableSkill tableSkill = TableSkill.Get(skillName);
             if (tableSkill == null)
@@ -520,8 +520,8 @@ public class UISkill : UIBase {
                 // Children whose name has no TableSkill are left out of the tree.
                 continue;
             }
-            // The clone is parented under t, and the Skill constructor reads t as its parent.
-            _skill.Add(new Skill(tableSkill, _skillPrefab.ClonePrefab(t)));
+            // The clone is parented under child, and the Skill constructor reads child as its parent.
+            _skill.Add(new Skill(tableSkill, _skillPrefab.ClonePrefab(child)));
         }
 
         for (int i = 0; i < _skill.Count; ++i)

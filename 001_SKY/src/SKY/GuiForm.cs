@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SKY.Util;
 
 namespace SKY
 {

@@ -75,7 +75,7 @@ namespace SKY
             {
                 Init();
             }
-            IList<Token> tl = env.ParserToken(script);
+            IList<CSLE.Token> tl = env.ParserToken(script);
             // Eval passes true to the compiler where Execute passes false; Eval also creates env
             // on demand, which Execute does not.
             ICLS_Expression expr = env.Expr_CompilerToken(tl, true);
@@ -85,7 +85,7 @@ namespace SKY
         }
         public static object Execute(string script)
         {
-            IList<Token> tl = env.ParserToken(script);
+            IList<CSLE.Token> tl = env.ParserToken(script);
             ICLS_Expression expr = env.Expr_CompilerToken(tl, false);
             CLS_Content.Value v = env.Expr_Execute(expr, content);
             if (v == null) return null;
@@ -94,7 +94,7 @@ namespace SKY
 
         public static void BuildFile(string filename, string code)
         {
-            IList<Token> tl = env.ParserToken(code);
+            IList<CSLE.Token> tl = env.ParserToken(code);
             env.File_CompileToken(filename, tl, false);
         }
         public static void SetValue(string name, object v)

@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+namespace SKY
+{
+    public class GuiCheckbox : SKY.GuiComponent
+    {
+        public string text { get; set; }
+        public bool IsSelect { get; }
+    }
+}

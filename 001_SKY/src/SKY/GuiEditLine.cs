@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+namespace SKY
+{
+    public class GuiEditLine : SKY.GuiComponent
+    {
+        public string text { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+namespace SKY
+{
+    public abstract class RunTime
+    {
+        public float time { get; }
+    }
+}

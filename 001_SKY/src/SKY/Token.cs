@@ -1,0 +1,12 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+namespace SKY
+{
+    public abstract class Token : SKY.TokenBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+public class TableWeapon : SKY.TableRecordTemplate<TableWeapon, string>
+{
+    public string playerModel;
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SKY;
+
+public class UIPrice
+{
+    public UIPrice.Kind kind;
+    public int price;
+    public static string Detail() { throw new NotImplementedException(); }
+    public bool isEnough() { throw new NotImplementedException(); }
+    public bool Buy(Vector3 pos, UIBase ui) { throw new NotImplementedException(); }
+    public bool Sell(Vector3 pos, UIBase ui, float rate = 1) { throw new NotImplementedException(); }
+    public bool Repair(Vector3 pos, UIBase ui, float rate) { throw new NotImplementedException(); }
+    public void SetUI(Transform root, float rate = 1) { throw new NotImplementedException(); }
+    public Transform FindUITarget(UIBase ui) { throw new NotImplementedException(); }
+    public enum Kind
+    {
+        Money = 0,
+        RMB = 1,
+        Star = 2,
+        Battery = 3,
+        Max = 4,
+    }
+}
