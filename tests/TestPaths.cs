@@ -1,0 +1,16 @@
+using System;
+using System.IO;
+
+// Where the repository's folders are, found from the test binaries upward.
+public static class TestPaths
+{
+    public static readonly string Repo = FindRepo();
+    public static readonly string Resources = Path.Combine(Repo, "001_SKY", "Resources");
+
+    static string FindRepo()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "SKY.sln"))) dir = Path.GetDirectoryName(dir);
+        return dir;
+    }
+}
