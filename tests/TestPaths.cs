@@ -14,3 +14,6 @@ public static class TestPaths
         return dir;
     }
 }
+
+// the engine stand-in is one static world: tests run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
