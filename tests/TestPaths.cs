@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// the engine stand-in is one static world: tests run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 // Where the repository's folders are, found from the test binaries upward.
 public static class TestPaths
 {
@@ -14,6 +17,3 @@ public static class TestPaths
         return dir;
     }
 }
-
-// the engine stand-in is one static world: tests run one at a time
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
