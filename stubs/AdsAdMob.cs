@@ -1,11 +1,15 @@
-// Stand-in for the ad service (rewarded ads): ShowAds answers "not watched".
+// Stand-in for the ad service (rewarded ads): ShowAds answers "not watched"; only a test's own call sets watched.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
 public class AdsAdMob
 {
-    public static AdsAdMob I() { throw new NotImplementedException(); }
-    public void ShowAds(Action<bool> onResult) { throw new NotImplementedException(); }
+    static AdsAdMob _instance = new AdsAdMob();
+    public static AdsAdMob I() { return _instance; }
+
+    public bool watched;
+
+    public void ShowAds(Action<bool> onResult)
+    {
+        onResult(watched);
+    }
 }
