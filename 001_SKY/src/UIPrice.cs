@@ -8,7 +8,11 @@ public class UIPrice
 {
     public UIPrice.Kind kind;
     public int price;
-    public static string Detail() { throw new NotImplementedException(); }
+    // 价格参数的说明: 数量和货币类型(Kind 的序号)
+    public static string Detail()
+    {
+        return "[数量:表达式][货币类型:0-金币 1-钻石 2-星星 3-炮台 默认:0]";
+    }
     public bool isEnough() { throw new NotImplementedException(); }
     public bool Buy(Vector3 pos, UIBase ui) { throw new NotImplementedException(); }
     public bool Sell(Vector3 pos, UIBase ui, float rate = 1) { throw new NotImplementedException(); }
