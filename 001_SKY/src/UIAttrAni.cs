@@ -35,6 +35,7 @@ public class UIAttrAni : MonoBehaviour
     {
         _lable = lbl;
         numAttr = num;
+        StartCoroutine(OnAni(num, delay));
     }
 
     /// <summary>

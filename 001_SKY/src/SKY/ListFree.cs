@@ -1,14 +1,20 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using SKY;
 
 namespace SKY
 {
-    public class ListFree<T>
+    // 对象池: Free 的对象原样放回, Create 先取池里的
+    public class ListFree<T> where T : new()
     {
-        public T Create() { throw new NotImplementedException(); }
-        public void Free(T item) { throw new NotImplementedException(); }
+        Stack<T> _free = new Stack<T>();
+
+        public T Create()
+        {
+            return _free.Count > 0 ? _free.Pop() : new T();
+        }
+
+        public void Free(T item)
+        {
+            _free.Push(item);
+        }
     }
 }

@@ -1,13 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using SKY;
-
 namespace SKY
 {
-    public class RealRunTime
+    // 真实时间, 不受 Time.timeScale 影响
+    public class RealRunTime : RunTime
     {
-        public static RunTime TIME;
+        public static RunTime TIME = new RealRunTime();
+
+        public override float time { get { return RealTime.time; } }
     }
 }

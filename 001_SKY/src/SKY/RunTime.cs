@@ -1,13 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using SKY;
-
 namespace SKY
 {
+    // 一个时钟: 游戏时间、真实时间...
     public abstract class RunTime
     {
-        public float time { get; }
+        public abstract float time { get; }
+
+        // 每帧由应用调用一次
+        public virtual void Update()
+        {
+        }
     }
 }

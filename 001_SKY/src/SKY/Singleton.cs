@@ -1,13 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using SKY;
-
 namespace SKY
 {
-    public class Singleton<T>
+    // 单件: 第一次用时创建
+    public class Singleton<T> where T : class, new()
     {
-        public static T Instance { get; }
+        static T _instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (_instance == null) _instance = new T();
+                return _instance;
+            }
+        }
     }
 }
