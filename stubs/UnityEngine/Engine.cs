@@ -1,227 +1,236 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Rendering): Unity cannot be had here.
+// Objects, the hierarchy, components and behaviours, coroutines, time, input, the log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
-        public static void Destroy(Object obj) { throw new NotImplementedException(); }
-        public static void Destroy(Object obj, float t) { throw new NotImplementedException(); }
-        public static Object Instantiate(Object original) { throw new NotImplementedException(); }
-        public static void DontDestroyOnLoad(Object target) { throw new NotImplementedException(); }
-        public static implicit operator bool(Object exists) { throw new NotImplementedException(); }
+        internal string _name;
+        internal bool _destroyed;
+        // a component shares its object's name
+        public string name
+        {
+            get { Component c = this as Component; return c != null ? c._go._name : _name; }
+            set { Component c = this as Component; if (c != null) c._go._name = value; else _name = value; }
+        }
+        // at the end of the frame (or t seconds later)
+        public static void Destroy(Object obj) { Destroy(obj, 0); }
+        public static void Destroy(Object obj, float t) { if (obj != null) Host.DestroyLater(obj, Time.time + t); }
+        public static Object Instantiate(Object original) { return Host.Clone(original); }
+        // one scene that is never unloaded: nothing to keep
+        public static void DontDestroyOnLoad(Object target) { }
+        // false once destroyed
+        public static implicit operator bool(Object exists) { return exists != null && !exists._destroyed; }
+        internal Object Copy() { return (Object)MemberwiseClone(); }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
     }
 
     public class Component : UnityEngine.Object
     {
-        public Transform transform { get; }
-        public GameObject gameObject { get; }
-        public string tag { get; set; }
-        public T GetComponent<T>() { throw new NotImplementedException(); }
-        public T[] GetComponentsInChildren<T>() { throw new NotImplementedException(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { throw new NotImplementedException(); }
+        internal GameObject _go;
+        public Transform transform { get { return _go._transform; } }
+        public GameObject gameObject { get { return _go; } }
+        public string tag { get { return _go.tag; } set { _go.tag = value; } }
+        public T GetComponent<T>() { return _go.GetComponent<T>(); }
+        public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> list = new List<T>(); _go.Collect(list, includeInactive); return list.ToArray(); }
+        // each frame while its object is active (Animation, Animator)
+        internal virtual void Tick(float dt) { }
+        // after Instantiate copied the fields: part what must not be shared with the original
+        internal virtual void Cloned() { }
     }
 
     public class Behaviour : UnityEngine.Component
     {
-        public bool enabled { get; set; }
+        internal bool _enabled = true;
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value) return;
+                _enabled = value;
+                MonoBehaviour m = this as MonoBehaviour;
+                if (m != null && m._awoken && _go._inScene && _go.activeInHierarchy) Host.Call(m, value ? "OnEnable" : "OnDisable");
+            }
+        }
+        internal bool isActiveAndEnabled { get { return _enabled && !_destroyed && _go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : UnityEngine.Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { throw new NotImplementedException(); }
-        public void StopCoroutine(IEnumerator routine) { throw new NotImplementedException(); }
-        public void StopAllCoroutines() { throw new NotImplementedException(); }
+        internal bool _awoken, _started;
+        public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
+        public void StopCoroutine(IEnumerator routine) { Host.StopRoutines(r => r._owner == this && r._routine == routine); }
+        public void StopAllCoroutines() { Host.StopRoutines(r => r._owner == this); }
     }
 
     public sealed class GameObject : UnityEngine.Object
     {
-        public GameObject() { throw new NotImplementedException(); }
-        public GameObject(string name) { throw new NotImplementedException(); }
-        public Transform transform { get; }
-        public GameObject gameObject { get; }
+        internal Transform _transform;
+        internal List<Component> _components = new List<Component>();
+        internal bool _active = true, _inScene;
+        string _tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            _name = name;
+            _transform = new Transform();
+            _transform._go = this;
+            _components.Add(_transform);
+            if (!Host._building)
+            {
+                _inScene = true;
+                Host._objects.Add(this);
+            }
+        }
+        public Transform transform { get { return _transform; } }
+        public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; }
-        public bool activeSelf { get; }
-        public void SetActive(bool value) { throw new NotImplementedException(); }
-        public T AddComponent<T>() where T : Component { throw new NotImplementedException(); }
-        public T GetComponent<T>() { throw new NotImplementedException(); }
-        public T GetComponentInChildren<T>() { throw new NotImplementedException(); }
-        public T[] GetComponentsInChildren<T>() { throw new NotImplementedException(); }
-        public static GameObject Find(string name) { throw new NotImplementedException(); }
+        public string tag { get { return _tag; } set { _tag = value; } }
+        public bool activeSelf { get { return _active; } }
+        internal bool activeInHierarchy { get { return _active && (_transform._parent == null || _transform._parent._go.activeInHierarchy); } }
+        public void SetActive(bool value)
+        {
+            if (_active == value) return;
+            bool was = activeInHierarchy;
+            _active = value;
+            if (_inScene && was != activeInHierarchy) Host.Activate(this, value);
+        }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        internal Component AddComponent(Type type)
+        {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(r._type) == null) AddComponent(r._type);
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c._go = this;
+            _components.Add(c);
+            if (_inScene)
+            {
+                Host._components.Add(c);
+                if (c is MonoBehaviour && activeInHierarchy) Host.Wake((MonoBehaviour)c);
+            }
+            return c;
+        }
+        internal Component GetComponent(Type type) { return _components.Find(type.IsInstanceOfType); }
+        public T GetComponent<T>()
+        {
+            foreach (Component c in _components) if (c is T) return (T)(object)c;
+            return default(T);
+        }
+        public T GetComponentInChildren<T>()
+        {
+            List<T> list = new List<T>();
+            Collect(list, false);
+            return list.Count > 0 ? list[0] : default(T);
+        }
+        public T[] GetComponentsInChildren<T>()
+        {
+            List<T> list = new List<T>();
+            Collect(list, false);
+            return list.ToArray();
+        }
+        // depth first, this object first
+        internal void Collect<T>(List<T> list, bool includeInactive)
+        {
+            if (!includeInactive && !_active) return;
+            foreach (Component c in _components) if (c is T) list.Add((T)(object)c);
+            foreach (Transform t in _transform._children) t._go.Collect(list, includeInactive);
+        }
+        // by name, or by path: "/a/b" from a root, "a/b" anywhere; active objects only
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.Trim('/').Split('/');
+            bool absolute = name.StartsWith("/");
+            foreach (GameObject go in Host._objects)
+            {
+                if (go._name == parts[parts.Length - 1] && go.activeInHierarchy && Matches(go._transform._parent, parts, parts.Length - 2, absolute)) return go;
+            }
+            return null;
+        }
+        static bool Matches(Transform t, string[] parts, int i, bool absolute)
+        {
+            if (i < 0) return !absolute || t == null;
+            return t != null && t._go._name == parts[i] && Matches(t._parent, parts, i - 1, absolute);
+        }
     }
 
     public class Transform : UnityEngine.Component
     {
-        public Vector3 position { get; set; }
-        public Vector3 localPosition { get; set; }
-        public Vector3 eulerAngles { get; set; }
-        public Vector3 localEulerAngles { get; set; }
-        public Vector3 localScale { get; set; }
-        public Quaternion rotation { get; set; }
-        public Quaternion localRotation { get; set; }
-        public Transform parent { get; set; }
-        public int childCount { get; }
-        public Transform GetChild(int index) { throw new NotImplementedException(); }
-        public void LookAt(Transform target) { throw new NotImplementedException(); }
-        public void LookAt(Vector3 worldPosition) { throw new NotImplementedException(); }
-        public void Rotate(float xAngle, float yAngle, float zAngle) { throw new NotImplementedException(); }
-        public void Rotate(Vector3 axis, float angle) { throw new NotImplementedException(); }
-        public void Translate(float x, float y, float z) { throw new NotImplementedException(); }
-    }
+        internal Vector3 _pos, _scale = Vector3.one;
+        internal Quaternion _rot = Quaternion.identity;
+        internal Transform _parent;
+        internal List<Transform> _children = new List<Transform>();
 
-    public sealed class Camera : UnityEngine.Behaviour
-    {
-        public static Camera main { get; }
-        public float orthographicSize { get; set; }
-        public Ray ScreenPointToRay(Vector3 position) { throw new NotImplementedException(); }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { throw new NotImplementedException(); }
-        public Vector3 WorldToScreenPoint(Vector3 position) { throw new NotImplementedException(); }
-    }
+        public Vector3 position
+        {
+            get { return _parent == null ? _pos : _parent.Point(_pos); }
+            set { _pos = _parent == null ? value : _parent.InversePoint(value); }
+        }
+        public Vector3 localPosition { get { return _pos; } set { _pos = value; } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 localEulerAngles { get { return _rot.eulerAngles; } set { _rot = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 localScale { get { return _scale; } set { _scale = value; } }
+        public Quaternion rotation
+        {
+            get { return _parent == null ? _rot : _parent.rotation * _rot; }
+            set { _rot = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+        public Quaternion localRotation { get { return _rot; } set { _rot = value; } }
+        internal Vector3 lossyScale { get { return _parent == null ? _scale : Vector3.Scale(_parent.lossyScale, _scale); } }
 
-    public class Collider : UnityEngine.Component
-    {
-        public Bounds bounds { get; }
-        public bool isTrigger { get; set; }
-    }
+        // the world pose stays as it was
+        public Transform parent
+        {
+            get { return _parent; }
+            set
+            {
+                if (value == _parent) return;
+                Vector3 pos = position, scale = lossyScale;
+                Quaternion rot = rotation;
+                bool was = _go.activeInHierarchy;
+                if (_parent != null) _parent._children.Remove(this);
+                _parent = value;
+                if (value != null) value._children.Add(this);
+                position = pos;
+                rotation = rot;
+                _scale = value == null ? scale : Div(scale, value.lossyScale);
+                if (_go._inScene && was != _go.activeInHierarchy) Host.Activate(_go, !was);
+            }
+        }
+        public int childCount { get { return _children.Count; } }
+        public Transform GetChild(int index) { return _children[index]; }
+        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
+        // in the object's own axes
+        public void Rotate(float xAngle, float yAngle, float zAngle) { _rot = _rot * Quaternion.Euler(xAngle, yAngle, zAngle); }
+        public void Rotate(Vector3 axis, float angle) { _rot = _rot * Quaternion.AngleAxis(angle, axis); }
+        public void Translate(float x, float y, float z) { position = position + rotation * new Vector3(x, y, z); }
 
-    public sealed class BoxCollider : UnityEngine.Collider
-    {
-        public Vector3 size { get; set; }
-        public Vector3 center { get; set; }
-    }
-
-    public sealed class Rigidbody : UnityEngine.Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; }
-        public bool freezeRotation { get; set; }
-    }
-
-    public class Renderer : UnityEngine.Component
-    {
-        public bool enabled { get; set; }
-        public Material material { get; set; }
-        public Material[] materials { get; set; }
-        public ShadowCastingMode shadowCastingMode { get; set; }
-        public bool receiveShadows { get; set; }
-    }
-
-    public class MeshRenderer : UnityEngine.Renderer
-    {
-    }
-
-    public sealed class MeshFilter : UnityEngine.Component
-    {
-        public Mesh mesh { get; set; }
-    }
-
-    public sealed class Mesh : UnityEngine.Object
-    {
-        public Mesh() { throw new NotImplementedException(); }
-        public Vector3[] vertices { get; set; }
-        public Color[] colors { get; set; }
-        public Vector2[] uv { get; set; }
-        public int[] triangles { get; set; }
-        public void Clear() { throw new NotImplementedException(); }
-    }
-
-    public class Material : UnityEngine.Object
-    {
-        public Shader shader { get; set; }
-        public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-        public int renderQueue { get; set; }
-        public void SetColor(string name, Color value) { throw new NotImplementedException(); }
-        public void SetTextureOffset(string name, Vector2 value) { throw new NotImplementedException(); }
-    }
-
-    public sealed class Shader : UnityEngine.Object
-    {
-        public static Shader Find(string name) { throw new NotImplementedException(); }
-    }
-
-    public class Texture : UnityEngine.Object
-    {
-        public Texture() { throw new NotImplementedException(); }
-    }
-
-    public sealed class Texture2D : UnityEngine.Texture
-    {
-    }
-
-    public sealed class Animation : UnityEngine.Behaviour
-    {
-        public WrapMode wrapMode { get; set; }
-        public AnimationState this[string name] { get { throw new NotImplementedException(); } }
-        public bool Play() { throw new NotImplementedException(); }
-        public bool Play(string animation) { throw new NotImplementedException(); }
-        public bool Play(string animation, PlayMode mode) { throw new NotImplementedException(); }
-        public void CrossFade(string animation, float fadeLength) { throw new NotImplementedException(); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { throw new NotImplementedException(); }
-        public AnimationClip GetClip(string name) { throw new NotImplementedException(); }
-    }
-
-    public sealed class AnimationClip : UnityEngine.Object
-    {
-        public float length { get; }
-    }
-
-    public class TrackedReference
-    {
-        public static implicit operator bool(TrackedReference exists) { throw new NotImplementedException(); }
-    }
-
-    public sealed class AnimationState : UnityEngine.TrackedReference
-    {
-        public WrapMode wrapMode { get; set; }
-        public float speed { get; set; }
-        public float length { get; }
-        public float time { get; set; }
-    }
-
-    public class Animator : UnityEngine.Behaviour
-    {
-        public void SetTrigger(string name) { throw new NotImplementedException(); }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { throw new NotImplementedException(); }
-        public void Play(int stateNameHash) { throw new NotImplementedException(); }
-    }
-
-    public struct AnimatorStateInfo
-    {
-        public int fullPathHash { get; }
-    }
-
-    public sealed class ParticleSystem : UnityEngine.Component
-    {
-        public bool loop { get; set; }
-        public void Play() { throw new NotImplementedException(); }
-    }
-
-    public sealed class AudioSource : UnityEngine.Behaviour
-    {
-    }
-
-    public sealed class AudioClip : UnityEngine.Object
-    {
-    }
-
-    public sealed class GUISkin : UnityEngine.Object
-    {
-    }
-
-    public class AsyncOperation : UnityEngine.YieldInstruction
-    {
-        public bool isDone { get; }
-    }
-
-    public sealed class ResourceRequest : UnityEngine.AsyncOperation
-    {
-        public Object asset { get; }
+        // local point to world, and back
+        internal Vector3 Point(Vector3 p)
+        {
+            Vector3 v = _pos + _rot * Vector3.Scale(_scale, p);
+            return _parent == null ? v : _parent.Point(v);
+        }
+        internal Vector3 InversePoint(Vector3 p)
+        {
+            Vector3 v = _parent == null ? p : _parent.InversePoint(p);
+            return Div(Quaternion.Inverse(_rot) * (v - _pos), _scale);
+        }
+        static Vector3 Div(Vector3 a, Vector3 b)
+        {
+            return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
+        }
     }
 
     public class YieldInstruction
@@ -230,169 +239,59 @@ namespace UnityEngine
 
     public sealed class WaitForSeconds : UnityEngine.YieldInstruction
     {
-        public WaitForSeconds(float seconds) { throw new NotImplementedException(); }
+        internal float _seconds;
+        public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
 
+    // a running routine: resumed once a frame after Update, or when what it waits for is over
     public sealed class Coroutine : UnityEngine.YieldInstruction
     {
-    }
-
-    public static class Resources
-    {
-        public static Object Load(string path) { throw new NotImplementedException(); }
-        public static Object Load(string path, Type systemTypeInstance) { throw new NotImplementedException(); }
-        public static T Load<T>(string path) where T : Object { throw new NotImplementedException(); }
-        public static ResourceRequest LoadAsync(string path) { throw new NotImplementedException(); }
-    }
-
-    public struct Vector2
-    {
-        public float x;
-        public float y;
-        public Vector2(float x, float y) { throw new NotImplementedException(); }
-        public static Vector2 zero { get; }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { throw new NotImplementedException(); }
-        public static float Distance(Vector2 a, Vector2 b) { throw new NotImplementedException(); }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { throw new NotImplementedException(); }
-        public static Vector2 operator *(Vector2 a, float d) { throw new NotImplementedException(); }
-    }
-
-    public struct Vector3
-    {
-        public float x;
-        public float y;
-        public float z;
-        public Vector3(float x, float y, float z) { throw new NotImplementedException(); }
-        public Vector3(float x, float y) { throw new NotImplementedException(); }
-        public float magnitude { get { throw new NotImplementedException(); } }
-        public static Vector3 zero { get; }
-        public static Vector3 one { get; }
-        public static Vector3 up { get; }
-        public static Vector3 down { get; }
-        public static Vector3 left { get; }
-        public static Vector3 forward { get; }
-        public static float Distance(Vector3 a, Vector3 b) { throw new NotImplementedException(); }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { throw new NotImplementedException(); }
-        public static Vector3 operator +(Vector3 a, Vector3 b) { throw new NotImplementedException(); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { throw new NotImplementedException(); }
-        public static Vector3 operator *(Vector3 a, float d) { throw new NotImplementedException(); }
-        public static Vector3 operator *(float d, Vector3 a) { throw new NotImplementedException(); }
-        public static Vector3 operator /(Vector3 a, float d) { throw new NotImplementedException(); }
-    }
-
-    public struct Quaternion
-    {
-        public static Quaternion identity { get; }
-        public static Quaternion Euler(float x, float y, float z) { throw new NotImplementedException(); }
-        public static Vector3 operator *(Quaternion rotation, Vector3 point) { throw new NotImplementedException(); }
-    }
-
-    public struct Color
-    {
-        public float a;
-        public static Color white { get; }
-        public static Color red { get; }
-    }
-
-    public struct Rect
-    {
-        public Rect(float x, float y, float width, float height) { throw new NotImplementedException(); }
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
-        public float xMin { get; set; }
-        public float yMin { get; set; }
-        public bool Contains(Vector2 point) { throw new NotImplementedException(); }
-    }
-
-    public struct Bounds
-    {
-        public bool Contains(Vector3 point) { throw new NotImplementedException(); }
-    }
-
-    public struct Ray
-    {
-    }
-
-    public struct RaycastHit
-    {
-        public Collider collider { get; }
-    }
-
-    public static class Physics
-    {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { throw new NotImplementedException(); }
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask) { throw new NotImplementedException(); }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { throw new NotImplementedException(); }
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { throw new NotImplementedException(); }
-    }
-
-    public sealed class Random
-    {
-        public static int Range(int min, int max) { throw new NotImplementedException(); }
-    }
-
-    public static class Mathf
-    {
-        public const float PI = 3.1415927f;
-        public static float Abs(float f) { throw new NotImplementedException(); }
-        public static float Sin(float f) { throw new NotImplementedException(); }
-        public static float Cos(float f) { throw new NotImplementedException(); }
-        public static float Max(float a, float b) { throw new NotImplementedException(); }
-        public static int Max(int a, int b) { throw new NotImplementedException(); }
-        public static float Clamp(float value, float min, float max) { throw new NotImplementedException(); }
-        public static int Clamp(int value, int min, int max) { throw new NotImplementedException(); }
-        public static float Clamp01(float value) { throw new NotImplementedException(); }
-        public static float Lerp(float a, float b, float t) { throw new NotImplementedException(); }
-        public static float MoveTowardsAngle(float current, float target, float maxDelta) { throw new NotImplementedException(); }
-        public static float PingPong(float t, float length) { throw new NotImplementedException(); }
-        public static float Repeat(float t, float length) { throw new NotImplementedException(); }
+        internal MonoBehaviour _owner;
+        internal IEnumerator _routine;
+        internal Coroutine _wait;
+        internal float _until;
+        internal int _frame;
+        internal bool _done;
     }
 
     public static class Time
     {
-        public static float time { get; }
-        public static float deltaTime { get; }
-        public static float timeScale { get; set; }
+        internal static float _time, _delta;
+        // scaled seconds
+        public static float time { get { return _time; } }
+        public static float deltaTime { get { return _delta; } }
+        public static float timeScale { get; set; } = 1;
     }
 
+    // what the host set
     public static class Input
     {
-        public static Vector3 mousePosition { get; }
-        public static bool GetMouseButton(int button) { throw new NotImplementedException(); }
-        public static bool GetMouseButtonDown(int button) { throw new NotImplementedException(); }
-        public static float GetAxis(string axisName) { throw new NotImplementedException(); }
+        public static Vector3 mousePosition { get { return Host.mousePosition; } }
+        public static bool GetMouseButton(int button) { return Host.mouseButtons[button]; }
+        // pressed in this frame
+        public static bool GetMouseButtonDown(int button) { return Host._down[button]; }
+        public static float GetAxis(string axisName) { float v; return Host.axes.TryGetValue(axisName, out v) ? v : 0; }
     }
 
     public static class Debug
     {
-        public static void Log(object message) { throw new NotImplementedException(); }
-        public static void LogError(object message) { throw new NotImplementedException(); }
-        public static void LogWarning(object message) { throw new NotImplementedException(); }
-        public static void Break() { throw new NotImplementedException(); }
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        // pauses Unity's editor: no editor here
+        public static void Break() { }
     }
 
+    // drawing aids of the editor: no effect
     public sealed class Gizmos
     {
         public static Color color { get; set; }
-        public static void DrawWireSphere(Vector3 center, float radius) { throw new NotImplementedException(); }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 
     public sealed class Handheld
     {
-        public static void Vibrate() { throw new NotImplementedException(); }
-    }
-
-    public class Gradient
-    {
-        public Color Evaluate(float time) { throw new NotImplementedException(); }
-    }
-
-    public class AnimationCurve
-    {
-        public AnimationCurve() { throw new NotImplementedException(); }
-        public float Evaluate(float time) { throw new NotImplementedException(); }
+        public static void Vibrate() { }
     }
 
     public enum WrapMode
@@ -407,19 +306,22 @@ namespace UnityEngine
         StopAll = 4,
     }
 
+    // AddComponent adds the required one first
     public sealed class RequireComponent : System.Attribute
     {
-        public RequireComponent(Type requiredComponent) { throw new NotImplementedException(); }
+        internal Type _type;
+        public RequireComponent(Type requiredComponent) { _type = requiredComponent; }
     }
 
+    // editor menus: no effect
     public sealed class AddComponentMenu : System.Attribute
     {
-        public AddComponentMenu(string menuName) { throw new NotImplementedException(); }
+        public AddComponentMenu(string menuName) { }
     }
 
     public sealed class ContextMenu : System.Attribute
     {
-        public ContextMenu(string itemName) { throw new NotImplementedException(); }
+        public ContextMenu(string itemName) { }
     }
 }
 
