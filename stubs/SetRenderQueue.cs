@@ -7,4 +7,10 @@ using UnityEngine;
 public class SetRenderQueue : UnityEngine.MonoBehaviour
 {
     public int renderQueue;
+
+    // at Start, so a queue set right after AddComponent counts
+    void Start()
+    {
+        GetComponent<Renderer>().material.renderQueue = renderQueue;
+    }
 }
