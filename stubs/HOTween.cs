@@ -50,7 +50,10 @@ namespace Holoville.HOTween
             foreach (ABSTweenComponent t in _running.ToArray())
             {
                 if (t._killed) continue;
-                if (t.Step(t._independent ? dt : dt * Time.timeScale) >= 0) _running.Remove(t);
+                float left;
+                try { left = t.Step(t._independent ? dt : dt * Time.timeScale); }
+                catch (Exception e) { Debug.LogError(e); left = 0; }   // logged, the tween ends, the others go on
+                if (left >= 0) _running.Remove(t);
             }
         }
     }

@@ -88,7 +88,7 @@ public class UICamera : UnityEngine.MonoBehaviour
     // true in the frame where the host clicked a UI object
     public static bool isOverUI { get { return _overUI; } }
 
-    void OnEnable() { _list.Add(this); }
+    void OnEnable() { _list.RemoveAll(u => !u); _list.Add(this); }
     void OnDisable() { _list.Remove(this); }
 
     // the host clicks a UI object: when active in the hierarchy, its onClick runs

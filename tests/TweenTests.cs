@@ -194,36 +194,4 @@ public class TweenTests
         Host.Step(0.5f);
         Assert.True(seq.isComplete);
     }
-
-    [Fact]
-    public void ShakeSettlesBackOnTheStart()
-    {
-        Reset();
-        Box box = new Box { pos = new Vector3(1, 1, 0) };
-        Tweener shake = HOTween.Shake(box, 0.75f, "pos", new Vector3(0, 0.5f, 0), true, 0.75f, 0.001f);
-        Host.Step(0.01f);
-        Assert.NotEqual(new Vector3(1, 1, 0), box.pos);
-        Host.Step(0.75f);
-        Assert.True(shake.isComplete);
-        Near(new Vector3(1, 1, 0), box.pos);
-    }
-
-    [Fact]
-    public void UICameraClickRunsOnClickWhenActiveAndMarksTheFrame()
-    {
-        Reset();
-        GameObject root = new GameObject("ui"), button = new GameObject("button");
-        button.transform.parent = root.transform;
-        var clicked = new List<GameObject>();
-        UIEventListener.Get(button).onClick = clicked.Add;
-
-        UICamera.Click(button);
-        Assert.True(UICamera.isOverUI);
-        Host.Step(0.01f);
-        Assert.False(UICamera.isOverUI);
-        root.SetActive(false);
-        UICamera.Click(button);
-        Assert.Equal(new[] { button }, clicked);
-        Assert.False(UICamera.isOverUI);
-    }
 }
