@@ -8,6 +8,7 @@ public class UIWidget : UnityEngine.MonoBehaviour
 {
     public int width { get; set; }
     public int height { get; set; }
+    public Color color = Color.white;
     // sizes the widget from its content (a sprite without an atlas keeps its size)
     public virtual void MakePixelPerfect() { }
 }

@@ -265,10 +265,15 @@ namespace UnityEngine
 
     public sealed class AudioSource : UnityEngine.Behaviour
     {
+        internal bool _playing;
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public void Play() { _playing = true; }
     }
 
     public sealed class AudioClip : UnityEngine.Object
     {
+        public float length { get; set; }
     }
 
     public sealed class GUISkin : UnityEngine.Object

@@ -21,7 +21,16 @@ namespace SKY
             return Define.Pos2DTo3D(pos, camera3d, camera2d);
         }
 
-        public static void SetShowGrey(UITexture widget, bool isGrey, bool flag = false) { throw new System.NotImplementedException(); }
-        public static Vector3 CalcUIGridIndex(UIGrid grid, int index, int count) { throw new System.NotImplementedException(); }
+        // 变灰: 颜色压暗一半 (flag 不影响这里的显示)
+        public static void SetShowGrey(UITexture widget, bool isGrey, bool flag = false)
+        {
+            widget.color = isGrey ? new Color { r = 0.5f, g = 0.5f, b = 0.5f, a = 1 } : Color.white;
+        }
+
+        // 第 index 格的本地位置, 与 UIGrid.Reposition 一样从左往右一行排开
+        public static Vector3 CalcUIGridIndex(UIGrid grid, int index, int count)
+        {
+            return new Vector3(grid.cellWidth * index, 0, 0);
+        }
     }
 }
