@@ -132,6 +132,48 @@ public class CoreTests
     }
 
     [Fact]
+    public void PathMoveMeasuresItsPointsAndLerpsByLength()
+    {
+        var p2 = new PathMove2D();
+        foreach (var v in new[] { new Vector2(0, 0), new Vector2(3, 0), new Vector2(3, 4) }) p2.Add(v);
+        p2.Ready();
+        Assert.Equal(7f, p2.total);
+        Assert.Equal(new Vector2(1.5f, 0), p2.Lerp(1.5f));
+        Assert.Equal(new Vector2(3, 2), p2.Lerp(5));
+        Assert.Equal(new Vector2(0, 0), p2.Lerp(-1));
+        Assert.Equal(new Vector2(3, 4), p2.Lerp(10));
+
+        var p3 = new PathMove3D();
+        p3.Add(Vector3.zero); p3.Add(new Vector3(0, 0, 2)); p3.Add(new Vector3(0, 2, 2));
+        p3.Ready();
+        Assert.Equal(4f, p3.total);
+        Assert.Equal(new Vector3(0, 1, 2), p3.Lerp(3));
+
+        var line = new PathMoveLine();
+        line.Add(2); line.Add(5); line.Add(1);
+        line.Ready();
+        Assert.Equal(7f, line.total);
+        Assert.Equal(4f, line.Lerp(4));
+    }
+
+    [Fact]
+    public void GameRunTimeRunsPausesAndClears()
+    {
+        Host.Reset();
+        GameRunTime rt = new GameRunTime();
+        Host.Step(0.1f); rt.Update();
+        Assert.Equal(0.1f, rt.time, 4);
+        rt.isRun = false;
+        Host.Step(0.1f); rt.Update();
+        Assert.Equal(0.1f, rt.time, 4);
+        rt.isRun = true;
+        Host.Step(0.2f); rt.Update();
+        Assert.Equal(0.3f, rt.time, 4);
+        rt.Clear();
+        Assert.Equal(0f, rt.time);
+    }
+
+    [Fact]
     public void EnumSetNamesAreBitsAndIntersect()
     {
         EnumSet set = new EnumSet("每波,增益, 控制");
