@@ -357,13 +357,15 @@ namespace UnityEngine
         internal static void Triggers()
         {
             List<Collider> all = Colliders(-1);
+            Bounds[] boxes = all.ConvertAll(c => c.Box()).ToArray();
+            bool[] bodies = all.ConvertAll(c => Body(c) != null).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (!a.isTrigger && !b.isTrigger || Body(a) == null && Body(b) == null || !Overlap(a.Box(), b.Box())) continue;
+                    if (!a.isTrigger && !b.isTrigger || !bodies[i] && !bodies[j] || !Overlap(boxes[i], boxes[j])) continue;
                     now.Add((a, b));
                     if (_touching.Contains((a, b))) continue;
                     Host.Send(a._go, "OnTriggerEnter", b);

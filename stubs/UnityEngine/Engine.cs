@@ -16,8 +16,8 @@ namespace UnityEngine
         // a component shares its object's name
         public string name
         {
-            get { Component c = this as Component; return c != null ? c._go._name : _name; }
-            set { Component c = this as Component; if (c != null) c._go._name = value; else _name = value; }
+            get { Component c = this as Component; return c != null && c._go != null ? c._go._name : _name; }
+            set { Component c = this as Component; if (c != null && c._go != null) c._go._name = value; else _name = value; }
         }
         // at the end of the frame (or t seconds later)
         public static void Destroy(Object obj) { Destroy(obj, 0); }

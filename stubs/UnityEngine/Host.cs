@@ -70,13 +70,13 @@ namespace UnityEngine
                 if (!r._done && r._frame != _frame && (r._wait == null || r._wait._done) && Time.time >= r._until) Resume(r);
             }
             Broadcast("LateUpdate");
-            try
+            if (frameEvent != null)
             {
-                if (frameEvent != null) frameEvent(seconds);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e);
+                foreach (Action<float> handler in frameEvent.GetInvocationList())
+                {
+                    try { handler(seconds); }
+                    catch (Exception e) { Debug.LogError(e); }
+                }
             }
             List<KeyValuePair<Object, float>> due = _destroys.FindAll(d => d.Value <= Time.time);
             _destroys.RemoveAll(d => d.Value <= Time.time);
@@ -276,8 +276,9 @@ namespace UnityEngine
             foreach (Coroutine p in _routines.ToArray()) if (p._wait == r && !p._done) Resume(p);
         }
 
-        // Instantiate: the whole tree with its components, public fields copied (the stand-in's own components
-        // copy all their state), references into the tree pointing to the copies
+        // Instantiate: the whole tree with its components, the fields Unity serializes copied (public ones of
+        // serializable types; the stand-in's own components copy all their state), references into the tree
+        // pointing to the copies
         internal static Object Clone(Object original)
         {
             GameObject src = original as GameObject;
@@ -337,11 +338,18 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Host).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engine ? typeof(Delegate).IsAssignableFrom(f.FieldType) : !f.IsPublic || f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !engine && (!f.IsPublic || f.IsNotSerialized || f.IsInitOnly || !Serialized(f.FieldType))) continue;
                     f.SetValue(d, Remap(f.GetValue(s), map));
                 }
             }
             d.Cloned();
+        }
+        static bool Serialized(Type t)
+        {
+            if (t.IsArray) return Serialized(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Host).Assembly
+                || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
         }
         static object Remap(object v, Dictionary<Object, Object> map)
         {
