@@ -11,7 +11,8 @@ namespace SKY
 
         public static Config I()
         {
-            if (_config == null)
+            // 还没读到配置时下次再读
+            if (_config == null || _config._sections.Count == 0)
             {
                 _config = new Config();
                 TextAsset text = Resources.Load("config") as TextAsset;
