@@ -338,7 +338,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Host).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !engine && (!f.IsPublic || f.IsNotSerialized || f.IsInitOnly || !Serialized(f.FieldType))) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !engine && (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !Serialized(f.FieldType))) continue;
                     f.SetValue(d, Remap(f.GetValue(s), map));
                 }
             }
@@ -349,7 +349,7 @@ namespace UnityEngine
             if (t.IsArray) return Serialized(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
             return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Host).Assembly
-                || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
         static object Remap(object v, Dictionary<Object, Object> map)
         {
