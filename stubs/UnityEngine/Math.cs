@@ -184,7 +184,7 @@ namespace UnityEngine
         {
             float delta = Repeat(target - current, 360);
             if (delta > 180) delta -= 360;
-            if (Math.Abs(delta) <= maxDelta) return current + delta;
+            if (Math.Abs(delta) <= maxDelta) return target;
             return current + Math.Sign(delta) * maxDelta;
         }
         public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
