@@ -69,7 +69,11 @@ namespace UnityEngine
             {
                 if (!r._done && r._frame != _frame && (r._wait == null || r._wait._done) && Time.time >= r._until) Resume(r);
             }
-            Broadcast("LateUpdate");
+            foreach (Component c in list)
+            {
+                MonoBehaviour m = c as MonoBehaviour;
+                if (m != null && m._started && m.isActiveAndEnabled) Call(m, "LateUpdate");
+            }
             if (frameEvent != null)
             {
                 foreach (Action<float> handler in frameEvent.GetInvocationList())
@@ -230,6 +234,11 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (!owner._go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             Coroutine r = new Coroutine { _owner = owner, _routine = routine };
             _routines.Add(r);
             Resume(r);
