@@ -176,7 +176,7 @@ public class EngineTests
         Resources("digit.prefab", "digit | MeshRenderer\n", "note.txt", "text here",
             "wave.prefab", "# the wave board\n" +
             "wave layer=8 pos=1,2,3 | ShowWave3D 十个数字=[prefab:digit;@wave/three/d0] 三字组=@wave/three 三字组dummy=@wave/three/d0 四字组=@wave/four four 四字组dummy0=@wave/four four/d1\n" +
-            "  three\n    d0 rot=0,90,0 scale=2,2,2\n  four four active=false\n    d1 | BoxCollider size=2,1,1 center=0,0.5,0\n" +
+            "  three\n    d0 rot=0,90,0 scale=2,2,2\n  four four active=false\n    d1 | ahWaveFrame | BoxCollider size=2,1,1 center=0,0.5,0\n" +
             "  snake | ahSnake _life=2.5 _isLoop=false snakeType=Sphere radius=2,3,4 _bindObj=@wave/three\n");
         GameObject template = UnityEngine.Resources.Load<GameObject>("wave");
         Assert.Same(template, UnityEngine.Resources.Load("wave"));
@@ -194,7 +194,7 @@ public class EngineTests
         Assert.Same(UnityEngine.Resources.Load("digit"), show.十个数字[0]);
         Assert.Same(three.GetChild(0).gameObject, show.十个数字[1]);
         Assert.False(show.四字组.activeSelf);
-        Assert.Equal(new Vector3(2, 1, 1), show.四字组dummy0.GetComponent<BoxCollider>().size);
+        Assert.Equal(new Vector3(2, 1, 1), Assert.Single(show.四字组dummy0.GetComponentsInChildren<BoxCollider>(true)).size);
         Assert.Equal(8, go.layer);
         Assert.Equal(new Vector3(1, 2, 3), show.三字组dummy.position);
         Assert.Equal(90f, show.三字组dummy.eulerAngles.y, 3);

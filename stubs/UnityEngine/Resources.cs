@@ -103,12 +103,15 @@ namespace UnityEngine
                     }
                     stack.Add(go);
                     for (int i = 1; i < words.Count; i++) SetObject(go, Key(words[i]), Value(words[i]));
+                    List<Component> named = new List<Component>();
                     for (int s = 1; s < sections.Length; s++)
                     {
                         words = Words(sections[s]);
                         Type type = FindType(words[0]);
                         if (type == null) throw new FormatException(file + ": no component " + words[0]);
-                        Component c = type == typeof(Transform) ? go._transform : go.AddComponent(type);
+                        // one that a RequireComponent already added is taken, not doubled
+                        Component c = go._components.Find(k => k.GetType() == type && !named.Contains(k)) ?? go.AddComponent(type);
+                        named.Add(c);
                         for (int i = 1; i < words.Count; i++) values.Add(new KeyValuePair<Component, string[]>(c, new string[] { Key(words[i]), Value(words[i]) }));
                     }
                 }
