@@ -173,7 +173,7 @@ public class EngineTests
     [Fact]
     public void PrefabValuesAndReferencesAndInstantiateRemapsThem()
     {
-        Resources("digit.prefab", "digit | MeshRenderer\n", "note.txt", "text here",
+        Resources("digit.prefab", "digit | MeshRenderer material=tint\n", "note.txt", "text here",
             "wave.prefab", "# the wave board\n" +
             "wave layer=8 pos=1,2,3 | ShowWave3D 十个数字=[prefab:digit;@wave/three/d0] 三字组=@wave/three 三字组dummy=@wave/three/d0 四字组=@wave/four four 四字组dummy0=@wave/four four/d1\n" +
             "  three\n    d0 rot=0,90,0 scale=2,2,2\n  four four active=false\n    d1 | ahWaveFrame | BoxCollider size=2,1,1 center=0,0.5,0\n" +
@@ -192,6 +192,7 @@ public class EngineTests
         Assert.Same(three.gameObject, show.三字组);
         Assert.Same(three.GetChild(0), show.三字组dummy);
         Assert.Same(UnityEngine.Resources.Load("digit"), show.十个数字[0]);
+        Assert.Equal("tint (Instance)", show.十个数字[0].GetComponent<Renderer>().material.name);
         Assert.Same(three.GetChild(0).gameObject, show.十个数字[1]);
         Assert.False(show.四字组.activeSelf);
         Assert.Equal(new Vector3(2, 1, 1), Assert.Single(show.四字组dummy0.GetComponentsInChildren<BoxCollider>(true)).size);

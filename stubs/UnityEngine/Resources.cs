@@ -76,6 +76,7 @@ namespace UnityEngine
     //   Root tag=MainCamera layer=8 active=false pos=0,0,-10 rot=0,90,0 scale=1,1,1 | Camera orthographicSize=5
     //     Child Name | BoxCollider size=1,2,1 | Animation clips=idle:1,die:0.5
     //       Leaf | EffectMain title="two words" target=@Root/Child Name model=prefab:model/x list=[1;2;3]
+//     Lamp | MeshRenderer material=tint
     static class Prefab
     {
         internal static GameObject Load(string file)
@@ -224,6 +225,13 @@ namespace UnityEngine
                 string[] n = v.Split(',');
                 for (int i = 0; i < n.Length && i < fields.Length; i++) fields[i].SetValue(s, Convert.ChangeType(n[i], fields[i].FieldType, CultureInfo.InvariantCulture));
                 return s;
+            }
+            if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+            {
+                // an asset by a plain name (material=tint): a blank one of that name
+                Object asset = (Object)Activator.CreateInstance(type, true);
+                asset._name = v;
+                return asset;
             }
             throw new FormatException("prefab value " + v + " for " + type.Name);
         }
