@@ -69,7 +69,11 @@ namespace UnityEngine
             {
                 if (!r._done && r._frame != _frame && (r._wait == null || r._wait._done) && Time.time >= r._until) Resume(r);
             }
-            Broadcast("LateUpdate");
+            foreach (Component c in list)
+            {
+                MonoBehaviour m = c as MonoBehaviour;
+                if (m != null && m._started && m.isActiveAndEnabled) Call(m, "LateUpdate");
+            }
             if (frameEvent != null)
             {
                 foreach (Action<float> handler in frameEvent.GetInvocationList())
@@ -230,6 +234,11 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (!owner._go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             Coroutine r = new Coroutine { _owner = owner, _routine = routine };
             _routines.Add(r);
             Resume(r);
@@ -338,7 +347,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Host).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !engine && (!f.IsPublic || f.IsNotSerialized || f.IsInitOnly || !Serialized(f.FieldType))) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !engine && (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !Serialized(f.FieldType))) continue;
                     f.SetValue(d, Remap(f.GetValue(s), map));
                 }
             }
@@ -349,7 +358,7 @@ namespace UnityEngine
             if (t.IsArray) return Serialized(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
             return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Host).Assembly
-                || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
         static object Remap(object v, Dictionary<Object, Object> map)
         {
