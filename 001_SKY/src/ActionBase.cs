@@ -4,14 +4,17 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 对象的行为: Start后运行, 停止后由对象Finished并Clear
+/// </summary>
 public class ActionBase : SKY.Token
 {
     public MonsterObj owner { get; set; }
-    public void Start() { throw new NotImplementedException(); }
-    public void Update() { throw new NotImplementedException(); }
-    public void Finished() { throw new NotImplementedException(); }
-    public void Clear() { throw new NotImplementedException(); }
-    public void OnActive(bool isActive) { throw new NotImplementedException(); }
-    public void OnCollider() { throw new NotImplementedException(); }
-    public void OnPoseEvent(ModelBase.Key key) { throw new NotImplementedException(); }
+    public virtual void Start() { _isRun = true; }
+    public virtual void Update() { }
+    public virtual void Finished() { }
+    public virtual void Clear() { _isRun = false; }
+    public virtual void OnActive(bool isActive) { }
+    public virtual void OnCollider() { }
+    public virtual void OnPoseEvent(ModelBase.Key key) { }
 }

@@ -6,9 +6,23 @@ using SKY;
 
 public class AttrValue
 {
-    public static Express Read(string text) { throw new NotImplementedException(); }
-    public static double Calc(Express express) { throw new NotImplementedException(); }
-    public static double Calc(Express express, AttrParam param) { throw new NotImplementedException(); }
+    // 空文本为null, 计算为0
+    public static Express Read(string text)
+    {
+        return string.IsNullOrWhiteSpace(text) ? null : new Express(text);
+    }
+
+    public static double Calc(Express express)
+    {
+        return Express.CalcExpress(express);
+    }
+
+    // 公式中的level取param的等级
+    public static double Calc(Express express, AttrParam param)
+    {
+        return express == null ? 0 : express.Calc(param == null ? 0 : param.level);
+    }
+
     public static void CalcAttr(AttrValue attr, MonsterObj m) { throw new NotImplementedException(); }
     public void CalcAttr(AttrData attr, AttrParam param) { throw new NotImplementedException(); }
 }

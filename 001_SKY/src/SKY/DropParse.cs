@@ -6,9 +6,13 @@ using SKY;
 
 namespace SKY
 {
+    /// <summary>
+    /// 掉落解析的变量, 每关开始时清空
+    /// </summary>
     public class DropParse
     {
-        public static DropParse I() { throw new NotImplementedException(); }
-        public Dictionary<string, object> var;
+        static DropParse _inst = new DropParse();
+        public static DropParse I() { return _inst; }
+        public Dictionary<string, object> var = new Dictionary<string, object>();
     }
 }
