@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using SKY;
+using UnityEngine;
+using Xunit;
+
+public class TokenTests
+{
+    // 测试指令: 记下参数
+    class Mark : Token
+    {
+        public static List<string> ran = new List<string>();
+        string _text;
+        public override string GetDetail(bool is_name) { return is_name ? "测试记录" : "参数:文字"; }
+        public override bool Parse(ParseParam param) { param.Read(ref _text, 0); return true; }
+        protected override bool Ready(object sender, object e) { ran.Add(_text); return true; }
+    }
+
+    static object F(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    [Fact]
+    public void RegeditGameRegistersEveryTokenAndParseMakesNewOnes()
+    {
+        TokenRegedit.RegeditGame();
+        // helpText needs UIPrice.Detail (加钱), which a later issue writes: read the registry itself
+        var names = ((Dictionary<string, (TokenBase token, string type)>)F(TokenGame.I(), "_tokens")).ToDictionary(n => n.Key, n => n.Value.type);
+        Assert.Equal(140, names.Count(n => n.Value != "测试"));
+        Assert.Equal("游戏", names["创建随机下落队形"]);
+        Assert.Equal("主角", names["加血"]);
+        Assert.Equal("动作", names["沿路径移动"]);
+        Assert.Equal("阵形", names["BOSS血量共享"]);
+        foreach (string name in names.Keys) Assert.NotSame(TokenGame.I().Parse(name), TokenGame.I().Parse(name));
+
+        TokenBase t = TokenGame.I().Parse("创建随机下落队形(怪物=shuffle(m1, m2),全随机,起始高度=12, 5)");
+        Assert.IsType<TokenCreateRandDropTeam>(t);
+        Assert.Equal(new[] { "m1", "m2" }, (List<string>)F(F(t, "_monsterDrop"), "_items"));
+        Assert.Equal("One", F(t, "_rand").ToString());
+        Assert.Equal(12f, F(t, "_startY"));
+        Assert.Equal(5f, F(t, "_speed"));
+        Assert.Null(TokenGame.I().Parse("没有的指令(1)"));
+    }
+
+    [Fact]
+    public void TokenSyntaxSplitsOnTopLevelOnly()
+    {
+        TokenGame.I().Regedit(new Mark(), "测试");
+        Mark.ran.Clear();
+        TokenBase t = TokenGame.I().Parse(" 测试记录(a) ; 没有的指令 ;测试记录(b(1,2;3), c)");
+        Assert.NotNull(t.Exec(null));
+        Assert.Equal(new[] { "a", "b(1,2;3)" }, Mark.ran);
+
+        TokenBase attr = TokenGame.I().Parse("设定阵型属性(比例, 2, 3)");
+        Assert.Equal("比例", F(attr, "_attr"));
+        Assert.Equal(new[] { "2", "3" }, (string[])F(attr, "_param"));
+        // 有名参数不占其他名称的位置
+        TokenBase click = TokenGame.I().Parse("状态点击(音效=s, 1.5)");
+        Assert.Equal(0f, F(click, "_time"));
+        Assert.Equal("1.5", F(click, "_effect"));
+    }
+}
