@@ -62,4 +62,49 @@ public class TokenTests
         Assert.Equal(0f, F(click, "_time"));
         Assert.Equal("1.5", F(click, "_effect"));
     }
+
+    [Fact]
+    public void ExpressionsPrecedenceParenthesesRandAndLevel()
+    {
+        Assert.Equal(7, AttrValue.Calc(AttrValue.Read("1+2*3")));
+        Assert.Equal(9, AttrValue.Calc(AttrValue.Read("(1 + 2) * 3")));
+        Assert.Equal(3.5, AttrValue.Calc(AttrValue.Read("10-4/2-(1+2)*1.5")));
+        Assert.Equal(-5, AttrValue.Calc(AttrValue.Read("-2*level+1"), new AttrParam(null, null, 3)));
+        Assert.Equal(1, AttrValue.Calc(AttrValue.Read("-2*level+1")));
+        Assert.Equal(0, AttrValue.Calc(AttrValue.Read("")));
+        Express r = AttrValue.Read("rand(1,3)"), f = AttrValue.Read("rand(0.5, level)");
+        var seen = new HashSet<double>();
+        for (int i = 0; i < 200; i++) {
+            seen.Add(Express.CalcExpress(r));
+            double v = AttrValue.Calc(f, new AttrParam(null, null, 2));
+            Assert.InRange(v, 0.5, 2);
+        }
+        Assert.Equal(new double[] { 1, 2, 3 }, seen.OrderBy(v => v));
+        Assert.Throws<FormatException>(() => AttrValue.Read("1+(2"));
+    }
+
+    [Fact]
+    public void DropListSingleListShuffleAndReset()
+    {
+        Assert.Equal("a", DropList.CalcOne(" a "));
+        Assert.Equal("", DropList.Parse("").CalcOne());
+        Assert.Equal("", DropList.Parse(null, 0, true).CalcOne());
+        DropList list = DropList.Parse("a,b,c");
+        var seen = new HashSet<string>();
+        for (int i = 0; i < 100; i++) seen.Add(list.CalcOne());
+        Assert.Equal(new[] { "a", "b", "c" }, seen.OrderBy(v => v));
+
+        DropList bag = DropList.Parse("shuffle(a, b, c)");
+        for (int round = 0; round < 3; round++) {
+            var dealt = new[] { bag.CalcOne(), bag.CalcOne(), bag.CalcOne() };
+            Assert.Equal(new[] { "a", "b", "c" }, dealt.OrderBy(v => v));
+        }
+        // 取过一个后 Reset: 接下来三个又是完整一轮
+        for (int i = 0; i < 20; i++) {
+            bag.CalcOne();
+            bag.Reset(null);
+            var full = new[] { bag.CalcOne(), bag.CalcOne(), bag.CalcOne() };
+            Assert.Equal(new[] { "a", "b", "c" }, full.OrderBy(v => v));
+        }
+    }
 }
