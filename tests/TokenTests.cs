@@ -18,6 +18,20 @@ public class TokenTests
         protected override bool Ready(object sender, object e) { ran.Add(_text); return true; }
     }
 
+    // 创建怪物的计时与结束照旧, 只把怪物表换成两个记下的名字 (TableMonster.Create 由后面的问题写)
+    class CountCreate : TokenTaskCreateMonster
+    {
+        public List<string> created = new List<string>();
+        public bool cleared;
+        public override string GetDetail(bool is_name) { return is_name ? "测试创建怪物" : base.GetDetail(false); }
+        public override void Preload()
+        {
+            for (int i = 0; i < 2; i++) _monsterList.Add(new Pair<string, float>(_monsterDrop.CalcOne(), (float)AttrValue.Calc(_timeCreate)));
+        }
+        protected override void CreateMonster(int index) { created.Add(_monsterList[index].first); }
+        protected override void Clear() { cleared = true; base.Clear(); }
+    }
+
     static object F(object o, string name)
     {
         return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -106,5 +120,53 @@ public class TokenTests
             var full = new[] { bag.CalcOne(), bag.CalcOne(), bag.CalcOne() };
             Assert.Equal(new[] { "a", "b", "c" }, full.OrderBy(v => v));
         }
+    }
+
+    [Fact]
+    public void UIDelayTokenRunsEachKeywordAfterItsDelay()
+    {
+        Host.Reset();
+        TokenGame.I().Regedit(new Mark(), "测试");
+        Mark.ran.Clear();
+        GameObject go = new GameObject("delay");
+        go.SetActive(false);
+        UIDelayToken d = go.AddComponent<UIDelayToken>();
+        d.执行数组 = new[] {
+            new UIDelayToken.延迟关键字 { 关键字 = "测试记录(a)", 延迟时间 = 0.45f },
+            new UIDelayToken.延迟关键字 { 关键字 = "没有的指令(x)", 延迟时间 = 0.15f },
+            new UIDelayToken.延迟关键字 { 关键字 = "测试记录(b)", 延迟时间 = 0.25f },
+        };
+        go.SetActive(true);
+        var at = new List<string>();
+        for (int i = 1; i <= 12; i++) {
+            Host.Step(0.1f);
+            at.Add(string.Join("", Mark.ran));
+        }
+        // a 在 0.5 秒的帧; 跳过的指令 0.15 秒后 (0.7), b 再 0.25 秒后 (1.0)
+        Assert.Equal(new[] { "", "", "", "", "a", "a", "a", "a", "a", "ab", "ab", "ab" }, at);
+    }
+
+    [Fact]
+    public void TimedTokenRunsInTokenIntanceUntilItPopsItself()
+    {
+        Host.Reset();
+        TokenGame.I().Regedit(new CountCreate(), "测试");
+        var t = (CountCreate)TokenGame.I().Parse("测试创建怪物(m1, box, 0.2+0.25)");
+        t.Preload();
+        var manage = new TokenIntance();
+        Assert.Same(t, t.Exec(new GameTask(), EventArgs.Empty, manage));
+        Assert.False(manage.isEmpty);
+        var frames = new List<string>();
+        for (int i = 0; i < 12; i++) {
+            Host.Step(0.1f);
+            GameTask.runTime.Update();
+            manage.OnUpdate();
+            frames.Add(t.created.Count + (t.isRun ? "+" : "-"));
+            Assert.Equal(t.isRun, !t.cleared);
+            Assert.Equal(t.isRun, !manage.isEmpty);
+        }
+        // 0.45 秒一个, 最后一个之后再等 0.45 秒结束
+        Assert.Equal(new[] { "1+", "1+", "1+", "1+", "1+", "2+", "2+", "2+", "2+", "2+", "2-", "2-" }, frames);
+        Assert.Equal(new[] { "m1", "m1" }, t.created);
     }
 }
