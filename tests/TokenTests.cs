@@ -150,6 +150,8 @@ public class TokenTests
     public void TimedTokenRunsInTokenIntanceUntilItPopsItself()
     {
         Host.Reset();
+        Host.resourcesPath = TestPaths.Resources;
+        new GameObject("fly").transform.parent = new GameObject("Scene").transform;  // GameTask 要 /Scene/fly
         TokenGame.I().Regedit(new CountCreate(), "测试");
         var t = (CountCreate)TokenGame.I().Parse("测试创建怪物(m1, box, 0.2+0.25)");
         t.Preload();
