@@ -6,9 +6,29 @@ using SKY;
 
 namespace SKY
 {
-    public class TableRecordTemplate<T, K> : SKY.TableRecordTemplateBase<T, K>
+    /// <summary>
+    /// 按编号取记录
+    /// </summary>
+    public class TableRecordTemplate<T, K> : SKY.TableRecordTemplateBase<T, K> where T : TableRecordTemplate<T, K>, new()
     {
-        public static T Get(K key) { throw new NotImplementedException(); }
-        public static T GetDefault(K key) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The record of key, or null.
+        /// </summary>
+        public static T Get(K key)
+        {
+            Load();
+            T t;
+            _dict.TryGetValue(key, out t);
+            return t;
+        }
+
+        /// <summary>
+        /// The record of key, or the table's first one when there is none.
+        /// </summary>
+        public static T GetDefault(K key)
+        {
+            T t = Get(key);
+            return t != null || _list.Count == 0 ? t : _list[0];
+        }
     }
 }
