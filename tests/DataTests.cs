@@ -67,6 +67,32 @@ public class DataTests
         Assert.True(GameTask.tokenInstance.isEmpty);
     }
 
+    [Fact]
+    public void RPGAppEventsByFrameAndRealTimeAndCoroutines()
+    {
+        NewWorld();
+        Time.timeScale = 0;
+        int frames = 0, ticks = 0;
+        Action frame = () => frames++, tick = () => ticks++;
+        RPGApp.UpdateEvent += frame;
+        RPGApp.Update200Event += tick;
+        RPGApp.StartCoroutine(Count(() => frames++));
+        Run(1f);
+        RPGApp.UpdateEvent -= frame;
+        RPGApp.Update200Event -= tick;
+        Assert.Equal(10 + 3, frames);
+        Assert.Equal(5, ticks);
+    }
+
+    static System.Collections.IEnumerator Count(Action act)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            act();
+            yield return null;
+        }
+    }
+
     static MoveAnimal NewAnimal(bool pingPong, MoveAnimal.DownOver over)
     {
         var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("model/animal"));
@@ -162,6 +188,7 @@ public class DataTests
         Host.Step(0.1f);
         Assert.False(loop);
         Assert.Null(monster.EffectOnce(""));
+        Assert.Null(EffectTool.PlayOnce("999", Vector3.zero));
 
         // EffectTool: under the parent, or at the position, ending after its time
         var parent = new GameObject("parent").transform;
