@@ -12,5 +12,15 @@ namespace SKY
         public string text { get; set; }
         public object tag { get; set; }
         public delegate void ClickEventHandler(GuiButton sender);
+
+        public override void Render()
+        {
+            bool enabled = GUI.enabled;
+            GUI.enabled = enabled && IsNormal();
+            bool click = GUI.Button(_show_rect, text);
+            GUI.enabled = enabled;
+            if (click && ClickEvent != null)
+                ClickEvent(this);
+        }
     }
 }

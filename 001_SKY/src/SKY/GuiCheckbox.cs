@@ -8,7 +8,16 @@ namespace SKY
 {
     public class GuiCheckbox : SKY.GuiComponent
     {
+        private bool _is_select;
         public string text { get; set; }
-        public bool IsSelect { get; }
+        public bool IsSelect { get { return _is_select; } }
+
+        public override void Render()
+        {
+            bool enabled = GUI.enabled;
+            GUI.enabled = enabled && IsNormal();
+            _is_select = GUI.Toggle(_show_rect, _is_select, text);
+            GUI.enabled = enabled;
+        }
     }
 }

@@ -6,11 +6,41 @@ using SKY;
 
 namespace SKY
 {
+    // 编辑模式: 显示的表单画出各控件的框和名字, 点中的控件标出位置
     public class GuiDebug
     {
-        public static GUIStyle styleForm { get; }
-        public static GUIStyle styleUi { get; }
-        public void Render() { throw new NotImplementedException(); }
-        public void Update() { throw new NotImplementedException(); }
+        private GuiComponent _select;
+
+        public static GUIStyle styleForm { get { return "debug_form"; } }
+        public static GUIStyle styleUi { get { return "debug_ui"; } }
+
+        public void Render()
+        {
+            for (int i = 0; i < GuiScreen.I().formCount; ++i)
+            {
+                GuiForm f = GuiScreen.I().GetForm(i);
+                if (f.isShow)
+                    f.RenderDebug();
+            }
+            if (_select != null)
+            {
+                Rect r = _select.showRect;
+                GUI.Box(r, string.Format("{0} {1},{2},{3},{4}", _select.logName, r.x, r.y, r.width, r.height), styleUi);
+            }
+        }
+
+        public void Update()
+        {
+            if (!Input.GetMouseButtonDown(0))
+                return;
+            Vector2 pos = new Vector2(Input.mousePosition.x, GuiDesktop.I().size.y - Input.mousePosition.y);
+            _select = null;
+            for (int i = 0; i < GuiScreen.I().formCount && _select == null; ++i)
+            {
+                GuiForm f = GuiScreen.I().GetForm(i);
+                if (f.isShow)
+                    _select = f.layer.HitComponent(pos);
+            }
+        }
     }
 }

@@ -6,10 +6,25 @@ using SKY;
 
 namespace SKY
 {
+    // 表单的延迟动作, 下一次GuiScreen.Update时执行
     public class GuiEventForm
     {
-        public GuiEventForm(GuiForm form) { throw new NotImplementedException(); }
+        private GuiForm _form;
+
+        public GuiEventForm(GuiForm form)
+        {
+            _form = form;
+        }
+
         public GuiForm.EventHandler handler;
-        public void Start() { throw new NotImplementedException(); }
+
+        public void Start()
+        {
+            GuiActionManage.I().actions.Add(() =>
+            {
+                handler(_form);
+                return true;
+            });
+        }
     }
 }

@@ -9,5 +9,10 @@ namespace SKY
     public class GuiLabel : SKY.GuiComponent
     {
         public string text { get; set; }
+
+        public override void Render()
+        {
+            GUI.Label(_show_rect, text);
+        }
     }
 }

@@ -46,6 +46,9 @@ namespace SKY
 
             _gm = delegate(string[] param)
             {
+                if (content == null) return;
+                foreach (KeyValuePair<string, CLS_Content.Value> v in content.values)
+                    con.Add(v.Key + "=" + v.Value, 1);
             };
             con.AddFunc("输出表达式的所有临时变量", _gm, new string[1] { "eval_list" });
         }
@@ -67,7 +70,8 @@ namespace SKY
 
         public static void BuildProject(string path)
         {
-
+            foreach (string file in System.IO.Directory.GetFiles(path, "*.cs", System.IO.SearchOption.AllDirectories))
+                BuildFile(file, System.IO.File.ReadAllText(file));
         }
         public static object Eval(string script)
         {
