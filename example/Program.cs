@@ -1,1 +1,112 @@
-class P{static void Main(){}}
+// The host: what Unity's player does here. Loads the start layout Resources/scene/<name>.prefab, then runs
+// frames and passes the input as the commands on standard input say, one a line:
+//   wait S        frames of 1/30 s for S seconds, a GUI pass each frame
+//   tap PATH      the object at PATH: a UI object through NGUI, else a touch at its screen position
+//   touch X Y S   hold the mouse at screen X,Y for S seconds
+//   click X Y     a GUI click at X,Y (origin top left);  type TEXT  TEXT and Enter into the focused text field
+//   show PATH     the tree under PATH: active state, label texts, sprite names (no PATH: the last GUI pass)
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+class Program
+{
+    const float FRAME = 1f / 30;
+
+    static void Main(string[] args)
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "SKY.sln")))
+            dir = Path.GetDirectoryName(dir);
+        Host.resourcesPath = Path.Combine(dir, "001_SKY", "Resources");
+        UnityEngine.Object.Instantiate(Resources.Load("scene/" + (args.Length > 0 ? args[0] : "game")));
+        Frame();
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(' ', 2);
+            string rest = w.Length > 1 ? w[1] : "";
+            string[] n = rest.Split(' ');
+            switch (w[0])
+            {
+            case "wait":
+                for (float t = 0; t < Number(n[0]) - 0.001f; t += FRAME)
+                    Frame();
+                break;
+            case "tap":
+                Tap(GameObject.Find(rest));
+                break;
+            case "touch":
+                Host.mousePosition = new Vector3(Number(n[0]), Number(n[1]), 0);
+                Host.mouseButtons[0] = true;
+                for (float t = 0; t < Number(n[2]) - 0.001f; t += FRAME)
+                    Frame();
+                Host.mouseButtons[0] = false;
+                Frame();
+                break;
+            case "click":
+                Host.Click(new Vector2(Number(n[0]), Number(n[1])));
+                Frame();
+                break;
+            case "type":
+                Host.Type(rest);
+                Frame();
+                break;
+            case "show":
+                if (rest.Length == 0)
+                    Host.drawn.ForEach(Console.WriteLine);
+                else
+                    Show(GameObject.Find(rest).transform, "");
+                break;
+            case "":
+                break;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                break;
+            }
+        }
+    }
+
+    static float Number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    static void Frame()
+    {
+        Host.Step(FRAME);
+        Host.GUIPass();
+    }
+
+    static void Tap(GameObject go)
+    {
+        if (go.GetComponent<UIWidget>() || go.GetComponent<UIEventListener>() || go.GetComponent<UIButton>())
+        {
+            UICamera.Click(go);
+            Frame();
+            return;
+        }
+        Host.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+        Host.mouseButtons[0] = true;
+        Frame();
+        Host.mouseButtons[0] = false;
+        Frame();
+    }
+
+    static void Show(Transform t, string indent)
+    {
+        GameObject go = t.gameObject;
+        string s = indent + go.name + (go.activeSelf ? "" : " (inactive)");
+        UILabel label = go.GetComponent<UILabel>();
+        if (label)
+            s += " label=\"" + label.text + "\"";
+        UISprite sprite = go.GetComponent<UISprite>();
+        if (sprite)
+            s += " sprite=" + sprite.spriteName;
+        Console.WriteLine(s);
+        for (int i = 0; i < t.childCount; ++i)
+            Show(t.GetChild(i), indent + "  ");
+    }
+}

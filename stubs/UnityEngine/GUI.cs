@@ -116,8 +116,14 @@ namespace UnityEngine
                 _clip = new Rect(0, 0, Host.screenWidth, Host.screenHeight);
                 _Draw("Window", w.rect, w.title);
                 BeginGroup(w.rect);
-                w.func(w.id);
-                EndGroup();
+                try
+                {
+                    w.func(w.id);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
                 // 点在窗口上: 窗口收下点击并到最前
                 if (_click != null && w.rect.Contains(_click.Value))
                 {
@@ -172,16 +178,15 @@ namespace UnityEngine
 
         public static Rect Window(int id, Rect clientRect, GUI.WindowFunction func, GUIContent title, GUIStyle style)
         {
-            _wins.Add(new Win { id = id, rect = clientRect, func = func, title = title.text, enabled = enabled });
-            if (!_z.Contains(id))
-                _z.Insert(0, id);
             Rect r;
             if (_moved.TryGetValue(id, out r))
-            {
                 _moved.Remove(id);
-                return r;
-            }
-            return clientRect;
+            else
+                r = clientRect;
+            _wins.Add(new Win { id = id, rect = r, func = func, title = title.text, enabled = enabled });
+            if (!_z.Contains(id))
+                _z.Insert(0, id);
+            return r;
         }
 
         // 按下左键时鼠标在窗口的拖动区内就开始拖, 松开为止窗口随鼠标移动

@@ -6,9 +6,10 @@ using SKY;
 
 namespace SKY
 {
-    // 控制台窗口: 最近的行和一个输入行, 回车执行输入的指令
+    // 控制台窗口: 最近的行和一个输入行, 回车执行输入的指令; 右下角的按钮打开/关上它
     public class GuiConsole
     {
+        private bool _is_open;
         const int ID = 10000;
         const float LINE = 20;
         private GMConsole _gm = new GMConsole();
@@ -21,12 +22,16 @@ namespace SKY
             _gm.SetCmdType("表达式", "e");
             CSharpScript.RegeditGMConsoleFunc(_gm);
             Vector2 size = GuiDesktop.I().size;
-            _rect = new Rect(0, size.y - 260, size.x, 260);
+            _rect = new Rect(0, size.y - 290, size.x, 260);
         }
 
         public void Render()
         {
-            _rect = GUI.Window(ID, _rect, _RenderWindow, new GUIContent("控制台", null, null));
+            Vector2 size = GuiDesktop.I().size;
+            if (GUI.Button(new Rect(size.x - 70, size.y - 25, 60, 20), "控制台"))
+                _is_open = !_is_open;
+            if (_is_open)
+                _rect = GUI.Window(ID, _rect, _RenderWindow, new GUIContent("控制台", null, null));
         }
 
         private void _RenderWindow(int id)
