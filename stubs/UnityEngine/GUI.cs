@@ -301,7 +301,7 @@ namespace UnityEngine
             GUI.BeginPass(_click, _typed);
             _click = null;
             _typed = null;
-            // TODO engine: active behaviours with OnGUI
+            Broadcast("OnGUI");
             GUI.EndPass();
         }
     }

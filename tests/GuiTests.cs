@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SKY;
+using UnityEngine;
+using Xunit;
+
+// what the game does each frame: GuiScreen updates, then draws in the GUI pass
+public class GuiScreenDriver : MonoBehaviour
+{
+    void Update() { GuiScreen.I().Update(); }
+    void OnGUI() { GuiScreen.I().Render(); }
+}
+
+public class GuiTests
+{
+    static void NewScreen()
+    {
+        Host.Reset();
+        Host.resourcesPath = TestPaths.Resources;
+        GuiDesktop.Switch(new GuiDesktop());
+        new GameObject("gui").AddComponent<GuiScreenDriver>();
+    }
+
+    static void Frame()
+    {
+        Host.Step(0.25f);
+        Host.GUIPass();
+    }
+
+    // the texts of the controls of a kind that the last GUI pass drew
+    static List<string> Drawn(string kind)
+    {
+        return Host.drawn.Where(d => d.StartsWith(kind + " ")).Select(d => d.Split(' ', 3)[2]).ToList();
+    }
+
+    static void Mouse(float x, float y, bool down)
+    {
+        Host.mousePosition = new Vector3(x, Host.screenHeight - y, 0);
+        Host.mouseButtons[0] = down;
+        Frame();
+    }
+
+    [Fact]
+    public void FormsShowThroughQueuedEventsModalBlocksOthersWindowsDragByTheirRect()
+    {
+        NewScreen();
+        var a = new GuiForm { name = "a", showRect = new Rect(100, 100, 200, 150), dragRect = new Rect(0, 0, 200, 20) };
+        var ok = new GuiButton { name = "ok", text = "ok", showRect = new Rect(10, 30, 80, 20) };
+        int shows = 0, clicks = 0, ticks = 0;
+        a.ShowEvent += f => shows++;
+        ok.ClickEvent += b => clicks++;
+        a.Add(ok);
+        a.Show();
+        a.Show();
+        Assert.False(a.isShow);
+        Frame();
+        Assert.True(a.isShow);
+        Assert.Equal(1, shows);
+        Assert.Same(a, GuiScreen.I().FindForm("a"));
+        Assert.Same(a, GuiScreen.I().GetForm(a.id));
+        Assert.Same(a, a.layer.Hit(new Vector2(150, 150)));
+        Assert.Same(ok, a.layer.HitComponent(new Vector2(115, 135)));
+        Assert.Null(a.layer.HitComponent(new Vector2(250, 200)));
+        Host.Click(new Vector2(115, 135));
+        Frame();
+        Assert.Equal(1, clicks);
+
+        var m = new GuiForm { name = "m", showRect = new Rect(400, 100, 100, 100) };
+        m.ShowModal();
+        Frame();
+        Assert.Same(m, GuiDesktop.I().ModalForm());
+        Host.Click(new Vector2(115, 135));
+        Frame();
+        Assert.Equal(1, clicks);
+        m.Hide();
+        Frame();
+        Assert.Null(GuiDesktop.I().ModalForm());
+        Host.Click(new Vector2(115, 135));
+        Frame();
+        Assert.Equal(2, clicks);
+
+        // pressed in the drag rect the window follows the mouse, pressed below it stays
+        Mouse(150, 105, true);
+        Mouse(170, 135, true);
+        Mouse(170, 135, false);
+        Assert.Equal(new Rect(120, 130, 200, 150), a.showRect);
+        Mouse(150, 200, true);
+        Mouse(190, 240, true);
+        Mouse(190, 240, false);
+        Assert.Equal(new Rect(120, 130, 200, 150), a.showRect);
+
+        // the timer fires every integral of frame time
+        var t = new GuiTime { integral = 0.5f };
+        t.TimeEvent += s => ticks++;
+        a.Add(t);
+        for (int i = 0; i < 5; ++i)
+            Frame();
+        Assert.Equal(2, ticks);
+
+        GuiScreen.editor = new GuiDebug();
+        Frame();
+        GuiScreen.editor = null;
+        Assert.Contains("Box 120,130,200,150 GuiForm:a-" + a.id, Host.drawn);
+        Assert.Contains("Box 130,160,80,20 GuiButton:ok-0", Host.drawn);
+    }
+
+    [Fact]
+    public void ConsoleRunsTheTypedLineAndEvalKeepsVariables()
+    {
+        NewScreen();
+        GuiConsole console = GuiScreen.I().Console;
+        Host.Click(new Vector2(900, 625));
+        Frame();
+        Host.Click(new Vector2(20, 580));
+        foreach (string line in new[] { "eval_clear", "eval 1+2*3", "ft e", "nothing" })
+        {
+            Host.Type(line);
+            Frame();
+        }
+        Frame();
+        Assert.Equal(new[] { "> eval 1+2*3", "7", "> ft e", "\te3|eval_list 输出表达式的所有临时变量", "\te2|eval_get 获得表达式指定的临时变量,参数:变量名称",
+            "\te1|eval_clear 清空表达式临时变量", "\te0|eval 计算表达式", "共找到4条", "> nothing", "指令未找到:nothing 请使用find查找指令" }, Drawn("Label"));
+
+        Script("SetValue", "a", 4);
+        foreach (string line in new[] { "eval int b = a + 1; b", "eval a * b", "eval_get b", "eval_list", "eval_clear", "eval_list" })
+        {
+            Host.Type(line);
+            Frame();
+        }
+        Frame();
+        Assert.Equal(new[] { "5", "> eval a * b", "20", "> eval_get b", "5", "> eval_list", "a=4", "b=5", "> eval_clear", "> eval_list" }, Drawn("Label"));
+        Host.Click(new Vector2(900, 625));
+        Frame();
+    }
+
+    [Fact]
+    public void GuiItemRebuildsContentAndAppliesColoursWhenRead()
+    {
+        NewScreen();
+        var item = new GuiItem { text = "a" };
+        GUIContent first = item.data;
+        item.tooltip = "t";
+        Assert.NotSame(first, item.data);
+        Assert.Equal("a", item.data.text);
+        Assert.Equal("t", item.data.tooltip);
+        GUI.contentColor = Color.white;
+        item.textColor = Color.red;
+        item.isEnabled = false;
+        Assert.Equal(Color.white, GUI.contentColor);
+        Assert.Equal("a", item.data.text);
+        Assert.Equal(Color.red, GUI.contentColor);
+        Assert.False(GUI.enabled);
+        GUI.enabled = true;
+        item.Load("no/such/image");
+        Assert.Null(item.data.image);
+
+        var items = new GuiItemArray();
+        items.SetText(1, "x");
+        Assert.Equal("x", items.data[1].text);
+        items.count = 0;
+        items.count = 3;
+        Assert.Equal(3, items.data.Length);
+        Assert.Equal("", items.data[1].text);
+        items.Load(2, "no/such/image");
+        Assert.Null(items.data[2].image);
+    }
+
+    // SKY.CSharpScript is internal to the game
+    static object Script(string name, params object[] args)
+    {
+        try { return typeof(GMConsole).Assembly.GetType("SKY.CSharpScript").GetMethod(name).Invoke(null, args); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+
+    [Fact]
+    public void CSharpScriptKeepsVariablesUntilClearedAndBuildsFiles()
+    {
+        Script("ClearValue");
+        Assert.Equal(7, Script("Eval", "1+2*3"));
+        Script("SetValue", "a", 5);
+        Assert.Equal(10, Script("Execute", "a*2"));
+        Assert.Null(Script("Execute", "int b = a + 1;"));
+        Assert.Equal(6, Script("Eval", "b"));
+        Script("ClearValue");
+        Assert.ThrowsAny<Exception>(() => Script("Execute", "a"));
+
+        Script("BuildFile", "calc.cs", "class Calc { public static int Twice(int x) { return 2 * x; } }");
+        Assert.Equal(8, Script("Execute", "Calc.Twice(4)"));
+        string dir = Path.Combine(Path.GetTempPath(), "gui-project-" + Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(dir, "sub"));
+        File.WriteAllText(Path.Combine(dir, "a.cs"), "class PA { public const int V = 3; }");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.cs"), "class PB { public const int V = 4; }");
+        Script("BuildProject", dir);
+        Assert.Equal(7, Script("Execute", "PA.V + PB.V"));
+        Assert.Throws<Exception>(() => Script("BuildFile", "bad.cs", "class {"));
+        Directory.Delete(dir, true);
+    }
+}
