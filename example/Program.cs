@@ -20,6 +20,8 @@ class Program
         while (!File.Exists(Path.Combine(dir, "SKY.sln")))
             dir = Path.GetDirectoryName(dir);
         Host.resourcesPath = Path.Combine(dir, "001_SKY", "Resources");
+        // the game's scripts, where the layouts' components are
+        System.Reflection.Assembly.Load("SKY");
         UnityEngine.Object.Instantiate(Resources.Load("scene/" + (args.Length > 0 ? args[0] : "game")));
         Frame();
 

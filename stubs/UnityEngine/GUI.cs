@@ -79,6 +79,7 @@ namespace UnityEngine
             _origin = Vector2.zero;
             _clip = new Rect(0, 0, Host.screenWidth, Host.screenHeight);
             _groups.Clear();
+            enabled = true;
             _click = click;
             _window_click = null;
             foreach (Rect r in _last_wins)
