@@ -7,7 +7,7 @@ using SKY;
 namespace SKY
 {
     /// <summary>
-    /// 持续指令: 加入管理器, 每帧Update直到PopSelf, 然后Clear
+    /// 持续指令: 加入管理器(没有时用应用的), 每帧Update直到PopSelf, 然后Clear
     /// </summary>
     public abstract class TokenTime : SKY.TokenBase
     {
@@ -15,7 +15,7 @@ namespace SKY
         {
             _isRun = true;
             if (Ready(sender, e)) {
-                manage.Add(this);
+                (manage ?? RPGApp.tokenManage).Add(this);
                 return this;
             }
             _isRun = false;
