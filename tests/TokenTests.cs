@@ -8,7 +8,7 @@ using Xunit;
 
 public class TokenTests
 {
-    // 测试指令: 记下参数
+    // a test token: notes its first parameter when it runs
     class Mark : Token
     {
         public static List<string> ran = new List<string>();
@@ -18,7 +18,8 @@ public class TokenTests
         protected override bool Ready(object sender, object e) { ran.Add(_text); return true; }
     }
 
-    // 创建怪物的计时与结束照旧, 只把怪物表换成两个记下的名字 (TableMonster.Create 由后面的问题写)
+    // 创建怪物 with its own timing and end; only the monster table is replaced by two noted names
+    // (TableMonster.Create comes with a later issue)
     class CountCreate : TokenTaskCreateMonster
     {
         public List<string> created = new List<string>();
@@ -57,6 +58,7 @@ public class TokenTests
         Assert.Equal(12f, F(t, "_startY"));
         Assert.Equal(5f, F(t, "_speed"));
         Assert.Null(TokenGame.I().Parse("没有的指令(1)"));
+        Assert.False(TokenGame.I().Regedit(new TokenPlayerHp(), "主角"));
     }
 
     [Fact]
@@ -71,7 +73,7 @@ public class TokenTests
         TokenBase attr = TokenGame.I().Parse("设定阵型属性(比例, 2, 3)");
         Assert.Equal("比例", F(attr, "_attr"));
         Assert.Equal(new[] { "2", "3" }, (string[])F(attr, "_param"));
-        // 有名参数不占其他名称的位置
+        // a named parameter does not fill the position of another name
         TokenBase click = TokenGame.I().Parse("状态点击(音效=s, 1.5)");
         Assert.Equal(0f, F(click, "_time"));
         Assert.Equal("1.5", F(click, "_effect"));
@@ -113,7 +115,7 @@ public class TokenTests
             var dealt = new[] { bag.CalcOne(), bag.CalcOne(), bag.CalcOne() };
             Assert.Equal(new[] { "a", "b", "c" }, dealt.OrderBy(v => v));
         }
-        // 取过一个后 Reset: 接下来三个又是完整一轮
+        // Reset after one draw: the next three are a full round again
         for (int i = 0; i < 20; i++) {
             bag.CalcOne();
             bag.Reset(null);
@@ -142,7 +144,7 @@ public class TokenTests
             Host.Step(0.1f);
             at.Add(string.Join("", Mark.ran));
         }
-        // a 在 0.5 秒的帧; 跳过的指令 0.15 秒后 (0.7), b 再 0.25 秒后 (1.0)
+        // a on the frame at 0.5 s; the skipped keyword 0.15 s later (0.7), b 0.25 s after that (1.0)
         Assert.Equal(new[] { "", "", "", "", "a", "a", "a", "a", "a", "ab", "ab", "ab" }, at);
     }
 
@@ -151,7 +153,7 @@ public class TokenTests
     {
         Host.Reset();
         Host.resourcesPath = TestPaths.Resources;
-        new GameObject("fly").transform.parent = new GameObject("Scene").transform;  // GameTask 要 /Scene/fly
+        new GameObject("fly").transform.parent = new GameObject("Scene").transform;  // GameTask needs /Scene/fly
         TokenGame.I().Regedit(new CountCreate(), "测试");
         var t = (CountCreate)TokenGame.I().Parse("测试创建怪物(m1, box, 0.2+0.25)");
         t.Preload();
@@ -167,7 +169,7 @@ public class TokenTests
             Assert.Equal(t.isRun, !t.cleared);
             Assert.Equal(t.isRun, !manage.isEmpty);
         }
-        // 0.45 秒一个, 最后一个之后再等 0.45 秒结束
+        // one every 0.45 s; it ends 0.45 s after the last
         Assert.Equal(new[] { "1+", "1+", "1+", "1+", "1+", "2+", "2+", "2+", "2+", "2+", "2-", "2-" }, frames);
         Assert.Equal(new[] { "m1", "m1" }, t.created);
     }
