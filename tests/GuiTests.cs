@@ -136,6 +136,95 @@ public class GuiTests
         Frame();
     }
 
+    // the editor's list rows: buttons of the list's column
+    static List<string> Rows()
+    {
+        return Host.drawn.Select(d => d.Split(' ', 3)).Where(d => d[0] == "Button" && d[1].StartsWith("10,")
+            && float.Parse(d[1].Split(',')[1]) >= 150).Select(d => d[2]).ToList();
+    }
+
+    static void EditorFrames(float seconds, float x = -1, float y = -1)
+    {
+        if (x >= 0)
+            Host.Click(new Vector2(x, y));
+        for (float t = 0; t < seconds - 0.001f; t += 1f / 30)
+        {
+            Host.Step(1f / 30);
+            Host.GUIPass();
+        }
+    }
+
+    static void Type(float x, float y, string text)
+    {
+        EditorFrames(0.03f, x, y);
+        Host.Type(text);
+        EditorFrames(0.03f);
+    }
+
+    [Fact]
+    public void EffectEditorListsFiltersPlaysSavesAndOrbits()
+    {
+        Host.Reset();
+        Host.resourcesPath = TestPaths.Resources;
+        UserSave.folder = Path.Combine(Path.GetTempPath(), "gui-editor-" + Guid.NewGuid());
+        GuiDesktop.Switch(new GuiDesktop());
+        UnityEngine.Object.Instantiate(Resources.Load("scene/editor"));
+        EditorFrames(0.1f);
+        Transform root = GameObject.Find("EffectEditor").transform, camera = GameObject.Find("Main Camera").transform;
+        Assert.Equal(Enumerable.Range(0, TableEffect.childCount).Select(i => TableEffect.GetChild(i).id + " " + TableEffect.GetChild(i).name), Rows());
+
+        Type(20, 60, "炮台");
+        EditorFrames(0.1f, 20, 20);
+        Assert.Equal(new[] { "1 炮台出现", "2 炮台出现完毕" }, Rows());
+        EditorFrames(0.1f, 20, 110);
+        Assert.Empty(Rows());
+        EditorFrames(0.1f, 20, 110);
+        EditorFrames(0.1f, 20, 190);
+        Assert.Contains("TextField 650,50,300,30 2", Host.drawn);
+        Assert.Contains("TextField 650,130,300,30 炮台出现完毕", Host.drawn);
+        Assert.Contains("TextArea 650,210,300,300 " + TableEffect.GetChild(1).text.Replace('&', '\n'), Host.drawn);
+        Assert.Equal("editor 1", root.GetChild(0).name);
+        EditorFrames(1);
+        Assert.Equal(0, root.childCount);
+
+        Type(660, 60, "x");
+        EditorFrames(0.1f, 660, 530);
+        Assert.Equal(new[] { "0 炮台出现完毕", "1 炮台出现", "2 炮台出现完毕" }, Rows());
+
+        // with 循环 checked the preview stays until the next play
+        EditorFrames(0.1f, 840, 530);
+        EditorFrames(2, 750, 530);
+        Assert.Equal("editor 2", root.GetChild(0).name);
+        EditorFrames(0.1f, 750, 530);
+        Assert.Equal(1, root.childCount);
+        Assert.Equal("editor 3", root.GetChild(0).name);
+
+        EditorFrames(0.1f, 930, 530);
+        Assert.Contains("TextArea 130,10,700,620 " + TokenGame.I().helpText(), Host.drawn);
+        EditorFrames(0.1f, 930, 530);
+        Assert.DoesNotContain(Host.drawn, d => d.StartsWith("TextArea 130"));
+
+        // right-drag turns the root, the pitch stops at 90; the wheel moves the camera toward it
+        Host.mouseButtons[1] = true;
+        foreach (float[] axes in new[] { new[] { 2f, 2 }, new[] { 0f, 10 }, new[] { 0f, -1 } })
+        {
+            Host.axes["Mouse X"] = axes[0];
+            Host.axes["Mouse Y"] = axes[1];
+            EditorFrames(0.03f);
+            if (axes[1] == 2)
+                Assert.Equal(30, root.localEulerAngles.y, 2);
+        }
+        Host.mouseButtons[1] = false;
+        Assert.Equal(285, root.localEulerAngles.x, 2);
+        float distance = Vector3.Distance(camera.position, root.position);
+        Host.axes["Mouse ScrollWheel"] = 0.1f;
+        EditorFrames(0.03f);
+        Host.axes["Mouse ScrollWheel"] = 0;
+        Assert.Equal(distance - 3, Vector3.Distance(camera.position, root.position), 2);
+        EditorFrames(0.1f, 310, 20);
+        Assert.Equal(Vector3.zero, root.localEulerAngles);
+    }
+
     [Fact]
     public void GuiItemRebuildsContentAndAppliesColoursWhenRead()
     {

@@ -8,7 +8,13 @@ public class UIPrice
 {
     public UIPrice.Kind kind;
     public int price;
-    public static string Detail() { throw new NotImplementedException(); }
+    // 指令参数里价格的说明: 数量和货币种类
+    public static string Detail()
+    {
+        string kinds = "";
+        for (Kind k = Kind.Money; k < Kind.Max; ++k) kinds += (int)k + "-" + k + " ";
+        return "[数量][货币类型:" + kinds + "默认:0]";
+    }
     public bool isEnough() { throw new NotImplementedException(); }
     public bool Buy(Vector3 pos, UIBase ui) { throw new NotImplementedException(); }
     public bool Sell(Vector3 pos, UIBase ui, float rate = 1) { throw new NotImplementedException(); }
