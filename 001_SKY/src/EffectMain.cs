@@ -51,6 +51,8 @@ public class EffectMain : MonoBehaviour
         // The database must be loaded before the editor is built, because the constructor calls
         // Refresh, which reads the table.
         Singleton<SqliteDB>.Instance.Load(@"game.db", true);
+        // the help lists the game's tokens
+        TokenRegedit.RegeditGame();
 
         _camera_obj = GameObject.Find("Main Camera");
         _look_at_obj = GameObject.Find("EffectEditor");
