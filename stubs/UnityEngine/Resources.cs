@@ -15,8 +15,8 @@ namespace UnityEngine
         // one asset per path, as in Unity: a prefab is the same template each time
         internal static Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
-        // "<path>.prefab" gives a GameObject template outside the scene, a picture a Texture2D, any other file a
-        // TextAsset; a missing path gives null
+        // "<path>.prefab" gives a GameObject template outside the scene, a picture a Texture2D, a .wav an AudioClip
+        // (its length from the header), any other file a TextAsset; a missing path gives null
         public static Object Load(string path)
         {
             Object o;
@@ -27,9 +27,16 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             if (ext == ".prefab") o = Prefab.Load(file);
             else if (ext == ".png" || ext == ".jpg" || ext == ".tga") o = new Texture2D { _name = name };
+            else if (ext == ".wav") o = WavClip(name, File.ReadAllBytes(file));
             else o = new TextAsset { _name = name, bytes = File.ReadAllBytes(file) };
             return _cache[path] = o;
         }
+        // PCM wave: bytes a second at 28, the data after the 44-byte header
+        static AudioClip WavClip(string name, byte[] wav)
+        {
+            return new AudioClip { _name = name, length = (wav.Length - 44) / (float)BitConverter.ToInt32(wav, 28) };
+        }
+
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object o = Load(path);
