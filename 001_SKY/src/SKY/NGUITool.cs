@@ -16,16 +16,6 @@ namespace SKY
             return v;
         }
 
-        // 反过来: NGUI 的位置换到 3D 场景, 落在 z 为 0 的平面上
-        public static Vector3 Pos2DTo3D(this Vector3 pos, Camera camera3d, Camera camera2d)
-        {
-            Vector3 v = camera2d.WorldToScreenPoint(pos);
-            v.z = 1;
-            v = camera3d.ScreenToWorldPoint(v);
-            v.z = 0;
-            return v;
-        }
-
         // 变灰: 颜色压暗一半 (flag 不影响这里的显示)
         public static void SetShowGrey(UITexture widget, bool isGrey, bool flag = false)
         {
