@@ -1,4 +1,5 @@
-// The host: what Unity's player does here. Loads the start layout Resources/scene/<name>.prefab, then runs
+// The host: what Unity's player does here. Loads the start layout Resources/scene/<name>.prefab (its top objects
+// the scene's roots), then runs
 // frames and passes the input as the commands on standard input say, one a line:
 //   wait S        frames of 1/30 s for S seconds, a GUI pass each frame
 //   tap PATH      the object at PATH: a UI object through NGUI, else a touch at its screen position
@@ -22,7 +23,7 @@ class Program
         Host.resourcesPath = Path.Combine(dir, "001_SKY", "Resources");
         // the game's scripts, where the layouts' components are
         System.Reflection.Assembly.Load("SKY");
-        UnityEngine.Object.Instantiate(Resources.Load("scene/" + (args.Length > 0 ? args[0] : "game")));
+        Host.LoadScene(args.Length > 0 ? args[0] : "game");
         Frame();
 
         string line;

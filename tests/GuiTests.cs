@@ -168,7 +168,7 @@ public class GuiTests
         Host.resourcesPath = TestPaths.Resources;
         UserSave.folder = Path.Combine(Path.GetTempPath(), "gui-editor-" + Guid.NewGuid());
         GuiDesktop.Switch(new GuiDesktop());
-        UnityEngine.Object.Instantiate(Resources.Load("scene/editor"));
+        Host.LoadScene("editor");
         EditorFrames(0.1f);
         Transform root = GameObject.Find("EffectEditor").transform, camera = GameObject.Find("Main Camera").transform;
         Assert.Equal(Enumerable.Range(0, TableEffect.childCount).Select(i => TableEffect.GetChild(i).id + " " + TableEffect.GetChild(i).name), Rows());

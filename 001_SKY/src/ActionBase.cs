@@ -18,3 +18,22 @@ public class ActionBase : SKY.Token
     public virtual void OnCollider() { }
     public virtual void OnPoseEvent(ModelBase.Key key) { }
 }
+
+public class ActionMoveJoystick : ActionBase
+{
+}
+
+public class ActionMoveTarget : ActionBase
+{
+    public ActionMoveTarget(MonsterObj owner, Vector3 target, float speed) { throw new NotImplementedException(); }
+}
+
+public class ActionMove : ActionBase
+{
+    public ActionMove(Vector3 dir, float speed, float time) { throw new NotImplementedException(); }
+}
+
+public class ActionFollowPhalanx : ActionBase
+{
+    public ActionFollowPhalanx(PhalanxLink follow) { throw new NotImplementedException(); }
+}

@@ -107,22 +107,3 @@ public class ActionFollowPlayer : ActionBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "跟随主角" : "参数:速度,偏移y"; }
 }
-
-public class ActionMoveJoystick : ActionBase
-{
-}
-
-public class ActionMoveTarget : ActionBase
-{
-    public ActionMoveTarget(MonsterObj owner, Vector3 target, float speed) { throw new NotImplementedException(); }
-}
-
-public class ActionMove : ActionBase
-{
-    public ActionMove(Vector3 dir, float speed, float time) { throw new NotImplementedException(); }
-}
-
-public class ActionFollowPhalanx : ActionBase
-{
-    public ActionFollowPhalanx(PhalanxLink follow) { throw new NotImplementedException(); }
-}

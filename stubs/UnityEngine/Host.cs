@@ -317,6 +317,23 @@ namespace UnityEngine
             }
             return original is Component ? map[original] : root;
         }
+        // a scene as Unity loads it: the top objects of Resources/scene/<name>.prefab are the scene's roots under
+        // their own names, each woken once all are in place
+        public static void LoadScene(string name)
+        {
+            bool building = _building;
+            _building = true;
+            GameObject scene = (GameObject)Clone(Resources.Load("scene/" + name));
+            _building = building;
+            Transform[] tops = scene._transform._children.ToArray();
+            scene._transform._children.Clear();
+            foreach (Transform t in tops)
+            {
+                t._parent = null;
+                Enter(t._go);
+            }
+            foreach (Transform t in tops) if (t._go._active) Activate(t._go, true);
+        }
         static GameObject CloneTree(GameObject s, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject g = new GameObject(s._name) { layer = s.layer, tag = s.tag, _active = s._active };
