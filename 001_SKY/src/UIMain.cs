@@ -4,8 +4,32 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+// The main menu: its start button begins a fight.
 public class UIMain : UIBase
 {
-    public static UIMain I() { throw new NotImplementedException(); }
-    public void Show(bool flag) { throw new NotImplementedException(); }
+    public UIMain()
+    {
+        _form = NGuiForm.FindForm("Main");
+        UIEventListener.Get(_form.Find("btnStart").gameObject).onClick = delegate(GameObject b)
+        {
+            SceneMain.I().isShow = false;
+            Player.I().NewPlayer();
+        };
+    }
+
+    public static UIMain I()
+    {
+        return Singleton<UIMain>.Instance;
+    }
+
+    // flag: the menu comes back (start, end of a fight) with its 3D view in the idle pose; else only the form
+    public void Show(bool flag)
+    {
+        Show();
+        if (flag)
+        {
+            SceneMain.I().isShow = true;
+            SceneMain.I().PlayIdle();
+        }
+    }
 }
