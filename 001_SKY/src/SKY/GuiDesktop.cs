@@ -29,7 +29,7 @@ namespace SKY
             _desktop = desktop;
         }
 
-        public string name { get; }
+        public string name { get; set; }
         public GUISkin skin { get; set; }
         public Vector2 size { get { return new Vector2(Host.screenWidth, Host.screenHeight); } }
 
