@@ -5,3 +5,63 @@ INSERT INTO TableEffect VALUES (1, '炮台出现', 'prefab=effect/battery_create
 INSERT INTO TableEffect VALUES (2, '炮台出现完毕', 'prefab=effect/battery_done&time=0.5');
 INSERT INTO TableEffect VALUES (3, '状态跟随', 'prefab=effect/state_follow&time=1&param=跟随');
 INSERT INTO TableEffect VALUES (1000, '子弹击中', 'prefab=effect/hit&time=0.5');
+
+-- ==== data: the tables of the fight (helper data). Lists are comma separated, tokens 名称(参数,...) joined by ';',
+-- ==== formulas as in AttrValue.Read, attr fields as "名称+公式;名称*公式;名称=公式" (see AttrValue)
+CREATE TABLE TableTask (id INTEGER PRIMARY KEY, title TEXT, boss TEXT, music TEXT, isFly INTEGER, gameTypeParam TEXT,
+  addWaveNum INTEGER, isWaveReport INTEGER, isCheckMonsterDie INTEGER, timeTotal REAL, 血量系数 REAL, BOSS血量系数 REAL,
+  states TEXT, tokenTitle TEXT, tokenStart TEXT, tokenCreate TEXT, tokenOrder TEXT, tokenDropDie TEXT, tokenDropTime TEXT);
+-- 怪物: model 为 Resources 下的模型, 无模型为脚本怪; ai 为AI脚本
+CREATE TABLE TableMonster (id TEXT PRIMARY KEY, model TEXT, hp REAL, speed REAL, harmSecond REAL, ai TEXT, followEffect TEXT);
+CREATE TABLE TableHero (id TEXT PRIMARY KEY, hp INTEGER, hpMax INTEGER, speed REAL, scale REAL, angle REAL, skill TEXT);
+-- 武器: bullet 为子弹模型, fireTime 为开火间隔(秒)
+CREATE TABLE TableWeapon (id TEXT PRIMARY KEY, playerModel TEXT, bullet TEXT, bulletSpeed REAL, fireTime REAL, rotationRate REAL, attr TEXT);
+-- 技能: needMoney 为升到下一级的幸运星公式, weapon 为每级的武器
+CREATE TABLE TableSkill (id TEXT PRIMARY KEY, name TEXT, detail TEXT, type TEXT, icon TEXT, 名称图标 TEXT, 底板名称 TEXT,
+  levelMax INTEGER, weaponLevel INTEGER, isCanLevelUp INTEGER, next TEXT, needMoney TEXT, weapon TEXT, attr TEXT);
+-- 状态: type 为 Define.STATE_TYPE 的位 (1 每波, 2 增益, 4 减益, 8 控制); time/spaceTime/spaceCount 为公式
+CREATE TABLE TableState (id TEXT PRIMARY KEY, type INTEGER, isHelpful INTEGER, checkAttacker INTEGER, attr TEXT,
+  beginEffect TEXT, overEffect TEXT, followEffect TEXT, followSound TEXT, spaceEffect TEXT, soundBegin TEXT, soundOver TEXT,
+  spaceIsBegin INTEGER, spaceIsTimeEqual INTEGER, spaceHarm TEXT, tokenBegin TEXT, tokenOver TEXT, tokenClick TEXT,
+  spaceToken TEXT, time TEXT, spaceTime TEXT, spaceCount TEXT);
+-- 炮台: 一行一级, next 为下一级; 价格为 "数量,货币类型" (UIPrice.Detail)
+CREATE TABLE TableBattery (id TEXT PRIMARY KEY, model TEXT, weapon TEXT, level INTEGER, levelUpLevel INTEGER, levelUpNext TEXT,
+  next TEXT, root TEXT, isAttrCheckSame INTEGER, createMaxInfo TEXT, createPrice TEXT, createMaxPrice TEXT, sellPrice TEXT,
+  repairPrice TEXT, piecePrice TEXT, pieceNum INTEGER, quality INTEGER, hp INTEGER, 伤害 INTEGER, 攻击速度 INTEGER,
+  iconBig TEXT, nameIcon TEXT, detail TEXT, 品质框 TEXT, 品质名称 TEXT, 类型名称 TEXT, 状态图标 TEXT, 状态名称 TEXT,
+  状态描述 TEXT, 攻击状态图标 TEXT, 攻击状态描述 TEXT);
+CREATE TABLE TableCard (id TEXT PRIMARY KEY, name TEXT, icon TEXT, detail TEXT, token TEXT);
+CREATE TABLE TableItem (id TEXT PRIMARY KEY, model TEXT, token TEXT);
+-- 阵形: model 为带 TeamPoint 的阵形模型
+CREATE TABLE TablePhalanx (id TEXT PRIMARY KEY, model TEXT, aniToken TEXT, dieToken TEXT, speedFollow REAL);
+-- 队列: 一队 count 个怪, 间隔 space 秒
+CREATE TABLE TableTeam (id TEXT PRIMARY KEY, count INTEGER, space REAL);
+-- 飞行关卡: array 为依次出现的队名, 队见 TableFlyTeam
+CREATE TABLE TableFly (id TEXT PRIMARY KEY, array TEXT, startLength REAL, speed REAL, endTime REAL, overLength REAL,
+  rmbCount TEXT, hpCount TEXT, spaceNext TEXT, spaceUnit TEXT);
+CREATE TABLE TableFlyTeam (id TEXT PRIMARY KEY, name TEXT, row TEXT, col TEXT);
+-- 关卡: 1 第一关, 2 第二关(顺序创建, 限时), 3 BOSS关; 3 结束后回到 2 (config 关卡/循环关卡)
+INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenCreate) VALUES
+  (1, '第一关', 'fight', 1, 1, 1, 60, 1, 1, '创建怪物(小怪,顶正中,1,3)');
+INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, states, tokenOrder) VALUES
+  (2, '第二关', 'fight', 1, 1, 1, 12, 1.5, 1, '狂暴', '创建怪物(小怪,顶正中,1,2);创建怪物(快怪,顶正中,0.5,2)');
+INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数) VALUES
+  (3, 'BOSS', '大王', 'fight_warning', 1, 1, 1, 0, 1, 1);
+-- 怪物
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('小怪', 'model/monster', 10, 2, 1);
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('快怪', 'model/monster', 5, 4, 1);
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('大王', 'model/boss', 100, 1, 5, '移动到点(0,6,3);水平移动(2,-4,4)');
+-- 英雄: skill 为 技能树,默认技能
+INSERT INTO TableHero VALUES ('英雄', 3, 3, 0, 1, 0, '枪手,机枪');
+-- 武器
+INSERT INTO TableWeapon VALUES ('机枪1', 'model/player', 'model/bullet', 20, 0.25, 1, 'HARM_SENOND+5');
+INSERT INTO TableWeapon VALUES ('机枪2', 'model/player', 'model/bullet', 24, 0.2, 1.5, 'HARM_SENOND+8');
+-- 技能
+INSERT INTO TableSkill VALUES ('机枪', '机枪', '射速更快', '武器', 'ui/skill_gun', 'ui/skill_gun_name', 'skill_bg', 3, 1, 1, '', '10+level*5', '机枪1,机枪2,机枪2', 'HARM_SENOND+level');
+-- 状态
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('复活无敌', 2, 1, 'SHIELD=1', '3');
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('狂暴', 1, 0, 'MOVE_SCALE*1.5', '0');
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('减速', 4, 0, 'MOVE_SCALE*0.5', '2');
+-- 炮台 (更多行由炮台的部分加入)
+INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig) VALUES
+  ('骨头战士1', 'model/battery', '机枪1', 1, '', '骨头战士1', '10', '5', '5', '100', 10, 0, 20, 5, 4, 'ui/battery1');
