@@ -4,21 +4,53 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 炮台表, 一行一级: next 为准备界面里升的下一级, levelUpNext 为战斗中升的下一级, root 为第一级;
+/// 价格为 "数量,货币类型" (UIPrice.Detail); model 为模型, weapon 为它的武器
+/// </summary>
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
 {
     public static Battery Create(string id, Pedestal pedestal) { throw new NotImplementedException(); }
-    public static void NewPlayer() { throw new NotImplementedException(); }
+    // 炮台表没有每局的数据
+    public static void NewPlayer()
+    {
+    }
     public Battery Create(Pedestal pedestal, double param) { throw new NotImplementedException(); }
-    public TableBattery GetTableMax() { throw new NotImplementedException(); }
-    public bool isLeaveUp(UISave.Battery save) { throw new NotImplementedException(); }
+
+    // next 的最后一级
+    public TableBattery GetTableMax()
+    {
+        TableBattery t = this;
+        while (!string.IsNullOrEmpty(t.next)) t = Get(t.next);
+        return t;
+    }
+
+    // 碎片够升级
+    public bool isLeaveUp(UISave.Battery save)
+    {
+        return save.piece >= pieceNum;
+    }
+
+    public string model;
+    public string weapon;
     public int level;
     public int levelUpLevel;
     public string levelUpNext;
     public string next;
     public string root;
-    public TableBattery rootTable;
+    public TableBattery rootTable { get { return Get(root); } }
     public bool isAttrCheckSame;
-    public TableBattery createMaxInfo;
+
+    // 战斗中升到最高级 (levelUpNext 的最后一级)
+    public TableBattery createMaxInfo
+    {
+        get
+        {
+            TableBattery t = this;
+            while (!string.IsNullOrEmpty(t.levelUpNext)) t = Get(t.levelUpNext);
+            return t;
+        }
+    }
     public UIPrice createPrice;
     public UIPrice createMaxPrice;
     public UIPrice sellPrice;

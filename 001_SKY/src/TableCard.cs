@@ -6,5 +6,8 @@ using SKY;
 
 public class TableCard : SKY.TableRecordTemplate<TableCard, string>
 {
-    public static void NewPlayer() { throw new NotImplementedException(); }
+    // 卡牌表没有每局的数据
+    public static void NewPlayer()
+    {
+    }
 }

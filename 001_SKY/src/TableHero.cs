@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 英雄表: skill 为 技能树,默认技能
+/// </summary>
 public class TableHero : SKY.TableRecordTemplate<TableHero, string>
 {
     public int hp;

@@ -4,9 +4,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 关卡表
+/// </summary>
 public class TableTask : SKY.TableRecordTemplate<TableTask, uint>
 {
-    public static Vector2 LOOP_TASK_ID;
+    // 打完关卡 x 后回到关卡 y
+    static Vector3 _loop = StringTool.ToVector3(Config.I().Read("关卡", "循环关卡"));
+    public static Vector2 LOOP_TASK_ID = new Vector2(_loop.x, _loop.y);
     public string title;
     public string boss;
     public string[] music;

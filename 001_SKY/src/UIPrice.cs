@@ -13,6 +13,7 @@ public class UIPrice
     {
         return "[数量:表达式][货币类型:0-金币 1-钻石 2-星星 3-炮台 默认:0]";
     }
+    public static UIPrice Parse(string text) { string[] p = (text + ",0").Split(','); return new UIPrice { price = (int)AttrValue.Calc(AttrValue.Read(p[0])), kind = (Kind)StringTool.ToInt(p[1]) }; } // 表的价格字段, 格式同 Detail
     public bool isEnough() { throw new NotImplementedException(); }
     public bool Buy(Vector3 pos, UIBase ui) { throw new NotImplementedException(); }
     public bool Sell(Vector3 pos, UIBase ui, float rate = 1) { throw new NotImplementedException(); }

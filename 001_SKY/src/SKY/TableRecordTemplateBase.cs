@@ -11,7 +11,8 @@ namespace SKY
     /// <summary>
     /// 表记录: one record per row of the table named like T, public fields filled by column name.
     /// Text columns become strings, numbers, bools, enums, comma lists, Express (AttrValue.Read),
-    /// TokenBase (TokenGame.Parse; a TokenBase[] splits on ';') and records of other tables by id,
+    /// TokenBase (TokenGame.Parse; a TokenBase[] splits on ';'), types with a static Parse(string) (AttrValue, UIPrice)
+    /// and records of other tables by id,
     /// resolved once every row is read.
     /// </summary>
     public class TableRecordTemplateBase<T, K> where T : TableRecordTemplateBase<T, K>, new()
@@ -145,7 +146,8 @@ namespace SKY
             if (type.IsEnum) return Enum.Parse(type, text);
             if (type == typeof(bool)) return text == "1" || text.ToLower() == "true";
             if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-            return null;
+            MethodInfo parse = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
+            return parse == null ? null : parse.Invoke(null, new object[] { text });
         }
     }
 }
