@@ -314,6 +314,8 @@ public class GameTask : GameObj
 
         for (int i = 0; i < _table.tokenCreate.Length; i++)
         {
+            TokenTaskCreate create = _table.tokenCreate[i] as TokenTaskCreate;
+            if (create != null) create.Preload();
             if (_table.tokenCreate[i] != null)
                 _table.tokenCreate[i].Exec(this, EventArgs.Empty, _tokenInstance);
         }

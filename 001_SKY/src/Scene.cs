@@ -265,9 +265,26 @@ public class Scene
         return num;
 	}
 	
+	/// <summary>
+	/// Hits the monsters whose centre is in the width × height rectangle centred on the source, with
+	/// Bomb's rules: the boss or a boss HP bar takes 1, the hit effect only on survivors.
+	/// </summary>
 	public void RectBomb(MonsterObj source, float height, float width, float power, string bombAni, string hitAni)
 	{
-		
+		Vector3 pos = source.trans.position;
+		EffectOnce(bombAni, pos);
+		Monster[] monsters = monsterRoot.GetComponentsInChildren<Monster>();
+		for (int i = 0; i < monsters.Length; i++)
+		{
+			MonsterObj m = monsters[i];
+			Vector3 p = m.trans.position;
+			if(Mathf.Abs(p.x - pos.x) > width / 2 || Mathf.Abs(p.y - pos.y) > height / 2) continue;
+			m.OnHit(source, m == GameTask.boss || m.isShowBossHp ? 1 : power, null);
+			if(!m.isDied)
+			{
+				EffectOnce(hitAni, p);
+			}
+		}
 	}
 	
 	public void OnUpdate()
