@@ -14,6 +14,7 @@ public class UIPrice
     {
         return "[数量:表达式][货币类型:0-金币 1-钻石 2-星星 3-炮台 默认:0]";
     }
+    public static UIPrice Parse(string text) { string[] p = (text + ",0").Split(','); return new UIPrice { price = (int)AttrValue.Calc(AttrValue.Read(p[0])), kind = (Kind)StringTool.ToInt(p[1]) }; } // 表的价格字段, 格式同 Detail
     // what the player holds of this kind; in a fight the coins are its gear
     int have
     {
