@@ -265,4 +265,98 @@ public class DataTests
         Assert.Null(b.token);
         Assert.Null(b.next);
     }
+
+    [Fact]
+    public void GameTablesReadTheirRows()
+    {
+        NewWorld();
+        TokenRegedit.RegeditGame();
+        // a stage: its tokens, the loop from config
+        Assert.IsType<TokenTaskCreateMonster>(TableTask.Get(1).tokenCreate[0]);
+        Assert.Equal(2, TableTask.Get(2).tokenOrder.Length);
+        Assert.Equal(new Vector2(3, 2), TableTask.LOOP_TASK_ID);
+        Assert.Same(AngleObj.model, TableMonster.Get("大王").angleObj);
+        // formulas: cost by level, times of a state
+        TableSkill gun = TableSkill.Get("机枪");
+        Assert.Equal(20, gun.GetNeedMoney(2));
+        Assert.Equal("机枪2", gun.GetWeapon(9));
+        Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
+        // prices "数量,货币类型", linked levels
+        TableBattery b = TableBattery.Get("骨头战士1");
+        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
+        Assert.Equal(10, b.createPrice.price);
+        Assert.Same(b, b.rootTable);
+        Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
+        Assert.Equal("骨头战士5", b.GetTableMax().id);
+        Assert.False(b.isLeaveUp(new UISave.Battery { piece = b.pieceNum - 1 }));
+        Assert.Null(TableFly.GetTeam("无"));
+    }
+
+    [Fact]
+    public void AttrValueChangesAttrData()
+    {
+        var attr = new AttrData(26u);
+        Assert.Equal(1f, attr[Attr.MOVE_SCALE]);
+        attr.set(Attr.HARM_SENOND, 3);
+        attr.set(Attr.MOVE_SPEED, 4);
+        // set, add, take, multiply, in order; level from the param
+        AttrValue.Parse("HP_MAX=level*2;HARM_SENOND+1+level;MOVE_SPEED-6;MOVE_SCALE*0.5").CalcAttr(attr, new AttrParam(null, null, 3));
+        Assert.Equal(6, attr.get(Attr.HP_MAX));
+        Assert.Equal(7, attr.get(Attr.HARM_SENOND));
+        Assert.Equal(0.5f, attr[Attr.MOVE_SCALE]);
+        attr.CalcFinal();
+        Assert.Equal(0, attr.get(Attr.MOVE_SPEED));
+        attr.set(Attr.HP, 10, Attr.HP_MAX);
+        Assert.Equal(6, attr.get(Attr.HP));
+        var copy = new AttrData(26u);
+        copy.Copy(attr);
+        Assert.Equal(6, copy.get(Attr.HP));
+        copy.Reset();
+        Assert.Equal(0, copy.get(Attr.HP));
+    }
+
+    [Fact]
+    public void EncryptIntKeepsItsValue()
+    {
+        Assert.Equal(0, (int)default(EncryptInt));
+        foreach (int v in new[] { 0, 7, -30, int.MaxValue })
+        {
+            EncryptInt e = v;
+            Assert.Equal(v, (int)e);
+        }
+    }
+
+    [Fact]
+    public void UISaveKeepsThePlayerInTheSaveFolder()
+    {
+        NewWorld();
+        // a new save: the hero and the battery of config, unlocked and chosen
+        UISave.PlayerSave p = UISave.I().player;
+        Assert.Equal("英雄", p.GetSelectHero().name);
+        Assert.Equal("骨头战士1", p.GetSelectBattery()[0].name);
+        // pieces of a new battery: locked, so it cannot be chosen; enough of them show it as new
+        p.AddBattery("火焰塔1", 2);
+        UISave.Battery fire = p.FindBattery("火焰塔1", -1);
+        Assert.True(fire.isLock());
+        Assert.False(fire.SetSelect(true));
+        Assert.False(UISave.I().hasNewBattery());
+        p.AddBattery("火焰塔1", 3);
+        Assert.True(UISave.I().hasNewBattery());
+        fire.level = 0;
+        Assert.True(fire.SetSelect(true));
+        p.money = 12;
+        p.maxWave = 4;
+        UISave.I().OnChange();
+
+        // read again from the folder
+        UserSave.folder = UserSave.folder + "/../" + Path.GetFileName(UserSave.folder);
+        Assert.NotSame(p, UISave.I().player);
+        p = UISave.I().player;
+        Assert.Equal(12, p.money);
+        Assert.Equal(4, p.maxWave);
+        Assert.Equal(2, p.GetSelectBattery().Count);
+        Assert.Equal(5, p.FindBattery("火焰塔1", 0).piece);
+        Assert.Same(TableBattery.Get("火焰塔1"), p.FindBattery("火焰塔1", 0).GetTable());
+        Assert.True(p.FindBattery("火焰塔1", 0).isMaxLevel());
+    }
 }

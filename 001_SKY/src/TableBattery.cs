@@ -5,7 +5,8 @@ using UnityEngine;
 using SKY;
 
 /// <summary>
-/// 炮台表, 一行一级: next 为准备界面里升的下一级, levelUpNext 为战斗中升的下一级, root 为第一级;
+/// 炮台表, 一行一级: next 为准备界面里升的下一级, levelUpNext 为战斗中升的下一级, createMaxInfo 为
+/// 战斗中直接升到的最高级, root 为第一级;
 /// 价格为 "数量,货币类型" (UIPrice.Detail); model 为模型, weapon 为它的武器
 /// </summary>
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
@@ -40,17 +41,7 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
     public string root;
     public TableBattery rootTable { get { return Get(root); } }
     public bool isAttrCheckSame;
-
-    // 战斗中升到最高级 (levelUpNext 的最后一级)
-    public TableBattery createMaxInfo
-    {
-        get
-        {
-            TableBattery t = this;
-            while (!string.IsNullOrEmpty(t.levelUpNext)) t = Get(t.levelUpNext);
-            return t;
-        }
-    }
+    public TableBattery createMaxInfo;
     public UIPrice createPrice;
     public UIPrice createMaxPrice;
     public UIPrice sellPrice;

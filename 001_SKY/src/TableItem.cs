@@ -4,7 +4,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 道具表: model 为模型, token 为拾取时的指令; card 为它给的卡牌, battery 为它给碎片的炮台
+/// </summary>
 public class TableItem : SKY.TableRecordTemplate<TableItem, string>
 {
+    public string model;
+    public TokenBase token;
+    public string card;
+    public string battery;
     public void CreateFly(Vector3 pos, Transform parent) { throw new NotImplementedException(); }
 }
