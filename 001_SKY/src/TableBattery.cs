@@ -40,4 +40,5 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
     public string 状态描述;
     public string 攻击状态图标;
     public string 攻击状态描述;
+    public string weapon;
 }
