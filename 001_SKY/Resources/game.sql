@@ -31,7 +31,7 @@ CREATE TABLE TableBattery (id TEXT PRIMARY KEY, model TEXT, weapon TEXT, level I
   iconBig TEXT, nameIcon TEXT, detail TEXT, 品质框 TEXT, 品质名称 TEXT, 类型名称 TEXT, 状态图标 TEXT, 状态名称 TEXT,
   状态描述 TEXT, 攻击状态图标 TEXT, 攻击状态描述 TEXT);
 CREATE TABLE TableCard (id TEXT PRIMARY KEY, name TEXT, icon TEXT, detail TEXT, token TEXT);
-CREATE TABLE TableItem (id TEXT PRIMARY KEY, model TEXT, token TEXT);
+CREATE TABLE TableItem (id TEXT PRIMARY KEY, model TEXT, token TEXT, card TEXT, battery TEXT);
 -- 阵形: model 为带 TeamPoint 的阵形模型
 CREATE TABLE TablePhalanx (id TEXT PRIMARY KEY, model TEXT, aniToken TEXT, dieToken TEXT, speedFollow REAL);
 -- 队列: 一队 count 个怪, 间隔 space 秒
@@ -65,3 +65,36 @@ INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('减速', 4, 0,
 -- 炮台 (更多行由炮台的部分加入)
 INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig) VALUES
   ('骨头战士1', 'model/battery', '机枪1', 1, '', '骨头战士1', '10', '5', '5', '100', 10, 0, 20, 5, 4, 'ui/battery1');
+
+-- ==== turret: batteries, items, cards, the hero tree's skills (helper turret)
+-- 炮台: 骨头战士1..5 为准备界面的五个星级 (level 1..5, next 相连); 骨头战士1+ / 1++ 为战斗中的升级 (level 0)
+UPDATE TableBattery SET levelUpNext = '骨头战士1+', createMaxInfo = '骨头战士1++', createMaxPrice = '25,3', next = '骨头战士2',
+  createPrice = '10,3', sellPrice = '10,3', repairPrice = '6,3', piecePrice = '100', nameIcon = 'ui/battery1_name',
+  detail = '近战的骨头战士', 品质框 = 'frame0', 品质名称 = 'quality0', 类型名称 = 'type_gun', 状态图标 = '', 攻击状态图标 = ''
+  WHERE id = '骨头战士1';
+INSERT INTO TableBattery (id, model, weapon, level, levelUpLevel, levelUpNext, next, root, createMaxInfo, createPrice, createMaxPrice,
+  sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES
+  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15,3', '20,3', '15,3', '8,3', '100', 10, 0, 30, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20,3', '', '20,3', '10,3', '100', 10, 0, 40, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10,3', '', '10,3', '6,3', '200', 20, 0, 24, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10,3', '', '10,3', '6,3', '300', 30, 0, 28, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10,3', '', '10,3', '6,3', '400', 40, 0, 32, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10,3', '', '10,3', '6,3', '0', 0, 0, 36, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12,3', '', '12,3', '6,3', '150', 5, 1, 25, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+UPDATE TableBattery SET 状态名称 = 'ui/state_fire_name', 状态描述 = '灼烧', 攻击状态描述 = '点燃敌人', detail = '喷火的塔' WHERE id = '火焰塔1';
+-- 道具: token 为拾取时的指令 (发送者为道具, 参数的 self 为道具)
+INSERT INTO TableItem (id, model, token, card, battery) VALUES
+  ('金币', 'model/item/gold', '加钱(10,0,2)', '', ''),
+  ('幸运星', 'model/item/star', '加幸运星(5)', '', ''),
+  ('卡牌', 'model/item/card', '加卡牌()', '卡1', ''),
+  ('炮台碎片', 'model/item/piece', '加炮塔碎片()', '', '火焰塔1'),
+  ('桃心', 'model/item/heart', '加血(1)', '', ''),
+  ('飞行钻石', 'model/item/diamond', '加钱(1,1)', '', ''),
+  ('飞行桃心', 'model/item/heart', '加血(1)', '', '');
+INSERT INTO TableCard (id, name, icon, detail, token) VALUES ('卡1', '加血', 'ui/card1', '主角加一点血', '加血(1)');
+-- 技能树 枪手: 机枪 满级后选 散弹 或 激光
+UPDATE TableSkill SET next = '散弹,激光' WHERE id = '机枪';
+INSERT INTO TableSkill VALUES ('散弹', '散弹', '一次多发', '武器', 'ui/skill_shot', 'ui/skill_shot_name', 'skill_bg', 2, 2, 1, '', '10+level*5', '散弹1,散弹1', 'HARM_SENOND+level*2');
+INSERT INTO TableSkill VALUES ('激光', '激光', '穿透的光', '武器', 'ui/skill_laser', 'ui/skill_laser_name', 'skill_bg', 2, 3, 1, '', '10+level*5', '激光1,激光1', 'HARM_SENOND+level*3');
+INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6');
+INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10');
