@@ -30,20 +30,24 @@ public class Battery : MonsterObj
         return _weaponAttr.GetFirePos();
     }
 
-    // called by TableBattery.Create on the battery's model, which sits on the pedestal
-    public void Init(TableBattery table, Pedestal pedestal)
+    // TableBattery.Create: the table's model on the pedestal, growing in there
+    public static Battery Create(TableBattery table, Pedestal pedestal)
     {
-        _table = table;
-        _pedestal = pedestal;
-        _isEnemy = false;
-        _attr = new AttrData(26u);
-        _attrState = new AttrData(26u);
-        _trans.parent = pedestal.transform;
-        _trans.localPosition = Vector3.zero;
+        if (table == null)
+            return null;
+        Battery b = UnityTool.LoadPrefab(table.model).AddComponent<Battery>();
+        b._table = table;
+        b._pedestal = pedestal;
+        b._isEnemy = false;
+        b._attr = new AttrData(26u);
+        b._attrState = new AttrData(26u);
+        b._trans.parent = pedestal.transform;
+        b._trans.localPosition = Vector3.zero;
         createCount++;
-        RefreshAttr();
-        FullHp();
-        pedestal.OnCreate(this);
+        b.RefreshAttr();
+        b.FullHp();
+        pedestal.OnCreate(b);
+        return b;
     }
 
     // base values from the table and its weapon, then the states; HP is kept

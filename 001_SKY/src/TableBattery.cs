@@ -6,9 +6,9 @@ using SKY;
 
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
 {
-    public static Battery Create(string id, Pedestal pedestal) { throw new NotImplementedException(); }
+    public static Battery Create(string id, Pedestal pedestal) { return Battery.Create(Get(id), pedestal); }
     public static void NewPlayer() { throw new NotImplementedException(); }
-    public Battery Create(Pedestal pedestal, double param) { throw new NotImplementedException(); }
+    public Battery Create(Pedestal pedestal, double param) { return Battery.Create(this, pedestal); }
     public TableBattery GetTableMax() { throw new NotImplementedException(); }
     public bool isLeaveUp(UISave.Battery save) { throw new NotImplementedException(); }
     public int level;
@@ -41,4 +41,5 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
     public string 攻击状态图标;
     public string 攻击状态描述;
     public string weapon;
+    public string model;
 }
