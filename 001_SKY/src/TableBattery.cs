@@ -11,12 +11,12 @@ using SKY;
 /// </summary>
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
 {
-    public static Battery Create(string id, Pedestal pedestal) { throw new NotImplementedException(); }
+    public static Battery Create(string id, Pedestal pedestal) { return Battery.Create(Get(id), pedestal); }
     // 炮台表没有每局的数据
     public static void NewPlayer()
     {
     }
-    public Battery Create(Pedestal pedestal, double param) { throw new NotImplementedException(); }
+    public Battery Create(Pedestal pedestal, double param) { return Battery.Create(this, pedestal); }
 
     // next 的最后一级
     public TableBattery GetTableMax()

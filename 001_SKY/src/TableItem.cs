@@ -9,9 +9,9 @@ using SKY;
 /// </summary>
 public class TableItem : SKY.TableRecordTemplate<TableItem, string>
 {
+    public void CreateFly(Vector3 pos, Transform parent) { ItemFly.Create(this, pos, parent); }
     public string model;
     public TokenBase token;
     public string card;
-    public string battery;
-    public void CreateFly(Vector3 pos, Transform parent) { throw new NotImplementedException(); }
+    public TableBattery battery;
 }
