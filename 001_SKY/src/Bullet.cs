@@ -36,8 +36,14 @@ public class Bullet : UnityEngine.MonoBehaviour
         trans.position = pos;
         trans.eulerAngles = Maths.SpriteEulerAngles(Vector3.zero, dir, -90);
         obj.tag = Define.tagBullet;
-        obj.layer = owner.isEnemy ? Define.layerEnemy : Define.layerPlayer;
         Define.AddBox(obj);
+        // the monsters' bullets are on the enemy layer (Scene.ClearBullet takes them) and meet the player's side
+        // through their own MonsterObj (its bullet branch); the player's are met by the monsters they reach
+        if (owner.isEnemy)
+        {
+            obj.layer = Define.layerEnemy;
+            obj.AddComponent<MonsterObj>();
+        }
         Bullet b = obj.AddComponent<Bullet>();
         b._owner = owner;
         b._isEnemy = owner.isEnemy;

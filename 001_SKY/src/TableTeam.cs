@@ -6,4 +6,6 @@ using SKY;
 
 public class TableTeam : SKY.TableRecordTemplate<TableTeam, string>
 {
+    public int count;
+    public float space;
 }
