@@ -100,11 +100,17 @@ public class GuiTests
             Frame();
         Assert.Equal(2, ticks);
 
+        // debug boxes where the forms and controls are seen, the selected control's too
+        var area = new GuiForm { name = "area", type = GuiForm.Type.Area, showRect = new Rect(500, 100, 100, 50) };
+        area.Show();
         GuiScreen.editor = new GuiDebug();
-        Frame();
+        Mouse(135, 165, true);
+        Mouse(135, 165, false);
         GuiScreen.editor = null;
         Assert.Contains("Box 120,130,200,150 GuiForm:a-" + a.id, Host.drawn);
         Assert.Contains("Box 130,160,80,20 GuiButton:ok-0", Host.drawn);
+        Assert.Contains("Box 500,100,100,50 GuiForm:area-" + area.id, Host.drawn);
+        Assert.Contains("Box 130,160,80,20 [控件:SKY.GuiButton-ok] 130,160,80,20", Host.drawn);
     }
 
     [Fact]

@@ -24,7 +24,7 @@ namespace SKY
             }
             if (_select != null)
             {
-                Rect r = _select.showRect;
+                Rect r = _select.form == null || _select.form.type == GuiForm.Type.None ? _select.showRect : new Rect(_select.form.showRect.x + _select.showRect.x, _select.form.showRect.y + _select.showRect.y, _select.showRect.width, _select.showRect.height);
                 GUI.Box(r, string.Format("{0} {1},{2},{3},{4}", _select.logName, r.x, r.y, r.width, r.height), styleUi);
             }
         }

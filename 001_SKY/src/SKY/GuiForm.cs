@@ -252,7 +252,7 @@ namespace SKY
 		{
 			if(_type != Type.Window)
 			{
-                GUI.Box(showRect, GetType().Name + ":" + name + "-" + id, GuiDebug.styleForm);
+                GUI.Box(_type == Type.Area ? new Rect(0, 0, showRect.width, showRect.height) : showRect, GetType().Name + ":" + name + "-" + id, GuiDebug.styleForm);
 			}
 
             foreach(GuiComponent node in _childs)
