@@ -171,6 +171,30 @@ public class EngineTests
     }
 
     [Fact]
+    public void LayoutFieldsLeftUnsetGetUnityDefaultsGradientsAndCurvesTheirTextForm()
+    {
+        Resources("set.prefab", "set\n  ring | ahWaveFrame _material=glow | BoxCollider size=10,6,1\n  snake | ahSnake _segmentInterval=0.01 _bindObj=@set/snake\n  delay | UIDelayToken\n" +
+            "  animal | Animation clips=walk:1 | HOPath points=[0,0,0;4,3,0] | MoveAnimal movePose=[walk] sleepPose=[walk]\n" +
+            "  lit | ahWaveFrame _material=glow _color=1,0,0,1@0;0,0,1,1@1 _wave=0:0;1:2 | BoxCollider size=10,6,1\n");
+        StringWriter output = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(output);
+        GameObject go = (GameObject)Object.Instantiate(UnityEngine.Resources.Load("set"));
+        try
+        {
+            go.GetComponentInChildren<ahSnake>().Play();
+            for (int i = 0; i < 4; i++) { Thread.Sleep(15); Host.Step(1 / 30f); }
+            Host.Send(GameObject.Find("animal"), "OnMouseDown", null);
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.DoesNotContain("Error", output.ToString());
+        Assert.Equal(Color.white, MeshOf(GameObject.Find("ring")).colors[0]);
+        ahWaveFrame lit = GameObject.Find("lit").GetComponent<ahWaveFrame>();
+        Assert.Equal(Rgb(0, 0, 1), lit._color.Evaluate(1));
+        Assert.Equal(1f, lit._wave.Evaluate(0.5f));
+    }
+
+    [Fact]
     public void PrefabValuesAndReferencesAndInstantiateRemapsThem()
     {
         Resources("digit.prefab", "digit | MeshRenderer material=tint\n", "note.txt", "text here",

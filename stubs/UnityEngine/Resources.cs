@@ -84,6 +84,10 @@ namespace UnityEngine
     //     Child Name | BoxCollider size=1,2,1 | Animation clips=idle:1,die:0.5
     //       Leaf | EffectMain title="two words" target=@Root/Child Name model=prefab:model/x list=[1;2;3]
 //     Lamp | MeshRenderer material=tint
+    //     Ring | ahWaveFrame _color=1,0,0,1@0;0,0,1,1@1 _wave=0:0;0.5:1;1:0
+    // a Gradient is its colour keys color@time, an AnimationCurve its keys time:value, both split by ';'.
+    // A serialized field of the game's components that the line leaves unset gets Unity's default: "" for a
+    // string, an empty array or List, a new Gradient, AnimationCurve or [Serializable] class; references stay null
     static class Prefab
     {
         internal static GameObject Load(string file)
@@ -120,6 +124,7 @@ namespace UnityEngine
                         // one that a RequireComponent already added is taken, not doubled
                         Component c = go._components.Find(k => k.GetType() == type && !named.Contains(k)) ?? go.AddComponent(type);
                         named.Add(c);
+                        if (type.Assembly != typeof(Host).Assembly) Defaults(c);
                         for (int i = 1; i < words.Count; i++) values.Add(new KeyValuePair<Component, string[]>(c, new string[] { Key(words[i]), Value(words[i]) }));
                     }
                 }
@@ -221,6 +226,19 @@ namespace UnityEngine
                 }
                 return list;
             }
+            if (type == typeof(Gradient) || type == typeof(AnimationCurve))
+            {
+                string[] keys = v.Split(';');
+                GradientColorKey[] colors = new GradientColorKey[keys.Length];
+                Keyframe[] frames = new Keyframe[keys.Length];
+                for (int i = 0; i < keys.Length; i++)
+                {
+                    string[] kv = keys[i].Split(type == typeof(Gradient) ? '@' : ':');
+                    if (type == typeof(Gradient)) colors[i] = new GradientColorKey { color = (Color)Parse(kv[0], typeof(Color), root), time = float.Parse(kv[1], CultureInfo.InvariantCulture) };
+                    else frames[i] = new Keyframe { time = float.Parse(kv[0], CultureInfo.InvariantCulture), value = float.Parse(kv[1], CultureInfo.InvariantCulture) };
+                }
+                return type == typeof(Gradient) ? (object)new Gradient { colorKeys = colors } : new AnimationCurve { keys = frames };
+            }
             if (type.IsEnum) return Enum.Parse(type, v);
             if (type == typeof(bool)) return bool.Parse(v);
             if (type.IsPrimitive) return Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
@@ -241,6 +259,25 @@ namespace UnityEngine
                 return asset;
             }
             throw new FormatException("prefab value " + v + " for " + type.Name);
+        }
+        // the unset serialized fields of a component, [Serializable] class or struct (Unity: public fields)
+        static object Defaults(object o)
+        {
+            foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                object v = f.GetValue(o);
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || v != null && !t.IsValueType) continue;
+                bool custom = t.IsDefined(typeof(SerializableAttribute), false) && !t.IsEnum && !t.IsGenericType && t.Assembly != typeof(object).Assembly;
+                if (t == typeof(string)) v = "";
+                else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                else if (t == typeof(Gradient) || t == typeof(AnimationCurve)) v = Activator.CreateInstance(t);
+                else if (custom && !t.IsAbstract) v = Defaults(v ?? Activator.CreateInstance(t, true));
+                else continue;
+                f.SetValue(o, v);
+            }
+            return o;
         }
         // "Root/Child/Leaf" from the file's root
         static GameObject Path(GameObject root, string path)
