@@ -39,14 +39,17 @@ public class GameStartTests
         Assert.Contains(Host.drawn, d => d.StartsWith("Window") && d.EndsWith("控制台"));
 
         Host.Click(new Vector2(20, Host.screenHeight - 60));
-        foreach (string cmd in new[] { "eval 1+2", "ft b", "nothing" })
-        {
-            Host.Type(cmd);
-            GameWorld.Run(2 * GameWorld.FRAME);
-        }
-        string shown = string.Join("\n", Host.drawn);
-        Assert.Contains("> eval 1+2\n3\n> ft b", shown);
-        Assert.Contains("共找到3条\n> nothing\n指令未找到:nothing 请使用find查找指令", shown);
+        Assert.EndsWith("> eval 1+2\n3", Typed("eval 1+2"));
+        Assert.EndsWith("\tb0|find|f 查找控制台指令(无参时显示所有指令),参数:要查找的字符串\n共找到3条", Typed("ft b"));
+        Assert.EndsWith("> nothing\n指令未找到:nothing 请使用find查找指令", Typed("nothing"));
+    }
+
+    // the console's lines after a typed command and Enter
+    static string Typed(string cmd)
+    {
+        Host.Type(cmd);
+        GameWorld.Run(2 * GameWorld.FRAME);
+        return string.Join("\n", Host.drawn.FindAll(d => d.StartsWith("Label")).ConvertAll(d => d.Substring(d.IndexOf(' ', 6) + 1)));
     }
 
     [Fact]
