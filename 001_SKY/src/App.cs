@@ -41,10 +41,14 @@ public class App : RPGApp
 
     protected override void Update()
     {
-        GameTask.runTime.Update();
+        // a paused game (the revive screen) stands still; the app's own events and delays go on
+        if (!isPause)
+        {
+            GameTask.runTime.Update();
+            Scene.I().OnUpdate();
+        }
         RealRunTime.TIME.Update();
         base.Update();
-        Scene.I().OnUpdate();
         UIText.I().OnUpdate();
         GuiScreen.I().Update();
     }
