@@ -312,10 +312,10 @@ public class GameTask : GameObj
         // the first Run update. After that it runs every 1 s.
         _timeCheckMonster = _table.isCheckMonsterDie ? runTime.time + 0.5f : 0;
 
+        Preload(_table.tokenCreate);
+        Preload(_table.tokenOrder);
         for (int i = 0; i < _table.tokenCreate.Length; i++)
         {
-            TokenTaskCreate create = _table.tokenCreate[i] as TokenTaskCreate;
-            if (create != null) create.Preload();
             if (_table.tokenCreate[i] != null)
                 _table.tokenCreate[i].Exec(this, EventArgs.Empty, _tokenInstance);
         }
@@ -324,6 +324,18 @@ public class GameTask : GameObj
         else
         {
             UIFight.I().cardRoot.gameObject.SetActive(false);
+            // a stage without a boss fires and runs at once
+            _allowFire = true;
+            StartRun();
+        }
+    }
+    // the stage's create tokens plan their monsters before they run
+    static void Preload(TokenBase[] tokens)
+    {
+        for (int i = 0; i < tokens.Length; i++)
+        {
+            TokenTaskCreate create = tokens[i] as TokenTaskCreate;
+            if (create != null) create.Preload();
         }
     }
     void StartRun()
