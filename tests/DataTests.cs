@@ -273,7 +273,7 @@ public class DataTests
         TokenRegedit.RegeditGame();
         // a stage: its tokens, the loop from config
         Assert.IsType<TokenTaskCreateMonster>(TableTask.Get(1).tokenCreate[0]);
-        Assert.Equal(2, TableTask.Get(2).tokenOrder.Length);
+        Assert.Equal(2, TableTask.Get(3).tokenOrder.Length);
         Assert.Equal(new Vector2(3, 2), TableTask.LOOP_TASK_ID);
         Assert.Same(AngleObj.model, TableMonster.Get("大王").angleObj);
         // formulas: cost by level, times of a state

@@ -43,10 +43,10 @@ CREATE TABLE TableFlyTeam (id TEXT PRIMARY KEY, name TEXT, row TEXT, col TEXT);
 -- 关卡: 1 第一关, 2 第二关(顺序创建, 限时), 3 BOSS关; 3 结束后回到 2 (config 关卡/循环关卡)
 INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenCreate) VALUES
   (1, '第一关', 'fight', 1, 1, 1, 60, 1, 1, '创建怪物(小怪,顶正中,1,3)');
-INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, states, tokenOrder) VALUES
+INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, states, tokenCreate) VALUES
   (2, '第二关', 'fight', 1, 1, 1, 12, 1.5, 1, '狂暴', '创建怪物(小怪,顶正中,1,2);创建怪物(快怪,顶正中,0.5,2)');
-INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数) VALUES
-  (3, 'BOSS', '大王', 'fight_warning', 1, 1, 1, 0, 1, 1);
+INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenOrder) VALUES
+  (3, 'BOSS', '大王', 'fight_warning', 1, 1, 1, 0, 1, 1, '创建怪物(快怪,顶左,1,1);创建怪物(快怪,顶右,1,1)');
 -- 怪物
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('小怪', 'model/monster', 10, 2, 1);
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('快怪', 'model/monster', 5, 4, 1);

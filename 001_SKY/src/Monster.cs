@@ -84,14 +84,14 @@ public class Monster : MonsterObj
         return true;
     }
 
-    // killed by itself (running into the platform) it drops nothing
+    // killed by itself (running into the platform), or with no stage loaded, it drops nothing
     void Die(MonsterObj killer)
     {
         _isDied = true;
         bool isBoss = this == GameTask.boss;
         if (phalanxCreate != null)
             phalanxCreate.OnDie(this);
-        else if (killer != this)
+        else if (killer != this && GameTask.table != null)
             GameTask.I().OnDrop(this, isBoss);
         if (isBoss)
         {
