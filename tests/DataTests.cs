@@ -359,4 +359,19 @@ public class DataTests
         Assert.Same(TableBattery.Get("火焰塔1"), p.FindBattery("火焰塔1", 0).GetTable());
         Assert.True(p.FindBattery("火焰塔1", 0).isMaxLevel());
     }
+
+    [Fact]
+    public void AFightTakesThePlayerFromTheTablesAndSavesHisMoney()
+    {
+        GameWorld.Start();
+        Player.I().NewPlayer();
+        GameWorld.Run(6);
+        // hero 英雄 with its default skill 机枪 at level 1, whose weapon is 机枪1 (HARM_SENOND+5, the skill +level)
+        Assert.Equal(3, Player.I().attr.get(Attr.HP_MAX));
+        Assert.Equal(5 + 1, Player.I().attr.get(Attr.HARM_SENOND));
+        Assert.Equal(3, Player.I().hp);
+        Assert.True(Scene.bulletRoot.childCount > 0);
+        Player.I().rmb = 9;
+        Assert.Equal("9", UserSave.I().Read("player", "rmb"));
+    }
 }
