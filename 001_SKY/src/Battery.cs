@@ -39,6 +39,7 @@ public class Battery : MonsterObj
         b._table = table;
         b._pedestal = pedestal;
         b._isEnemy = false;
+        b.angleObj = AngleObj.model;
         b._attr = new AttrData(26u);
         b._attrState = new AttrData(26u);
         b._trans.parent = pedestal.transform;
@@ -130,9 +131,7 @@ public class Battery : MonsterObj
         }
         if (_target)
         {
-            Vector3 angle = Maths.SpriteEulerAngles(_trans.position, _target.trans.position, -90);
-            angle.z = Mathf.MoveTowardsAngle(_trans.eulerAngles.z, angle.z, Define.ANGLE_SPEED * Time.deltaTime);
-            _trans.eulerAngles = angle;
+            Look(_target.trans.position, Define.ANGLE_SPEED);
             _weaponAttr.OnUpdate();
         }
     }
