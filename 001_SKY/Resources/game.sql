@@ -98,3 +98,18 @@ INSERT INTO TableSkill VALUES ('散弹', '散弹', '一次多发', '武器', 'ui
 INSERT INTO TableSkill VALUES ('激光', '激光', '穿透的光', '武器', 'ui/skill_laser', 'ui/skill_laser_name', 'skill_bg', 2, 3, 1, '', '10+level*5', '激光1,激光1', 'HARM_SENOND+level*3');
 INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6');
 INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10');
+-- 飞行关卡: 10 地面 -> 11 飞行 -> 12 地面 (从 10 开始: Player.NewPlayer(10))
+INSERT INTO TableTask (id, title, music, isFly, gameTypeParam, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数) VALUES
+  (10, '', 'fight', 0, '', 0, 0, 1, 0, 1, 1),
+  (11, '', 'fight', 1, '飞行1', 0, 0, 1, 0, 1, 1),
+  (12, '', 'fight', 0, '', 1, 1, 1, 60, 1, 1);
+UPDATE TableTask SET tokenCreate = '创建怪物(小怪,顶正中,2,3)' WHERE id = 12;
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('主角飞船', 'model/ship', 100, 8, 0);
+INSERT INTO TableFly VALUES ('飞行1', '钻石队,桃心队,钻石队,桃心队', 12, 6, 6, 25, '1', '1', '3', '1.5');
+INSERT INTO TableFlyTeam VALUES ('钻石队', '飞行钻石', '2', '3'), ('桃心队', '飞行桃心', '1', '1');
+-- 阵形: 13 一个三角阵, 最后一个怪死时加齿轮
+INSERT INTO TablePhalanx VALUES ('三角阵', 'model/phalanx', '', '加钱(5)', 3);
+INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenCreate, tokenDropDie) VALUES
+  (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
+-- 第一关的怪物死亡时掉落道具
+UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
