@@ -12,9 +12,10 @@ using SKY;
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
 {
     public static Battery Create(string id, Pedestal pedestal) { return Battery.Create(Get(id), pedestal); }
-    // 炮台表没有每局的数据
+    // 每局的建造菜单: 存档里上阵的炮台
     public static void NewPlayer()
     {
+        UIBattery.I().OnChangeBattery();
     }
     public Battery Create(Pedestal pedestal, double param) { return Battery.Create(this, pedestal); }
 
