@@ -82,4 +82,56 @@ public class TurretTests
         Assert.True(p.isEmpty);
         Assert.Equal(1, Battery.sellCount);
     }
+
+    [Fact]
+    public void PedestalRulesIndicatorLanePickersAndABatteryKilled()
+    {
+        Fight();
+        Pedestal p0 = Pedestal.GetPedestal(Pedestal.Style.Battery, 0);
+        Pedestal p3 = Pedestal.GetPedestal(Pedestal.Style.Battery, 3);
+        // the build indicator on empty pedestals once one battery is affordable
+        Player.I().gear = 5;
+        GameWorld.Run(0.5f);
+        Assert.False(UnityTool.Find(p0.transform, "levelup").gameObject.activeSelf);
+        Player.I().gear = 50;
+        GameWorld.Run(0.5f);
+        Assert.True(UnityTool.Find(p0.transform, "levelup").gameObject.activeSelf);
+        // no menu in the first 3 s of a game
+        Player.NewPlayerTime = Time.time;
+        Touch(p0.transform);
+        Assert.False(UIBattery.I().isShow);
+        Player.NewPlayerTime = -10;
+        // on task 0 building waits for both help flags
+        FieldInfo id = typeof(GameTask).GetField("_tableID", BindingFlags.NonPublic | BindingFlags.Static);
+        uint task = (uint)id.GetValue(null);
+        id.SetValue(null, 0u);
+        Pedestal.helpMakeBatter = true;
+        Touch(p0.transform);
+        Assert.False(UIBattery.I().isShow);
+        p0.helpMakeBatterAlone = true;
+        Touch(p0.transform);
+        Assert.True(UIBattery.I().isShow);
+        UIBattery.I().Hide();
+        id.SetValue(null, task);
+
+        Battery b = TableBattery.Create("骨头战士1", p3);
+        GameWorld.Run(1);
+        Assert.Same(p3, Pedestal.FindPedestal(Pedestal.Style.Battery, false, false));
+        Assert.Equal(b.trans.position, Pedestal.FindBatteryWay());
+        Assert.Contains(Pedestal.Find(), new MonsterObj[] { Player.I(), b });
+        // lanes three apart alternate; the shuffle deals all six
+        Vector3 way = Pedestal.RandWay(3);
+        Assert.NotEqual(way, Pedestal.RandWay(3));
+        Assert.Equal(way, Pedestal.RandWay(3));
+        var lanes = new System.Collections.Generic.HashSet<float>();
+        for (int i = 0; i < 6; i++) lanes.Add(Pedestal.RandWayShuffle().x);
+        Assert.Equal(6, lanes.Count);
+
+        // hit to death: the pedestal is free again
+        int died = Battery.dieCount;
+        b.OnHit(null, 1e6f);
+        GameWorld.Run(0.1f);
+        Assert.True(p3.isEmpty);
+        Assert.Equal(died + 1, Battery.dieCount);
+    }
 }
