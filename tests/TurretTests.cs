@@ -134,4 +134,47 @@ public class TurretTests
         Assert.True(p3.isEmpty);
         Assert.Equal(died + 1, Battery.dieCount);
     }
+
+    static int Triggers(string path)
+    {
+        var a = UnityTool.Find(GameObject.Find("/UI/Fight").transform, path).GetComponent<Animator>();
+        return ((System.Collections.IList)typeof(Animator).GetField("_triggers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a)).Count;
+    }
+
+    [Fact]
+    public void StarsRaiseTheSkillThenABranchIsPickedAndThePlayerFollowsTheBestWeapon()
+    {
+        Fight();
+        TableSkill gun = TableSkill.Get("机枪");
+        Assert.Equal(1, gun.skillData.level);
+        // short of stars nothing happens; enough: the skill levels, with sound and animation
+        int shown = Triggers("skillLevelup_base");
+        Player.I().star = 14;
+        GameWorld.Run(0.5f);
+        Assert.Equal(1, gun.skillData.level);
+        Player.I().star = 15;
+        GameWorld.Run(0.5f);
+        Assert.Equal(2, gun.skillData.level);
+        Assert.Equal(0, Player.I().star);
+        Assert.True(Triggers("skillLevelup_base") > shown);
+        // maxed with two next skills: the branch choice, the game held
+        Player.I().star = 20;
+        GameWorld.Run(0.5f);
+        Assert.Equal(3, gun.skillData.level);
+        Assert.True(UISkill.I().isShow);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Ui("Skill", "散弹/prefabSkill(Clone)/brnLevelUp").activeSelf);
+        // the detail panel of a node
+        Tap("Skill", "激光/prefabSkill(Clone)/detailClick");
+        Assert.True(UISkillDetail.I().isShow);
+        Assert.Equal("穿透的光", Ui("Skill", "skillDetail/skillDetail").GetComponent<UILabel>().text);
+        // the pick levels the branch; the player takes its weapon and model
+        Tap("Skill", "散弹/prefabSkill(Clone)/brnLevelUp");
+        GameWorld.Run(0.2f);
+        Assert.False(UISkill.I().isShow);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, TableSkill.Get("散弹").skillData.level);
+        Assert.Same(TableWeapon.Get("散弹1"), UISkill.I().FindBestWeapon().first);
+        Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
+    }
 }
