@@ -177,4 +177,69 @@ public class TurretTests
         Assert.Same(TableWeapon.Get("散弹1"), UISkill.I().FindBestWeapon().first);
         Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
     }
+
+    static void Die()
+    {
+        while (!Player.I().isDied) Player.I().OnHit(null, 1);
+        GameWorld.Run(GameWorld.FRAME);
+    }
+
+    [Fact]
+    public void ReviveCountsDownTakesDiamondsOrAnAdAndReportsAfterTheLastCost()
+    {
+        Fight();
+        Player.I().rmb = 100;
+        Battery b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Assert.True(UIRelive.I().isShow);
+        Assert.True(App.isPause);
+        Assert.Equal("150", Ui("Relive", "reliveLabel").GetComponent<UILabel>().text);
+        Assert.Equal("num5(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+        // short of diamonds: the toast, gone after 3 s
+        Assert.True(Ui("Relive", "relive_grey").activeSelf);
+        Tap("Relive", "btnRelive");
+        Assert.True(UIText.I().isShow);
+        Assert.Equal("Diamond is not enough", Ui("Text", "Label").GetComponent<UILabel>().text);
+        GameWorld.Run(3.1f);
+        Assert.False(UIText.I().isShow);
+        // the stand-in's ad is not watched; skip takes a second off
+        Tap("Relive", "btnMovie");
+        Assert.True(UIRelive.I().isShow);
+        Assert.False(Ui("Relive", "btnMovie").activeSelf);
+        Tap("Relive", "btnSkip");
+        Assert.Equal("num4(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+
+        // the count goes on by the clock's seconds to the report
+        for (int i = 0; i < 3; i++) Tap("Relive", "btnSkip");
+        System.Threading.Thread.Sleep(1100);
+        GameWorld.Run(GameWorld.FRAME);
+        Assert.True(UIReport.I().isShow);
+        UIReport.I().Hide();
+
+        // with diamonds: HP refilled, invincible player and batteries
+        Fight();
+        Player.I().rmb = 1000;
+        b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Tap("Relive", "btnRelive");
+        Assert.False(UIRelive.I().isShow);
+        Assert.Equal(850, Player.I().rmb);
+        Assert.Equal(TableHero.Get("英雄").hp, Player.I().hp);
+        Assert.NotNull(Player.I().StateFind(TableState.Get("复活无敌")));
+        Assert.NotNull(b.StateFind(TableState.Get("复活无敌")));
+        // an ad watched revives too; after the last cost the report opens at once
+        AdsAdMob.I().watched = true;
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnMovie");
+        AdsAdMob.I().watched = false;
+        Assert.False(Player.I().isDied);
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnRelive");
+        GameWorld.Run(3.5f);
+        Die();
+        Assert.False(UIRelive.I().isShow);
+        Assert.True(UIReport.I().isShow);
+    }
 }
