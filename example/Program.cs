@@ -3,12 +3,14 @@
 // frames and passes the input as the commands on standard input say, one a line:
 //   wait S        frames of 1/30 s for S seconds, a GUI pass each frame
 //   tap PATH      the object at PATH: a UI object through NGUI, else a touch at its screen position
-//   touch X Y S   hold the mouse at screen X,Y for S seconds
+//   touch X Y S [B]  hold mouse button B (0 left, the default; 1 right) at screen X,Y for S seconds
+//   menu PATH NAME  run the [ContextMenu("NAME")] method of the object at PATH, as the editor's context menu
 //   click X Y     a GUI click at X,Y (origin top left);  type TEXT  TEXT and Enter into the focused text field
 //   show PATH     the tree under PATH: active state, label texts, sprite names (no PATH: the last GUI pass)
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 class Program
@@ -42,11 +44,16 @@ class Program
                 Tap(GameObject.Find(rest));
                 break;
             case "touch":
+                int button = n.Length > 3 ? int.Parse(n[3]) : 0;
                 Host.mousePosition = new Vector3(Number(n[0]), Number(n[1]), 0);
-                Host.mouseButtons[0] = true;
+                Host.mouseButtons[button] = true;
                 for (float t = 0; t < Number(n[2]) - 0.001f; t += FRAME)
                     Frame();
-                Host.mouseButtons[0] = false;
+                Host.mouseButtons[button] = false;
+                Frame();
+                break;
+            case "menu":
+                Menu(GameObject.Find(n[0]), rest.Substring(n[0].Length + 1));
                 Frame();
                 break;
             case "click":
@@ -96,6 +103,32 @@ class Program
         Frame();
         Host.mouseButtons[0] = false;
         Frame();
+    }
+
+    // the editor runs a context menu item between frames; what it throws is logged
+    static void Menu(GameObject go, string name)
+    {
+        foreach (MonoBehaviour m in go.transform.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            if (m.gameObject != go)
+                continue;
+            foreach (MethodInfo mi in m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ContextMenu item = mi.GetCustomAttribute<ContextMenu>();
+                if (item == null || item.menuItem != name)
+                    continue;
+                try
+                {
+                    mi.Invoke(m, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogError(e.InnerException);
+                }
+                return;
+            }
+        }
+        Console.WriteLine("no menu " + name + " on " + go.name);
     }
 
     static void Show(Transform t, string indent)

@@ -313,7 +313,7 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { _type = requiredComponent; }
     }
 
-    // editor menus: no effect
+    // editor menus: no effect; a context menu item names the method that the host's `menu` runs
     public sealed class AddComponentMenu : System.Attribute
     {
         public AddComponentMenu(string menuName) { }
@@ -321,7 +321,8 @@ namespace UnityEngine
 
     public sealed class ContextMenu : System.Attribute
     {
-        public ContextMenu(string itemName) { }
+        public readonly string menuItem;
+        public ContextMenu(string itemName) { menuItem = itemName; }
     }
 }
 
