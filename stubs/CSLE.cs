@@ -6,6 +6,7 @@ using System.Linq;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
+using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Scripting;
 using UnityEngine;
 
@@ -83,8 +84,9 @@ namespace CSLE
         }
 
         private ScriptOptions _options;
-        // 编译过的脚本文件, 内容执行脚本前先把没执行过的文件执行进状态
-        private List<string> _files = new List<string>();
+        private static readonly CSharpParseOptions _script = new CSharpParseOptions(kind: SourceCodeKind.Script);
+        // 编译过的脚本文件(它的 using, 其余代码), 内容执行脚本前先把没执行过的文件一起执行进状态, 文件间可以互相使用
+        private List<KeyValuePair<string, string>> _files = new List<KeyValuePair<string, string>>();
 
         public CLS_Environment(ICLS_Logger logger)
         {
@@ -121,21 +123,28 @@ namespace CSLE
             return new CLS_Content.Value { value = content.state.ReturnValue };
         }
 
-        // 编译出错时抛出第一条错误
+        // 语法错误时抛出第一条错误; 用到的类可以在以后编译的文件里, 其余错误在执行时抛出
         public void File_CompileToken(string filename, IList<Token> listToken, bool embDebugToken)
         {
             string code = string.Concat(listToken.Select(t => t.text));
-            Diagnostic error = CSharpScript.Create(code, _options).Compile().FirstOrDefault(d => d.Severity == DiagnosticSeverity.Error);
+            SyntaxTree tree = SyntaxFactory.ParseSyntaxTree(code, _script);
+            Diagnostic error = tree.GetDiagnostics().FirstOrDefault(d => d.Severity == DiagnosticSeverity.Error);
             if (error != null)
                 throw new Exception(filename + error.ToString());
-            _files.Add(code);
+            CompilationUnitSyntax unit = (CompilationUnitSyntax)tree.GetRoot();
+            _files.Add(new KeyValuePair<string, string>(unit.Usings.ToFullString(), unit.WithUsings(default(SyntaxList<UsingDirectiveSyntax>)).ToFullString()));
             logger.Log("build " + filename);
         }
 
         internal void Run(CLS_Content content, string code)
         {
-            for (; content.files < _files.Count; ++content.files)
-                _Continue(content, _files[content.files]);
+            // 没执行过的文件合成一段, using 在前
+            if (content.files < _files.Count)
+            {
+                List<KeyValuePair<string, string>> files = _files.Skip(content.files).ToList();
+                _Continue(content, string.Concat(files.Select(f => f.Key)) + string.Join("\n", files.Select(f => f.Value)));
+                content.files = _files.Count;
+            }
             _Continue(content, code);
         }
 

@@ -286,10 +286,11 @@ public class GuiTests
         Assert.Equal(8, Script("Execute", "Calc.Twice(4)"));
         string dir = Path.Combine(Path.GetTempPath(), "gui-project-" + Guid.NewGuid());
         Directory.CreateDirectory(Path.Combine(dir, "sub"));
-        File.WriteAllText(Path.Combine(dir, "a.cs"), "class PA { public const int V = 3; }");
-        File.WriteAllText(Path.Combine(dir, "sub", "b.cs"), "class PB { public const int V = 4; }");
+        // files that use each other, in any order
+        File.WriteAllText(Path.Combine(dir, "a.cs"), "using System.Linq;\nclass PA { public static int V = PB.V.Sum(); }");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.cs"), "using System.Linq;\nclass PB { public static int[] V = { 1, 2 }; public static int W() { return PA.V + Calc.Twice(2); } }");
         Script("BuildProject", dir);
-        Assert.Equal(7, Script("Execute", "PA.V + PB.V"));
+        Assert.Equal(10, Script("Execute", "PA.V + PB.W()"));
         Assert.Throws<Exception>(() => Script("BuildFile", "bad.cs", "class {"));
         Directory.Delete(dir, true);
     }
