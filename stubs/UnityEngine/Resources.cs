@@ -268,7 +268,8 @@ namespace UnityEngine
                 Type t = f.FieldType;
                 object v = f.GetValue(o);
                 if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || v != null && !t.IsValueType) continue;
-                bool custom = t.IsDefined(typeof(SerializableAttribute), false) && !t.IsEnum && !t.IsGenericType && t.Assembly != typeof(object).Assembly;
+                bool custom = t.IsDefined(typeof(SerializableAttribute), false) && !t.IsEnum && !t.IsGenericType && t.Assembly != typeof(object).Assembly
+                    && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
                 if (t == typeof(string)) v = "";
                 else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
