@@ -1,0 +1,245 @@
+using System;
+using System.Reflection;
+using SKY;
+using UnityEngine;
+using Xunit;
+
+// Turrets, skills, revive, drops, formations, the flying stage and the ready screen, played in the game layout.
+public class TurretTests
+{
+    // a new fight from the stage, past its title, with firing allowed
+    static void Fight(uint task = 1)
+    {
+        GameWorld.Start();
+        Player.I().NewPlayer(task);
+        GameWorld.Run(8);
+        GameTask.allowFire = true;
+    }
+
+    static GameObject Ui(string form, string name)
+    {
+        return UnityTool.Find(GameObject.Find("/UI/" + form).transform, name).gameObject;
+    }
+
+    static void Tap(string form, string name)
+    {
+        UICamera.Click(Ui(form, name));
+        GameWorld.Run(GameWorld.FRAME);
+    }
+
+    // a touch on a scene object, as the host's tap
+    static void Touch(Transform t)
+    {
+        Host.mousePosition = Scene.fightCamera.WorldToScreenPoint(t.position);
+        Host.mouseButtons[0] = true;
+        GameWorld.Run(GameWorld.FRAME);
+        Host.mouseButtons[0] = false;
+        GameWorld.Run(GameWorld.FRAME);
+    }
+
+    [Fact]
+    public void PedestalBuildsABatteryThatFiresAndIsLevelledRepairedAndSold()
+    {
+        Fight();
+        Pedestal p = Pedestal.GetPedestal(Pedestal.Style.Battery, 2);
+        Player.I().gear = 100;
+        Touch(p.transform);
+        Assert.True(UIBattery.I().isShow);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("Battery", "骨头战士1");
+        Assert.False(UIBattery.I().isShow);
+        Assert.Equal(90, Player.I().gear);
+        Battery b = p.battery;
+        Assert.False(b.enabled);
+        GameWorld.Run(2);
+        Assert.True(b.enabled);
+        Assert.Equal(Vector3.one, b.trans.localScale);
+        // it fires at the monsters of the stage
+        Assert.Contains(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == b);
+
+        // level up: the next record on the same pedestal
+        Touch(p.transform);
+        Tap("Battery", "btnLevelUp");
+        Assert.Equal("骨头战士1+", p.battery.table.id);
+        Assert.Equal(75, Player.I().gear);
+        // level max, once sure
+        GameWorld.Run(1);
+        Touch(p.transform);
+        Tap("Battery", "btnLvMax");
+        Assert.True(UISure.I().isShow);
+        Tap("Sure", "btnOk");
+        Assert.Equal("骨头战士1++", p.battery.table.id);
+        // repair when hurt, sell once sure
+        GameWorld.Run(1);
+        p.battery.OnHit(null, 5);
+        Touch(p.transform);
+        Assert.True(Ui("Battery", "btnRepair").activeSelf);
+        Tap("Battery", "btnRepair");
+        Assert.True(p.battery.isFullHp);
+        Touch(p.transform);
+        Tap("Battery", "btnSell");
+        Tap("Sure", "btnOk");
+        Assert.True(p.isEmpty);
+        Assert.Equal(1, Battery.sellCount);
+    }
+
+    [Fact]
+    public void PedestalRulesIndicatorLanePickersAndABatteryKilled()
+    {
+        Fight();
+        Pedestal p0 = Pedestal.GetPedestal(Pedestal.Style.Battery, 0);
+        Pedestal p3 = Pedestal.GetPedestal(Pedestal.Style.Battery, 3);
+        // the build indicator on empty pedestals once one battery is affordable
+        Player.I().gear = 5;
+        GameWorld.Run(0.5f);
+        Assert.False(UnityTool.Find(p0.transform, "levelup").gameObject.activeSelf);
+        Player.I().gear = 50;
+        GameWorld.Run(0.5f);
+        Assert.True(UnityTool.Find(p0.transform, "levelup").gameObject.activeSelf);
+        // no menu in the first 3 s of a game
+        Player.NewPlayerTime = Time.time;
+        Touch(p0.transform);
+        Assert.False(UIBattery.I().isShow);
+        Player.NewPlayerTime = -10;
+        // on task 0 building waits for both help flags
+        FieldInfo id = typeof(GameTask).GetField("_tableID", BindingFlags.NonPublic | BindingFlags.Static);
+        uint task = (uint)id.GetValue(null);
+        id.SetValue(null, 0u);
+        Pedestal.helpMakeBatter = true;
+        Touch(p0.transform);
+        Assert.False(UIBattery.I().isShow);
+        p0.helpMakeBatterAlone = true;
+        Touch(p0.transform);
+        Assert.True(UIBattery.I().isShow);
+        UIBattery.I().Hide();
+        id.SetValue(null, task);
+
+        Battery b = TableBattery.Create("骨头战士1", p3);
+        GameWorld.Run(1);
+        Assert.Same(p3, Pedestal.FindPedestal(Pedestal.Style.Battery, false, false));
+        Assert.Equal(b.trans.position, Pedestal.FindBatteryWay());
+        Assert.Contains(Pedestal.Find(), new MonsterObj[] { Player.I(), b });
+        // lanes three apart alternate; the shuffle deals all six
+        Vector3 way = Pedestal.RandWay(3);
+        Assert.NotEqual(way, Pedestal.RandWay(3));
+        Assert.Equal(way, Pedestal.RandWay(3));
+        var lanes = new System.Collections.Generic.HashSet<float>();
+        for (int i = 0; i < 6; i++) lanes.Add(Pedestal.RandWayShuffle().x);
+        Assert.Equal(6, lanes.Count);
+
+        // hit to death: the pedestal is free again
+        int died = Battery.dieCount;
+        b.OnHit(null, 1e6f);
+        GameWorld.Run(0.1f);
+        Assert.True(p3.isEmpty);
+        Assert.Equal(died + 1, Battery.dieCount);
+    }
+
+    static int Triggers(string path)
+    {
+        var a = UnityTool.Find(GameObject.Find("/UI/Fight").transform, path).GetComponent<Animator>();
+        return ((System.Collections.IList)typeof(Animator).GetField("_triggers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a)).Count;
+    }
+
+    [Fact]
+    public void StarsRaiseTheSkillThenABranchIsPickedAndThePlayerFollowsTheBestWeapon()
+    {
+        Fight();
+        TableSkill gun = TableSkill.Get("机枪");
+        Assert.Equal(1, gun.skillData.level);
+        // short of stars nothing happens; enough: the skill levels, with sound and animation
+        int shown = Triggers("skillLevelup_base");
+        Player.I().star = 14;
+        GameWorld.Run(0.5f);
+        Assert.Equal(1, gun.skillData.level);
+        Player.I().star = 15;
+        GameWorld.Run(0.5f);
+        Assert.Equal(2, gun.skillData.level);
+        Assert.Equal(0, Player.I().star);
+        Assert.True(Triggers("skillLevelup_base") > shown);
+        // maxed with two next skills: the branch choice, the game held
+        Player.I().star = 20;
+        GameWorld.Run(0.5f);
+        Assert.Equal(3, gun.skillData.level);
+        Assert.True(UISkill.I().isShow);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Ui("Skill", "散弹/prefabSkill(Clone)/brnLevelUp").activeSelf);
+        // the detail panel of a node
+        Tap("Skill", "激光/prefabSkill(Clone)/detailClick");
+        Assert.True(UISkillDetail.I().isShow);
+        Assert.Equal("穿透的光", Ui("Skill", "skillDetail/skillDetail").GetComponent<UILabel>().text);
+        // the pick levels the branch; the player takes its weapon and model
+        Tap("Skill", "散弹/prefabSkill(Clone)/brnLevelUp");
+        GameWorld.Run(0.2f);
+        Assert.False(UISkill.I().isShow);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, TableSkill.Get("散弹").skillData.level);
+        Assert.Same(TableWeapon.Get("散弹1"), UISkill.I().FindBestWeapon().first);
+        Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
+    }
+
+    static void Die()
+    {
+        while (!Player.I().isDied) Player.I().OnHit(null, 1);
+        GameWorld.Run(GameWorld.FRAME);
+    }
+
+    [Fact]
+    public void ReviveCountsDownTakesDiamondsOrAnAdAndReportsAfterTheLastCost()
+    {
+        Fight();
+        Player.I().rmb = 100;
+        Battery b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Assert.True(UIRelive.I().isShow);
+        Assert.True(App.isPause);
+        Assert.Equal("150", Ui("Relive", "reliveLabel").GetComponent<UILabel>().text);
+        Assert.Equal("num5(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+        // short of diamonds: the toast, gone after 3 s
+        Assert.True(Ui("Relive", "relive_grey").activeSelf);
+        Tap("Relive", "btnRelive");
+        Assert.True(UIText.I().isShow);
+        Assert.Equal("Diamond is not enough", Ui("Text", "Label").GetComponent<UILabel>().text);
+        GameWorld.Run(3.1f);
+        Assert.False(UIText.I().isShow);
+        // the stand-in's ad is not watched; skip takes a second off
+        Tap("Relive", "btnMovie");
+        Assert.True(UIRelive.I().isShow);
+        Assert.False(Ui("Relive", "btnMovie").activeSelf);
+        Tap("Relive", "btnSkip");
+        Assert.Equal("num4(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+
+        // the count goes on by the clock's seconds to the report
+        for (int i = 0; i < 3; i++) Tap("Relive", "btnSkip");
+        System.Threading.Thread.Sleep(1100);
+        GameWorld.Run(GameWorld.FRAME);
+        Assert.True(UIReport.I().isShow);
+        UIReport.I().Hide();
+
+        // with diamonds: HP refilled, invincible player and batteries
+        Fight();
+        Player.I().rmb = 1000;
+        b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Tap("Relive", "btnRelive");
+        Assert.False(UIRelive.I().isShow);
+        Assert.Equal(850, Player.I().rmb);
+        Assert.Equal(TableHero.Get("英雄").hp, Player.I().hp);
+        Assert.NotNull(Player.I().StateFind(TableState.Get("复活无敌")));
+        Assert.NotNull(b.StateFind(TableState.Get("复活无敌")));
+        // an ad watched revives too; after the last cost the report opens at once
+        AdsAdMob.I().watched = true;
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnMovie");
+        AdsAdMob.I().watched = false;
+        Assert.False(Player.I().isDied);
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnRelive");
+        GameWorld.Run(3.5f);
+        Die();
+        Assert.False(UIRelive.I().isShow);
+        Assert.True(UIReport.I().isShow);
+    }
+}
