@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using SKY;
 using UnityEngine;
 using Xunit;
@@ -13,10 +15,11 @@ using Xunit.Abstractions;
 
 // The game as the host starts it: the game layout loaded, its save folder a new temporary one. The game keeps one
 // scene for its whole run (Scene finds its roots once), so the tests share one world, loaded again only after a
-// test of another part has reset the engine.
+// test of another part has reset the engine; then the game's statics start again as in a new process.
 public static class GameWorld
 {
     public const float FRAME = 1f / 30;
+    static bool _loaded;
 
     public static void Start()
     {
@@ -24,12 +27,13 @@ public static class GameWorld
         Host.Reset();
         Host.resourcesPath = TestPaths.Resources;
         UserSave.folder = Path.Combine(Path.GetTempPath(), "sky-game-" + Guid.NewGuid().ToString("N"));
-        // frame handlers that other tests' worlds left
-        typeof(RPGApp).GetField("UpdateEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(RPGApp).GetField("Update200Event", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ClearStatics();
         Host.LoadScene("game");
-        // Scene's static constructor finds the roots of the layout just loaded
-        typeof(Scene).TypeInitializer.Invoke(null, null);
+        // Scene's (and Define's) static constructor finds the objects of the layout just loaded
+        if (_loaded) Rerun(typeof(Define));
+        if (_loaded) Rerun(typeof(Scene));
+        else RuntimeHelpers.RunClassConstructor(typeof(Scene).TypeHandle);
+        _loaded = true;
         Run(FRAME);
     }
 
@@ -41,6 +45,43 @@ public static class GameWorld
             Host.Step(FRAME);
             Host.GUIPass();
         }
+    }
+
+    // no frame handlers or singletons that other worlds left; after a world of the game, its statics cleared and
+    // their initializers run again (those that find the layout, once it is loaded)
+    static void ClearStatics()
+    {
+        BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        typeof(RPGApp).GetField("UpdateEvent", statics).SetValue(null, null);
+        typeof(RPGApp).GetField("Update200Event", statics).SetValue(null, null);
+        Type[] types = typeof(App).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+        foreach (Type t in types)
+        {
+            if (t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                typeof(Singleton<>).MakeGenericType(t).GetField("_instance", statics).SetValue(null, null);
+            if (!_loaded) continue;
+            foreach (FieldInfo f in t.GetFields(statics))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+            }
+        }
+        if (!_loaded) return;
+        foreach (Type t in types)
+        {
+            if (t != typeof(Define) && t != typeof(Scene) && t.TypeInitializer != null) Rerun(t);
+        }
+    }
+
+    // the type's static initializer run again (reflection's Invoke skips one that ran): started first if it
+    // never ran, then called
+    static void Rerun(Type type)
+    {
+        RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+        DynamicMethod m = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = m.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)m.CreateDelegate(typeof(Action)))();
     }
 
     // orders the test classes that call Start (found in their code) last
