@@ -10,6 +10,7 @@ using SKY;
 /// </summary>
 public class App : RPGApp
 {
+    // the game waits on the player (the revive screen): the player's turret does not work
     public static bool isPause;
     static App _app;
     public GameObject 卡牌背景变暗;
@@ -41,14 +42,10 @@ public class App : RPGApp
 
     protected override void Update()
     {
-        // a paused game (the revive screen) stands still; the app's own events and delays go on
-        if (!isPause)
-        {
-            GameTask.runTime.Update();
-            Scene.I().OnUpdate();
-        }
+        GameTask.runTime.Update();
         RealRunTime.TIME.Update();
         base.Update();
+        Scene.I().OnUpdate();
         UIText.I().OnUpdate();
         GuiScreen.I().Update();
     }
