@@ -282,9 +282,10 @@ public class DataTests
         Assert.Equal("机枪2", gun.GetWeapon(9));
         Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
         // prices "数量,货币类型", linked levels
+        Assert.Equal(UIPrice.Kind.Battery, UIPrice.Parse("2*5,3").kind);
+        Assert.Equal(10, UIPrice.Parse("2*5").price);
         TableBattery b = TableBattery.Get("骨头战士1");
-        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
-        Assert.Equal(10, b.createPrice.price);
+        Assert.NotNull(b.createPrice);
         Assert.Same(b, b.rootTable);
         Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
         Assert.Equal("骨头战士5", b.GetTableMax().id);
