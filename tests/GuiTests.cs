@@ -100,11 +100,17 @@ public class GuiTests
             Frame();
         Assert.Equal(2, ticks);
 
+        // debug boxes where the forms and controls are seen, the selected control's too
+        var area = new GuiForm { name = "area", type = GuiForm.Type.Area, showRect = new Rect(500, 100, 100, 50) };
+        area.Show();
         GuiScreen.editor = new GuiDebug();
-        Frame();
+        Mouse(135, 165, true);
+        Mouse(135, 165, false);
         GuiScreen.editor = null;
         Assert.Contains("Box 120,130,200,150 GuiForm:a-" + a.id, Host.drawn);
         Assert.Contains("Box 130,160,80,20 GuiButton:ok-0", Host.drawn);
+        Assert.Contains("Box 500,100,100,50 GuiForm:area-" + area.id, Host.drawn);
+        Assert.Contains("Box 130,160,80,20 [控件:SKY.GuiButton-ok] 130,160,80,20", Host.drawn);
     }
 
     [Fact]
@@ -280,10 +286,11 @@ public class GuiTests
         Assert.Equal(8, Script("Execute", "Calc.Twice(4)"));
         string dir = Path.Combine(Path.GetTempPath(), "gui-project-" + Guid.NewGuid());
         Directory.CreateDirectory(Path.Combine(dir, "sub"));
-        File.WriteAllText(Path.Combine(dir, "a.cs"), "class PA { public const int V = 3; }");
-        File.WriteAllText(Path.Combine(dir, "sub", "b.cs"), "class PB { public const int V = 4; }");
+        // files that use each other, in any order
+        File.WriteAllText(Path.Combine(dir, "a.cs"), "using System.Linq;\nclass PA { public static int V = PB.V.Sum(); }");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.cs"), "using System.Linq;\nclass PB { public static int[] V = { 1, 2 }; public static int W() { return PA.V + Calc.Twice(2); } }");
         Script("BuildProject", dir);
-        Assert.Equal(7, Script("Execute", "PA.V + PB.V"));
+        Assert.Equal(10, Script("Execute", "PA.V + PB.W()"));
         Assert.Throws<Exception>(() => Script("BuildFile", "bad.cs", "class {"));
         Directory.Delete(dir, true);
     }
