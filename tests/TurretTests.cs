@@ -178,9 +178,12 @@ public class TurretTests
         Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
     }
 
+    // hits to death, past the last revive's invincibility
     static void Die()
     {
-        while (!Player.I().isDied) Player.I().OnHit(null, 1);
+        Player.I().StateDel("复活无敌");
+        for (int i = 0; i < 10 && !Player.I().isDied; i++) Player.I().OnHit(null, 1);
+        Assert.True(Player.I().isDied);
         GameWorld.Run(GameWorld.FRAME);
     }
 
@@ -229,15 +232,12 @@ public class TurretTests
         Assert.NotNull(b.StateFind(TableState.Get("复活无敌")));
         // an ad watched revives too; after the last cost the report opens at once
         AdsAdMob.I().watched = true;
-        GameWorld.Run(3.5f);
         Die();
         Tap("Relive", "btnMovie");
         AdsAdMob.I().watched = false;
         Assert.False(Player.I().isDied);
-        GameWorld.Run(3.5f);
         Die();
         Tap("Relive", "btnRelive");
-        GameWorld.Run(3.5f);
         Die();
         Assert.False(UIRelive.I().isShow);
         Assert.True(UIReport.I().isShow);
