@@ -3,37 +3,122 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
-public class TokenFightHelpBase : SKY.Token
+// 新手关(任务0)的顺序指令: 每步等到玩家做完才结束, 关卡再执行下一步
+public class TokenFightHelpBase : SKY.TokenTime
 {
+    protected string _text;
+
     public override string GetDetail(bool is_name) { return is_name ? "战斗引导" : "参数:引导文字"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _text, 0);
+        return true;
+    }
+
+    // 显示引导文字, 游戏暂停到玩家点击黑屏
+    protected override bool Ready(object sender, object e)
+    {
+        if (!string.IsNullOrEmpty(_text)) UIText.I().ScreenText(_text);
+        if (!isWait)
+        {
+            GameTask.isPause = true;
+            UIBlack.I().Show(PopSelf);
+        }
+        return true;
+    }
+
+    protected override void Clear()
+    {
+        if (isWait) return;
+        GameTask.isPause = false;
+        UIBlack.I().Hide();
+    }
+
+    // 等待玩家操作的步骤
+    protected virtual bool isWait { get { return false; } }
+    protected virtual bool isDone { get { return false; } }
+
+    protected override void Update()
+    {
+        if (isWait && isDone) PopSelf();
+    }
 }
 
-public class TokenFightHelpEnter : SKY.Token
+public class TokenFightHelpEnter : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导进入战斗" : "无参"; }
+
+    // 开始射击, 进入战斗
+    protected override bool Ready(object sender, object e)
+    {
+        GameTask.allowFire = true;
+        return base.Ready(sender, e);
+    }
+
+    protected override bool isWait { get { return true; } }
+    protected override bool isDone { get { return true; } }
 }
 
-public class TokenFightHelpClickBox : SKY.Token
+public class TokenFightHelpClickBox : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导点击宝箱" : "无参"; }
+
+    // 场上的物品都被点掉时结束
+    protected override bool isWait { get { return true; } }
+    protected override bool isDone { get { return Scene.itemRoot.childCount == 0; } }
 }
 
-public class TokenFightHelpBattery : SKY.Token
+public class TokenFightHelpBattery : TokenFightHelpBase
 {
+    int _count;
+
     public override string GetDetail(bool is_name) { return is_name ? "引导炮塔" : "无参"; }
+
+    // 允许在第一个空炮座建造, 建好一座炮塔时结束
+    protected override bool Ready(object sender, object e)
+    {
+        Pedestal p = Pedestal.FindPedestal(Pedestal.Style.Battery, true, false);
+        if (p == null) return false;
+        Pedestal.helpMakeBatter = true;
+        p.helpMakeBatterAlone = true;
+        _count = Battery.createCount;
+        return base.Ready(sender, e);
+    }
+
+    protected override bool isWait { get { return true; } }
+    protected override bool isDone { get { return Battery.createCount > _count; } }
 }
 
-public class TokenFightHelpBoss : SKY.Token
+public class TokenFightHelpBoss : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导BOSS" : "无参"; }
+
+    // BOSS被消灭时结束
+    protected override bool isWait { get { return true; } }
+    protected override bool isDone { get { return !GameTask.boss || GameTask.boss.isDied; } }
 }
 
-public class TokenFightHelpDelBattery : SKY.Token
+public class TokenFightHelpDelBattery : TokenFightHelpBase
 {
+    int _count;
+
     public override string GetDetail(bool is_name) { return is_name ? "引导删除炮塔" : "无参"; }
+
+    // 卖掉一座炮塔时结束
+    protected override bool Ready(object sender, object e)
+    {
+        _count = Battery.sellCount;
+        return base.Ready(sender, e);
+    }
+
+    protected override bool isWait { get { return true; } }
+    protected override bool isDone { get { return Battery.sellCount > _count; } }
 }
 
-public class TokenFightHelpBossTalk : SKY.Token
+public class TokenFightHelpBossTalk : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导BOSS对话" : "参数:对话文字"; }
+
+    // BOSS说话: 同引导文字, 点击后继续
 }
