@@ -3,15 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
-// 指令作用的对象: 发送者(GameObject或MonsterObj), 没有时为参数的self
+// 指令作用的对象: 发送者(GameObject或MonsterObj), 否则参数的self或参数本身(子弹击中的目标)
 public static class TokenSender
 {
     public static MonsterObj Obj(object sender, object e)
     {
         GameObject go = sender as GameObject;
         MonsterObj m = go ? go.GetComponent<MonsterObj>() : sender as MonsterObj;
+        if (m != null) return m;
         AttrParam p = e as AttrParam;
-        return m != null || p == null ? m : p.self;
+        return p != null ? p.self : e as MonsterObj;
     }
 
     // 以速度走向target(z不变), 到达时为true
@@ -25,38 +26,31 @@ public static class TokenSender
     }
 }
 
-// 表里的一个指令可同时作用于多个对象, 每次执行用一份拷贝
-public abstract class TokenTimeObj : SKY.TokenTime
+// 每隔一段时间做一次的行为; AI脚本的一步做一次就结束
+public abstract class ActionSpace : ActionBase
 {
-    public override TokenBase Exec(object sender, object e = null, ITokenManage manage = null)
+    protected float _space = 1;
+    float _timeNext;
+
+    public override void Start()
     {
-        return ((TokenTimeObj)MemberwiseClone()).Run(sender, e, manage);
+        base.Start();
+        _timeNext = owner.runTime.time + _space;
     }
 
-    TokenBase Run(object sender, object e, ITokenManage manage)
+    public override void Update()
     {
-        return base.Exec(sender, e, manage);
+        if (owner.runTime.time < _timeNext) return;
+        _timeNext = owner.runTime.time + _space;
+        Do();
     }
+
+    protected abstract void Do();
 }
 
-// 脚本里的行为: 执行时对象切换到它的一份拷贝
-public abstract class ActionToken : ActionBase
-{
-    public override TokenBase Exec(object sender, object e = null, ITokenManage manage = null)
-    {
-        MonsterObj m = TokenSender.Obj(sender, e);
-        if (m == null) return null;
-        ActionBase a = (ActionBase)MemberwiseClone();
-        m.SwitchAction(a);
-        return a;
-    }
-}
-
-public class ActionFreeCure : ActionToken
+public class ActionFreeCure : ActionSpace
 {
     protected Express _cure;
-    protected float _space;
-    float _timeNext;
 
     public override string GetDetail(bool is_name) { return is_name ? "自由治疗" : "参数:治疗量公式,间隔时间"; }
 
@@ -67,45 +61,38 @@ public class ActionFreeCure : ActionToken
         return true;
     }
 
-    public override void Update()
+    // 治疗最近的未满血友军, 负的伤害为治疗
+    protected override void Do()
     {
-        if (owner.runTime.time < _timeNext) return;
-        _timeNext = owner.runTime.time + _space;
-        // 治疗最近的未满血友军, 负的伤害为治疗
         MonsterObj m = Scene.I().FindCureFriend(owner.trans.position);
         if (m != null) m.OnHit(owner, -(float)AttrValue.Calc(_cure));
     }
 }
 
-public class ActionFreeAttack : ActionToken
+public class ActionFreeAttack : ActionSpace
 {
-    protected TokenBase _fire;
-    protected float _space;
-    float _timeNext;
+    protected string _bullet;
 
     public override string GetDetail(bool is_name) { return is_name ? "自由攻击" : "参数:子弹,攻击间隔"; }
 
     public override bool Parse(ParseParam param)
     {
-        _fire = TokenGame.I().Parse("发射子弹(" + param.ToString(0) + ")");
+        param.Read(ref _bullet, 0);
         param.Read(ref _space, 1, 1);
         return true;
     }
 
-    public override void Update()
+    // 向最近的敌人发射子弹(速度10), 伤害为自己的攻击力
+    protected override void Do()
     {
-        if (owner.runTime.time < _timeNext) return;
-        // 朝最近的敌人开火, 没有敌人时等待
         Monster m = Scene.I().FindNearest(owner.trans.position, -100);
         if (m == null) return;
-        _timeNext = owner.runTime.time + _space;
         owner.fireTarget = m;
-        owner.Look(m.trans.position);
-        _fire.Exec(owner.gameObject, new AttrParam(owner, m));
+        Bullet.Create(_bullet, owner, owner.trans.position, m.trans.position - owner.trans.position, 10, owner.power);
     }
 }
 
-public class ActionBatteryUp : ActionToken
+public class ActionBatteryUp : ActionBase
 {
     protected int _count;
 
@@ -117,9 +104,9 @@ public class ActionBatteryUp : ActionToken
         return true;
     }
 
+    // 随机免费升级几座能升级的炮塔, 然后结束
     public override void Update()
     {
-        // 随机免费升级几座能升级的炮塔, 然后结束
         List<Pedestal> list = Pedestal.GetPedestal(Pedestal.Style.Battery).FindAll(p => !p.isEmpty && TableRecordTemplate<TableBattery, string>.Get(p.battery.table.levelUpNext) != null);
         ArrayTool.RandomShuffle(list, 0, 0);
         for (int i = 0; i < list.Count && i < _count; i++)
@@ -130,10 +117,13 @@ public class ActionBatteryUp : ActionToken
     }
 }
 
-public class ActionNoFire : ActionToken
+public class ActionNoFire : ActionBase
 {
     protected float _time;
     float _timeOver;
+
+    public ActionNoFire() { }
+    public ActionNoFire(float time) { _time = time; }
 
     public override string GetDetail(bool is_name) { return is_name ? "禁止开火" : "参数:持续时间"; }
 
@@ -143,7 +133,7 @@ public class ActionNoFire : ActionToken
         return true;
     }
 
-    // 这段时间只停留, 不执行其它(开火)行为
+    // 这段时间原地不动, 不做其它(开火)行为
     public override void Start()
     {
         base.Start();
@@ -156,12 +146,9 @@ public class ActionNoFire : ActionToken
     }
 }
 
-public class TokenAiFlash : TokenTimeObj
+public class TokenAiFlash : ActionSpace
 {
     protected DropList _pos;
-    protected float _space;
-    MonsterObj _obj;
-    float _timeNext;
 
     public override string GetDetail(bool is_name) { return is_name ? "AI闪现" : "参数:出生地掉落,闪现间隔"; }
 
@@ -172,30 +159,21 @@ public class TokenAiFlash : TokenTimeObj
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    // 等一个间隔后闪到出生地
+    protected override void Do()
     {
-        _obj = TokenSender.Obj(sender, e);
-        _timeNext = GameTask.runTime.time + _space;
-        return _obj != null;
-    }
-
-    protected override void Update()
-    {
-        if (!_obj || _obj.isDied) { PopSelf(); return; }
-        if (GameTask.runTime.time < _timeNext) return;
-        _timeNext = GameTask.runTime.time + _space;
         Vector3 pos = GameTask.GetCreatePos(_pos.CalcOne());
-        pos.z = _obj.trans.position.z;
-        _obj.trans.position = pos;
+        pos.z = owner.trans.position.z;
+        owner.trans.position = pos;
+        _isRun = false;
     }
 }
 
-public class TokenAiMoveFree : TokenTimeObj
+public class TokenAiMoveFree : ActionBase
 {
     protected float _speed;
     protected Rect _rect = new Rect(-4, 0, 8, 7);
-    MonsterObj _obj;
-    ActionBase _move;
+    protected Vector3 _target;
 
     public override string GetDetail(bool is_name) { return is_name ? "AI自由移动" : "参数:速度,[范围:x,y,宽,高]"; }
 
@@ -207,28 +185,21 @@ public class TokenAiMoveFree : TokenTimeObj
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    // 走到范围内的一个随机点
+    public override void Start()
     {
-        _obj = TokenSender.Obj(sender, e);
-        _move = null;
-        return _obj != null;
+        base.Start();
+        _target = new Vector3(Maths.Rand(_rect.x, _rect.x + _rect.width), Maths.Rand(_rect.y, _rect.y + _rect.height));
     }
 
-    // 走到范围内的随机点后再选下一个
-    protected override void Update()
+    public override void Update()
     {
-        if (!_obj || _obj.isDied) { PopSelf(); return; }
-        if (_move != null && (object)_obj.action == _move) return;
-        Vector3 target = new Vector3(Maths.Rand(_rect.x, _rect.x + _rect.width), Maths.Rand(_rect.y, _rect.y + _rect.height), _obj.trans.position.z);
-        _move = new ActionMoveTarget(_obj, target, _speed);
-        _obj.SwitchAction(_move);
+        if (TokenSender.MoveTo(owner.trans, _target, owner.GetMoveSpeed(_speed))) _isRun = false;
     }
 }
 
-public class TokenAiMoveFall : SKY.Token
+public class TokenAiMoveFall : TokenAiMoveFree
 {
-    protected float _speed;
-
     public override string GetDetail(bool is_name) { return is_name ? "AI下落移动" : "参数:速度"; }
 
     public override bool Parse(ParseParam param)
@@ -238,20 +209,17 @@ public class TokenAiMoveFall : SKY.Token
     }
 
     // 落向随机一条战道的炮台
-    protected override bool Ready(object sender, object e)
+    public override void Start()
     {
-        MonsterObj m = TokenSender.Obj(sender, e);
-        if (m == null) return false;
-        m.SwitchAction(new ActionMoveTarget(m, Pedestal.RandWay(), _speed));
-        return true;
+        _isRun = true;
+        _target = Pedestal.RandWay();
     }
 }
 
-public class TokenAiFollowBoss : TokenTimeObj
+public class TokenAiFollowBoss : ActionBase
 {
     protected float _speed;
     protected Vector3 _offset;
-    MonsterObj _obj;
 
     public override string GetDetail(bool is_name) { return is_name ? "AI跟随BOSS" : "参数:跟随速度,偏移x,偏移y"; }
 
@@ -263,28 +231,19 @@ public class TokenAiFollowBoss : TokenTimeObj
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
-    {
-        _obj = TokenSender.Obj(sender, e);
-        return _obj != null;
-    }
-
-    // BOSS或自己不在时结束
-    protected override void Update()
+    // 跟着BOSS, BOSS不在时结束
+    public override void Update()
     {
         Monster boss = GameTask.boss;
-        if (!_obj || _obj.isDied || !boss || boss.isDied) { PopSelf(); return; }
-        TokenSender.MoveTo(_obj.trans, boss.trans.position + _offset, _obj.GetMoveSpeed(_speed));
+        if (!boss || boss.isDied) { _isRun = false; return; }
+        TokenSender.MoveTo(owner.trans, boss.trans.position + _offset, owner.GetMoveSpeed(_speed));
     }
 }
 
-public class TokenAiCure : TokenTimeObj
+public class TokenAiCure : ActionSpace
 {
     protected Express _cure;
-    protected float _space;
     protected float _range;
-    MonsterObj _obj;
-    float _timeNext;
 
     public override string GetDetail(bool is_name) { return is_name ? "AI治疗" : "参数:治疗量公式,间隔时间,范围"; }
 
@@ -296,25 +255,16 @@ public class TokenAiCure : TokenTimeObj
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    // 等一个间隔后治疗范围内的同伴(含自己)
+    protected override void Do()
     {
-        _obj = TokenSender.Obj(sender, e);
-        _timeNext = GameTask.runTime.time + _space;
-        return _obj != null;
-    }
-
-    // 每隔一段时间治疗范围内的同伴(含自己)
-    protected override void Update()
-    {
-        if (!_obj || _obj.isDied) { PopSelf(); return; }
-        if (GameTask.runTime.time < _timeNext) return;
-        _timeNext = GameTask.runTime.time + _space;
         float cure = -(float)AttrValue.Calc(_cure);
-        Vector3 pos = _obj.trans.position;
-        Scene.ForEach(_obj.isEnemy, m =>
+        Vector3 pos = owner.trans.position;
+        Scene.ForEach(owner.isEnemy, m =>
         {
-            if (m != null && !m.isDied && Maths.Distance2D(pos, m.trans.position) <= _range) m.OnHit(_obj, cure);
+            if (m != null && !m.isDied && Maths.Distance2D(pos, m.trans.position) <= _range) m.OnHit(owner, cure);
         });
+        _isRun = false;
     }
 }
 

@@ -112,7 +112,7 @@ public class TokenDropBoxItem : SKY.Token
     {
         TableItem t = TableRecordTemplate<TableItem, string>.Get(id);
         if (t == null) return false;
-        t.CreateFly(pos, Scene.itemRoot);
+        Item.Create(t, pos);
         return true;
     }
 }

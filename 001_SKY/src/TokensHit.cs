@@ -45,7 +45,7 @@ public class TokenHitDizzy : SKY.Token
     {
         MonsterObj m = TokenSender.Obj(sender, e);
         if (m == null || m.isDied) return false;
-        m.SwitchAction(new ActionMove(Vector3.zero, 0, _time));
+        m.SwitchAction(new ActionNoFire(_time));
         return true;
     }
 }
@@ -59,13 +59,13 @@ public class TokenHitScript : SKY.Token
     public override bool Parse(ParseParam param)
     {
         _script = TokenGame.I().Parse(string.Join(",", param.ToArray(0)));
-        return _script != null;
+        return true;
     }
 
     // 脚本以击中的发送者和参数执行
     protected override bool Ready(object sender, object e)
     {
-        return _script.Exec(sender, e) != null;
+        return _script != null && _script.Exec(sender, e) != null;
     }
 }
 

@@ -146,8 +146,8 @@ public class TokenPhalanxRandom : SKY.Token
         {
             Monster m = monsters[i];
             if (!m || m.isDied) continue;
-            links[i].LinkMonster(m);
             m.SwitchAction(new ActionFollowPhalanx(links[i]), true);
+            links[i].LinkMonster(m);
         }
         return true;
     }
@@ -155,22 +155,22 @@ public class TokenPhalanxRandom : SKY.Token
 
 public class TokenPhalanxChangeAI : SKY.Token
 {
-    protected TokenBase _script;
+    protected string _script;
 
     public override string GetDetail(bool is_name) { return is_name ? "阵型切换AI" : "参数:AI脚本"; }
 
     public override bool Parse(ParseParam param)
     {
-        _script = TokenGame.I().Parse(string.Join(",", param.ToArray(0)));
-        return _script != null;
+        _script = string.Join(",", param.ToArray(0));
+        return true;
     }
 
-    // 阵型的每个怪物执行AI脚本
+    // 阵型的每个怪物换成这个AI脚本
     protected override bool Ready(object sender, object e)
     {
         Phalanx node = TokenPhalanxBase.Find(sender);
         if (node == null) return false;
-        node.ForEach(m => _script.Exec(m.gameObject, new AttrParam(m, null)));
+        node.ForEach(m => m.ai = new AiScript(_script));
         return true;
     }
 }
