@@ -5,17 +5,18 @@ using UnityEngine;
 using SKY;
 
 /// <summary>
-/// 炮台表, 一行一级: next 为准备界面里升的下一级, levelUpNext 为战斗中升的下一级, root 为第一级;
+/// 炮台表, 一行一级: next 为准备界面里升的下一级, levelUpNext 为战斗中升的下一级, createMaxInfo 为
+/// 战斗中直接升到的最高级, root 为第一级;
 /// 价格为 "数量,货币类型" (UIPrice.Detail); model 为模型, weapon 为它的武器
 /// </summary>
 public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
 {
-    public static Battery Create(string id, Pedestal pedestal) { throw new NotImplementedException(); }
+    public static Battery Create(string id, Pedestal pedestal) { return Battery.Create(Get(id), pedestal); }
     // 炮台表没有每局的数据
     public static void NewPlayer()
     {
     }
-    public Battery Create(Pedestal pedestal, double param) { throw new NotImplementedException(); }
+    public Battery Create(Pedestal pedestal, double param) { return Battery.Create(this, pedestal); }
 
     // next 的最后一级
     public TableBattery GetTableMax()
@@ -40,17 +41,7 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
     public string root;
     public TableBattery rootTable { get { return Get(root); } }
     public bool isAttrCheckSame;
-
-    // 战斗中升到最高级 (levelUpNext 的最后一级)
-    public TableBattery createMaxInfo
-    {
-        get
-        {
-            TableBattery t = this;
-            while (!string.IsNullOrEmpty(t.levelUpNext)) t = Get(t.levelUpNext);
-            return t;
-        }
-    }
+    public TableBattery createMaxInfo;
     public UIPrice createPrice;
     public UIPrice createMaxPrice;
     public UIPrice sellPrice;
