@@ -62,11 +62,13 @@ public class TokenFightHelpEnter : TokenFightHelpBase
 
 public class TokenFightHelpClickBox : TokenFightHelpBase
 {
+    bool _hasItem;
+
     public override string GetDetail(bool is_name) { return is_name ? "引导点击宝箱" : "无参"; }
 
-    // 场上的物品都被点掉时结束
+    // 场上掉落了物品, 又都被点掉时结束
     protected override bool isWait { get { return true; } }
-    protected override bool isDone { get { return Scene.itemRoot.childCount == 0; } }
+    protected override bool isDone { get { _hasItem |= Scene.itemRoot.childCount > 0; return _hasItem && Scene.itemRoot.childCount == 0; } }
 }
 
 public class TokenFightHelpBattery : TokenFightHelpBase
@@ -94,9 +96,14 @@ public class TokenFightHelpBoss : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导BOSS" : "无参"; }
 
-    // BOSS被消灭时结束
+    // 镜头推向BOSS; 最后一步一直运行, BOSS和怪物都没了时关卡结束
+    protected override bool Ready(object sender, object e)
+    {
+        if (GameTask.boss) Scene.I().CameraNear(GameTask.boss.trans.position);
+        return base.Ready(sender, e);
+    }
+
     protected override bool isWait { get { return true; } }
-    protected override bool isDone { get { return !GameTask.boss || GameTask.boss.isDied; } }
 }
 
 public class TokenFightHelpDelBattery : TokenFightHelpBase

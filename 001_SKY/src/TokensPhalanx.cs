@@ -15,24 +15,31 @@ public class TokenPhalanxBase : SKY.TokenTime
     }
 }
 
-public class TokenPhalanxCreate : SKY.Token
+public class TokenPhalanxCreate : TokenPhalanxBase
 {
-    protected string _id;
-    protected Vector3 _pos;
+    protected DropList _monster;
+    protected string _team;
 
-    public override string GetDetail(bool is_name) { return is_name ? "阵型创建" : "参数:阵形ID,位置x,y"; }
+    public override string GetDetail(bool is_name) { return is_name ? "阵型创建" : "参数:怪物掉落,[阵型位置,默认:全部]"; }
 
     public override bool Parse(ParseParam param)
     {
-        param.Read(ref _id, 0);
-        param.Read(ref _pos.x, 1);
-        param.Read(ref _pos.y, 2);
+        _monster = DropList.Parse(param.ToString(0), 0, true);
+        param.Read(ref _team, 1, "");
         return true;
     }
 
     protected override bool Ready(object sender, object e)
     {
-        return TablePhalanx.Create(_id, _pos) != null;
+        _node = Find(sender);
+        return _node != null;
+    }
+
+    // 阵型建好后(下一帧)在阵型位置的每个空点创建一个跟随的怪物
+    protected override void Update()
+    {
+        if (_node) _node.GetTeam(_team, true).ForEach(p => p.CreateMonster(_monster.CalcOne()));
+        PopSelf();
     }
 }
 
@@ -40,7 +47,8 @@ public class TokenPhalanxMove : TokenPhalanxBase
 {
     protected string _path;
     protected float _speed;
-    List<Vector3> _points = new List<Vector3>();
+    int _index;
+    Vector3[] _points;
 
     public override string GetDetail(bool is_name) { return is_name ? "阵型移动" : "参数:路径,速度"; }
 
@@ -51,21 +59,21 @@ public class TokenPhalanxMove : TokenPhalanxBase
         return true;
     }
 
-    // 依次走过路径(场景path下的物体)的各个子点
+    // 依次走过路径(场景path下同名物体的HOPath)的点
     protected override bool Ready(object sender, object e)
     {
         _node = Find(sender);
         Transform path = _path == null ? null : UnityTool.Find(Scene.pathRoot, _path);
         if (_node == null || path == null) return false;
-        _points.Clear();
-        path.ForChild(t => _points.Add(t.position));
+        _points = path.GetComponent<Holoville.HOTween.Path.HOPath>().GetPoints();
+        _index = 0;
         return true;
     }
 
     protected override void Update()
     {
-        if (!_node || _points.Count == 0) { PopSelf(); return; }
-        if (TokenSender.MoveTo(_node.trans, _points[0], _speed)) _points.RemoveAt(0);
+        if (!_node || _index >= _points.Length) { PopSelf(); return; }
+        if (TokenSender.MoveTo(_node.trans, _points[_index], _speed)) _index++;
     }
 }
 
