@@ -4,18 +4,41 @@ using UnityEngine;
 using SKY;
 using Holoville.HOTween;
 
-// A bullet's tokens run when it hits: the sender is the bullet, e an AttrParam of the monster hit and the shooter.
-// Harm is a rate of the shooter's power.
+// A bullet's tokens run where it hits (Bullet.Hit): the sender is the bullet, e the target. Harm is a rate of the
+// bullet's power.
+public abstract class TokenBulletHit : SKY.Token
+{
+    protected override bool Ready(object sender, object e)
+    {
+        Bullet b = sender as Bullet;
+        MonsterObj target = e as MonsterObj;
+        if (!b || !target) return false;
+        return Ready(b, target);
+    }
+
+    protected abstract bool Ready(Bullet b, MonsterObj target);
+
+    // the bullet ends on its hit: a copy of its model that hits nothing shows what goes on
+    protected static Transform Shadow(Bullet b)
+    {
+        GameObject t = (GameObject)GameObject.Instantiate(b.gameObject);
+        t.tag = "Untagged";
+        t.transform.parent = Scene.bulletRoot;
+        t.transform.position = b.transform.position;
+        t.transform.rotation = b.transform.rotation;
+        return t.transform;
+    }
+}
 
 public class TokenBulletSplit : SKY.Token
 {
     public override string GetDetail(bool is_name) { return is_name ? "子弹分裂" : "参数:子弹ID,数量,角度"; }
 }
 
-public class TokenBulletBomb : SKY.Token
+public class TokenBulletBomb : TokenBulletHit
 {
-    protected float _range;
-    protected float _rate;
+    float _range;
+    float _rate;
 
     public override string GetDetail(bool is_name) { return is_name ? "子弹爆炸" : "参数:范围,伤害比例"; }
 
@@ -26,16 +49,14 @@ public class TokenBulletBomb : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || p.atk == null) return false;
-        Scene.I().Bomb(TokenGameTool.Pos(sender), _range, p.atk.power * _rate, Define.SHIELD_HIT_EFFECT, Define.layerEnemy);
+        Scene.I().Bomb(b.transform.position, _range, b.power * _rate, Define.BULLET_HIT_EFFECT, Define.layerEnemy);
         return true;
     }
 }
 
-public class TokenBulletBombRect : SKY.Token
+public class TokenBulletBombRect : TokenBulletHit
 {
     float _width;
     float _height;
@@ -51,17 +72,15 @@ public class TokenBulletBombRect : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    // the rectangle stands on the target
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || p.self == null || p.atk == null) return false;
-        // the rectangle stands on the monster hit
-        Scene.I().RectBomb(p.self, _height, _width, p.atk.power * _rate, null, Define.SHIELD_HIT_EFFECT);
+        Scene.I().RectBomb(target, _height, _width, b.power * _rate, null, Define.BULLET_HIT_EFFECT);
         return true;
     }
 }
 
-public class TokenBulletAddState : SKY.Token
+public class TokenBulletAddState : TokenBulletHit
 {
     string _state;
 
@@ -73,11 +92,9 @@ public class TokenBulletAddState : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || p.self == null) return false;
-        return p.self.StateAdd(_state, new AttrParam(p.self, p.atk, p.level)) != null;
+        return target.StateAdd(_state, new AttrParam(target, b.owner)) != null;
     }
 }
 
@@ -85,16 +102,10 @@ public class TokenBulletAddState : SKY.Token
 public class TokenBulletAreaState : TokenRangeState
 {
     public override string GetDetail(bool is_name) { return is_name ? "子弹范围状态" : "参数:状态ID,范围"; }
-
-    protected override bool Ready(object sender, object e)
-    {
-        AttrParam p = e as AttrParam;
-        TokenGameTool.ForRange(TokenGameTool.Pos(sender), _range, m => m.StateAdd(_state, new AttrParam(m, p != null ? p.atk : null, p != null ? p.level : 0)));
-        return true;
-    }
 }
 
-public class TokenBulletScale : SKY.Token
+// the bullet grows (or shrinks) by the rate over the time where it hit
+public class TokenBulletScale : TokenBulletHit
 {
     float _scale;
     float _time;
@@ -108,17 +119,16 @@ public class TokenBulletScale : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        GameObject t = sender as GameObject;
-        if (!t) return false;
-        HOTween.To(t.transform, _time, new TweenParms().Prop("localScale", t.transform.localScale * _scale));
+        Transform t = Shadow(b);
+        HOTween.To(t, _time, new TweenParms().Prop("localScale", t.localScale * _scale).OnComplete(() => GameObject.Destroy(t.gameObject)));
         return true;
     }
 }
 
-// the monster hit is hurt again after the delay, if it still lives
-public class TokenBulletDelayHarm : SKY.Token
+// the target is hurt again after the delay, if it still lives
+public class TokenBulletDelayHarm : TokenBulletHit
 {
     float _time;
     float _rate;
@@ -132,21 +142,19 @@ public class TokenBulletDelayHarm : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || p.self == null || p.atk == null) return false;
-        MonsterObj self = p.self, atk = p.atk;
-        float power = atk.power * _rate;
+        MonsterObj atk = b.owner;
+        float power = b.power * _rate;
         DelayAction.Exec(_time, () => {
-            if (self && !self.isDied) self.OnHit(atk, power);
+            if (target && !target.isDied) target.OnHit(atk, power);
         });
         return true;
     }
 }
 
-// the bullet stops its flight and goes back to its shooter, where it ends
-public class TokenBulletOverFlyHome : SKY.Token
+// past the target the bullet flies back to its shooter
+public class TokenBulletOverFlyHome : TokenBulletHit
 {
     float _speed;
 
@@ -158,22 +166,20 @@ public class TokenBulletOverFlyHome : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        GameObject t = sender as GameObject;
-        AttrParam p = e as AttrParam;
-        if (!t || p == null || !p.atk) return false;
-        Bullet b = t.GetComponent<Bullet>();
-        if (b != null) b.enabled = false;
-        Vector3 home = p.atk.trans.position;
-        HOTween.To(t.transform, Vector3.Distance(t.transform.position, home) / _speed, new TweenParms().Prop("position", home)
-            .OnComplete(() => GameObject.Destroy(t)));
+        if (!b.owner) return false;
+        Transform t = Shadow(b);
+        Vector3 home = b.owner.trans.position;
+        home.z = t.position.z;
+        HOTween.To(t, Vector3.Distance(t.position, home) / _speed, new TweenParms().Prop("position", home)
+            .OnComplete(() => GameObject.Destroy(t.gameObject)));
         return true;
     }
 }
 
-// a model shows on the monster hit for the time
-public class TokenBulletAtkModelShow : SKY.Token
+// a model shows on the target for the time
+public class TokenBulletAtkModelShow : TokenBulletHit
 {
     string _model;
     float _time;
@@ -187,20 +193,18 @@ public class TokenBulletAtkModelShow : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || !p.self) return false;
-        GameObject model = UnityTool.LoadPrefab("model/" + _model, Scene.bulletRoot, Vector3.zero, Vector3.one);
-        if (!model) return false;
-        model.transform.position = p.self.trans.position;
+        if (Resources.Load(_model) == null) return false;
+        GameObject model = UnityTool.LoadPrefab(_model, Scene.bulletRoot, Vector3.zero, Vector3.one);
+        model.transform.position = target.trans.position;
         GameObject.Destroy(model, _time);
         return true;
     }
 }
 
-// the laser stretches to the length along its y
-public class TokenLaserScale : SKY.Token
+// the laser stretches to the length along its y over the time
+public class TokenLaserScale : TokenBulletHit
 {
     float _length;
     float _time;
@@ -214,19 +218,17 @@ public class TokenLaserScale : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        GameObject t = sender as GameObject;
-        if (!t) return false;
-        Vector3 scale = t.transform.localScale;
-        scale.y = _length;
-        HOTween.To(t.transform, _time, new TweenParms().Prop("localScale", scale));
+        Transform t = Shadow(b);
+        HOTween.To(t, _time, new TweenParms().Prop("localScale", new Vector3(t.localScale.x, _length, t.localScale.z))
+            .OnComplete(() => GameObject.Destroy(t.gameObject)));
         return true;
     }
 }
 
-// the shooting battery is hidden, and out of the fight, for the time
-public class TokenBatterHide : SKY.Token
+// a battery hit is hidden, and out of the fight, for the time
+public class TokenBatterHide : TokenBulletHit
 {
     float _time;
 
@@ -238,21 +240,20 @@ public class TokenBatterHide : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        Battery b = p != null ? p.atk as Battery : null;
-        if (!b) return false;
-        b.gameObject.SetActive(false);
+        Battery battery = target as Battery;
+        if (!battery) return false;
+        battery.gameObject.SetActive(false);
         DelayAction.Exec(_time, () => {
-            if (b) b.gameObject.SetActive(true);
+            if (battery) battery.gameObject.SetActive(true);
         });
         return true;
     }
 }
 
-// from the monster hit, the lightning jumps to the nearest monster in range not yet struck, and hurts it
-public class TokenBulletLightning : SKY.Token
+// from the target the lightning jumps to the nearest monster in range not yet struck, and hurts it
+public class TokenBulletLightning : TokenBulletHit
 {
     int _count;
     float _range;
@@ -268,23 +269,21 @@ public class TokenBulletLightning : SKY.Token
         return true;
     }
 
-    protected override bool Ready(object sender, object e)
+    protected override bool Ready(Bullet b, MonsterObj target)
     {
-        AttrParam p = e as AttrParam;
-        if (p == null || !p.self || p.atk == null) return false;
-        List<MonsterObj> struck = new List<MonsterObj> { p.self };
+        List<MonsterObj> struck = new List<MonsterObj> { target };
         for (int i = 0; i < _count; i++) {
             Vector3 pos = struck[struck.Count - 1].trans.position;
             MonsterObj next = null;
             float dis = _range;
             TokenGameTool.ForRange(pos, _range, m => {
-                float d = SKY.Maths.Distance2D(m.trans.position, pos);
+                float d = Maths.Distance2D(m.trans.position, pos);
                 if (d <= dis && !struck.Contains(m)) { next = m; dis = d; }
             });
             if (next == null) break;
             struck.Add(next);
-            Scene.EffectOnce(Define.SHIELD_HIT_EFFECT, next.trans.position);
-            next.OnHit(p.atk, p.atk.power * _rate);
+            Scene.EffectOnce(Define.BULLET_HIT_EFFECT, next.trans.position);
+            next.OnHit(b.owner, b.power * _rate);
         }
         return true;
     }

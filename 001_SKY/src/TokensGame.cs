@@ -9,13 +9,16 @@ public static class TokenGameTool
     public static Vector3 Pos(object sender)
     {
         GameObject t = sender as GameObject;
-        return t ? t.transform.position : Vector3.zero;
+        Component c = sender as Component;
+        return t ? t.transform.position : c ? c.transform.position : Vector3.zero;
     }
 
+    // a bullet stands for its shooter
     public static MonsterObj Obj(object sender)
     {
         GameObject t = sender as GameObject;
-        return t ? t.GetComponent<MonsterObj>() : null;
+        Bullet b = sender as Bullet;
+        return t ? t.GetComponent<MonsterObj>() : b ? b.owner : sender as MonsterObj;
     }
 
     // the state's self is its target, the attacker the sender, the level the event's
@@ -80,8 +83,8 @@ public class TokenBomb : SKY.Token
     {
         float power = (float)AttrValue.Calc(_harm, e as AttrParam);
         // 全屏: a sphere over the whole field
-        if (_range <= 0) Scene.I().Bomb(Vector3.zero, 1000, power, Define.SHIELD_HIT_EFFECT, Define.layerEnemy);
-        else Scene.I().Bomb(TokenGameTool.Pos(sender), _range, power, Define.SHIELD_HIT_EFFECT, Define.layerEnemy);
+        if (_range <= 0) Scene.I().Bomb(Vector3.zero, 1000, power, Define.BULLET_HIT_EFFECT, Define.layerEnemy);
+        else Scene.I().Bomb(TokenGameTool.Pos(sender), _range, power, Define.BULLET_HIT_EFFECT, Define.layerEnemy);
         return true;
     }
 }
