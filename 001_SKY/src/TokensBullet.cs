@@ -30,9 +30,37 @@ public abstract class TokenBulletHit : SKY.Token
     }
 }
 
-public class TokenBulletSplit : SKY.Token
+// bullets of the weapon fan out over the angle from the target, onward along the shot
+public class TokenBulletSplit : TokenBulletHit
 {
+    string _weapon;
+    int _count;
+    float _angle;
+
     public override string GetDetail(bool is_name) { return is_name ? "子弹分裂" : "参数:子弹ID,数量,角度"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _weapon, 0, "");
+        param.Read(ref _count, 1, 2);
+        param.Read(ref _angle, 2, 30);
+        return true;
+    }
+
+    protected override bool Ready(Bullet b, MonsterObj target)
+    {
+        TableWeapon w = TableRecordTemplate<TableWeapon, string>.Get(_weapon);
+        if (w == null || !b.owner) return false;
+        Vector3 dir = target.trans.position - b.owner.trans.position;
+        dir.z = 0;
+        dir = dir / dir.magnitude;
+        for (int i = 0; i < _count; i++) {
+            Vector3 d = Quaternion.Euler(0, 0, _count > 1 ? _angle * i / (_count - 1) - _angle / 2 : 0) * dir;
+            // from beyond the target, so that they do not hit it again
+            Bullet.Create(w.bullet, b.owner, target.trans.position + d * target.radius * 2, d, w.bulletSpeed, b.power);
+        }
+        return true;
+    }
 }
 
 public class TokenBulletBomb : TokenBulletHit

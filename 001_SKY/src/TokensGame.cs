@@ -397,9 +397,25 @@ public class TokenUseCard : SKY.Token
     public override string GetDetail(bool is_name) { return is_name ? "使用卡牌" : "参数:卡牌ID"; }
 }
 
+// The boss's AI becomes the script
 public class TokenBossActionScript : SKY.Token
 {
+    string _script;
+
     public override string GetDetail(bool is_name) { return is_name ? "BOSS动作脚本" : "参数:脚本"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        _script = string.Join(",", param.ToArray(0));
+        return true;
+    }
+
+    protected override bool Ready(object sender, object e)
+    {
+        if (!GameTask.boss || GameTask.boss.isDied) return false;
+        GameTask.boss.ai = new AiScript(_script);
+        return true;
+    }
 }
 
 // Monsters fall from the boss, spread around it
@@ -471,7 +487,7 @@ public class TokenDropFunc : SKY.Token
     }
 }
 
-// The sender stands still for the time; its AI goes on when that action ends
+// The sender's AI stops and the sender stands still for the time; then the AI starts again
 public class TokenAiSleep : SKY.Token
 {
     float _time;
@@ -487,8 +503,13 @@ public class TokenAiSleep : SKY.Token
     protected override bool Ready(object sender, object e)
     {
         MonsterObj m = TokenGameTool.Obj(sender);
-        if (m == null) return false;
-        m.SwitchAction(new ActionMove(Vector3.zero, 0, _time));
+        if (m == null || m.ai == null) return false;
+        AiBase ai = m.ai;
+        m.ai = null;
+        m.SwitchAction(null);
+        DelayAction.Exec(_time, () => {
+            if (m && !m.isDied) m.ai = ai;
+        });
         return true;
     }
 }
