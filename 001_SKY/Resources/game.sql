@@ -98,3 +98,12 @@ INSERT INTO TableSkill VALUES ('散弹', '散弹', '一次多发', '武器', 'ui
 INSERT INTO TableSkill VALUES ('激光', '激光', '穿透的光', '武器', 'ui/skill_laser', 'ui/skill_laser_name', 'skill_bg', 2, 3, 1, '', '10+level*5', '激光1,激光1', 'HARM_SENOND+level*3');
 INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6');
 INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10');
+
+-- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
+-- ==== (rows of TableWeapon added after this line name their columns)
+ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
+UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
+UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
+UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
+-- the boss drops monsters every 6 s
+UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;

@@ -15,4 +15,5 @@ public class TableWeapon : SKY.TableRecordTemplate<TableWeapon, string>
     public float fireTime;
     public float rotationRate;
     public AttrValue attr;
+    public TokenBase tokenHit;
 }

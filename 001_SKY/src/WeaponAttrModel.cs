@@ -45,7 +45,7 @@ public class WeaponAttrModel : WeaponBase
     {
         if (_table == null || GameTask.isPause || _owner.runTime.time < _nextFire) return;
         _nextFire = _owner.runTime.time + _table.fireTime;
-        Bullet.Create(_table.bullet, _owner, GetFirePos().position, _owner.aimDir, _table.bulletSpeed, _attr[Attr.HARM_SENOND] * _table.fireTime);
+        Bullet.Create(_table.bullet, _owner, GetFirePos().position, _owner.aimDir, _table.bulletSpeed, _attr[Attr.HARM_SENOND] * _table.fireTime, _table.tokenHit);
     }
 
     // 换了模型: 重新找枪口
