@@ -6,6 +6,7 @@ using SKY;
 
 public class TableCard : SKY.TableRecordTemplate<TableCard, string>
 {
+    public TokenBase token;
     // 卡牌表没有每局的数据
     public static void NewPlayer()
     {

@@ -266,9 +266,44 @@ public class TokenCreateBowTeam : SKY.TokenTime
     }
 }
 
-public class TokenCreateTeamScript : SKY.Token
+// A team of the team table: the script makes each of its members, one every space seconds
+public class TokenCreateTeamScript : SKY.TokenTime
 {
+    string _team;
+    TokenBase _script;
+    object _sender;
+    object _e;
+    TableTeam _table;
+    int _num;
+    float _timeNext;
+
     public override string GetDetail(bool is_name) { return is_name ? "创建脚本队列" : "参数:队列ID,脚本"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _team, 0, "");
+        _script = TokenGame.I().Parse(string.Join(",", param.ToArray(1)));
+        return true;
+    }
+
+    protected override bool Ready(object sender, object e)
+    {
+        _table = TableRecordTemplate<TableTeam, string>.Get(_team);
+        if (_table == null || _script == null) return false;
+        _sender = sender;
+        _e = e;
+        _num = _table.count;
+        _timeNext = GameTask.runTime.time;
+        return true;
+    }
+
+    protected override void Update()
+    {
+        if (GameTask.runTime.time < _timeNext) return;
+        _timeNext = GameTask.runTime.time + _table.space;
+        _script.Exec(_sender, _e);
+        if (--_num <= 0) PopSelf();
+    }
 }
 
 public class TokenCreateMonster : SKY.Token
@@ -392,9 +427,26 @@ public class TokenBossTimeScript : SKY.TokenTime
     }
 }
 
+// The card's token acts, as when the player plays it
 public class TokenUseCard : SKY.Token
 {
+    string _card;
+
     public override string GetDetail(bool is_name) { return is_name ? "使用卡牌" : "参数:卡牌ID"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _card, 0, "");
+        return true;
+    }
+
+    protected override bool Ready(object sender, object e)
+    {
+        TableCard card = TableRecordTemplate<TableCard, string>.Get(_card);
+        if (card == null || card.token == null) return false;
+        Sound.I().PlaySound(Define.USE_CARD_SOUND, null);
+        return card.token.Exec(sender, e, GameTask.tokenInstance) != null;
+    }
 }
 
 // The boss's AI becomes the script
