@@ -143,3 +143,12 @@ INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheck
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
   '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
   '关卡死亡掉落(宝箱)');
+
+-- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
+-- ==== (rows of TableWeapon added after this line name their columns)
+ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
+UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
+UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
+UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
+-- the boss drops monsters every 6 s
+UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
