@@ -72,5 +72,4 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
     public string 状态描述;
     public string 攻击状态图标;
     public string 攻击状态描述;
-    public string weapon;
 }

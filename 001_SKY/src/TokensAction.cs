@@ -175,14 +175,19 @@ public class ActionMoveLevel : ActionMoveTo
     public override bool Parse(ParseParam param)
     {
         param.Read(ref _speed, 0);
-        param.Read(ref _left, 1, -Define.maxX);
-        param.Read(ref _right, 2, Define.maxX);
+        param.Read(ref _left, 1);
+        param.Read(ref _right, 2);
         return true;
     }
 
+    // 没给边界时为场景的宽
     public override void Start()
     {
         base.Start();
+        if (_left >= _right) {
+            _left = -Define.maxX;
+            _right = Define.maxX;
+        }
         _target = new Vector3(_right, 0);
     }
 
@@ -248,13 +253,13 @@ public class ActionTeamScript : ActionBase
     public override bool Parse(ParseParam param)
     {
         _script = TokenGame.I().Parse(param.ToString(0));
-        return _script != null;
+        return true;
     }
 
     // 对象执行脚本后结束
     public override void Start()
     {
-        _script.Exec(owner.gameObject, new AttrParam(owner, null));
+        if (_script != null) _script.Exec(owner.gameObject, new AttrParam(owner, null));
     }
 }
 
@@ -330,9 +335,26 @@ public class ActionPoseReady : ActionPose
     public override void OnPoseEvent(ModelBase.Key key) { }
 }
 
-public class ActionFireCountDown : ActionBase
+public class ActionFireCountDown : ActionFire
 {
+    float _countDown;
+
     public override string GetDetail(bool is_name) { return is_name ? "倒计时开火" : "参数:倒计时,子弹"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _countDown, 0);
+        param.Read(ref _bullet, 1);
+        _count = 1;
+        return true;
+    }
+
+    // 倒计时完开一次火
+    public override void Start()
+    {
+        base.Start();
+        _timeNext = owner.runTime.time + _countDown;
+    }
 }
 
 public class ActionPoseWaitTeam : ActionBase
@@ -373,7 +395,35 @@ public class ActionPoseWaitMonster : ActionPoseWaitTeam
 
 public class ActionFire : ActionBase
 {
+    protected string _bullet;
+    protected int _count;
+    protected float _timeNext;
+    int _num;
+
     public override string GetDetail(bool is_name) { return is_name ? "开火" : "参数:子弹,[次数,默认:1]"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _bullet, 0);
+        param.Read(ref _count, 1, 1);
+        return true;
+    }
+
+    public override void Start()
+    {
+        base.Start();
+        _num = 0;
+        _timeNext = 0;
+    }
+
+    // 隔子弹武器的开火间隔开一次, 开完结束
+    public override void Update()
+    {
+        if (owner.runTime.time < _timeNext) return;
+        TokenBullet.Fire(owner, _bullet, TokenBullet.Aim(owner));
+        _timeNext = owner.runTime.time + TableRecordTemplate<TableWeapon, string>.Get(_bullet).fireTime;
+        if (++_num >= _count) _isRun = false;
+    }
 }
 
 public class ActionCallMonster : ActionBase
@@ -403,7 +453,23 @@ public class ActionCallMonster : ActionBase
 
 public class ActionFireWay : ActionBase
 {
+    string _bullet;
+    int _count;
+
     public override string GetDetail(bool is_name) { return is_name ? "战道开火" : "参数:子弹,战道数"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _bullet, 0);
+        param.Read(ref _count, 1, 1);
+        return true;
+    }
+
+    // 向随机几个战道的炮座各开一枪后结束
+    public override void Start()
+    {
+        for (int i = 0; i < _count; i++) TokenBullet.Fire(owner, _bullet, Pedestal.RandWay() - owner.trans.position);
+    }
 }
 
 public class ActionMoveRebound : ActionBase

@@ -31,9 +31,25 @@ public class TokenCreateChild : TokenObj
     }
 }
 
-public class TokenChildFire : SKY.Token
+public class TokenChildFire : TokenCreateChild
 {
     public override string GetDetail(bool is_name) { return is_name ? "子怪开火" : "参数:挂点名称"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _dummy, 0);
+        return true;
+    }
+
+    // 挂点上的子怪用自己的武器开火
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        bool ret = false;
+        foreach (Monster child in UnityTool.Find(m.trans, _dummy).GetComponentsInChildren<Monster>()) {
+            if (TokenBullet.Fire(child) != null) ret = true;
+        }
+        return ret;
+    }
 }
 
 public class TokenChildDummyEffect : TokenCreateChild

@@ -151,9 +151,11 @@ public class TokenDrop : TokenObj
         return true;
     }
 
+    // 在对象处掉落一个道具, 掉落为空时没有
     protected override bool Ready(MonsterObj m, AttrParam e)
     {
-        return false;
+        TableItem item = TableRecordTemplate<TableItem, string>.Get(_item.CalcOne());
+        return item != null && Item.Create(item, m.trans.position) != null;
     }
 }
 
@@ -187,9 +189,24 @@ public class TokenPlayAnimation : SKY.Token
     }
 }
 
-public class TokenWeaponAttack : SKY.Token
+public class TokenWeaponAttack : TokenObj
 {
+    protected string _weapon;
+
     public override string GetDetail(bool is_name) { return is_name ? "武器攻击" : "参数:武器ID"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _weapon, 0);
+        return true;
+    }
+
+    // 打向对方: 敌人打主角或随机一个炮塔, 友方打最近的怪
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        m.fireTarget = m.isEnemy ? Pedestal.Find() : Scene.I().FindNearest(m.trans.position);
+        return TokenBullet.Fire(m, _weapon, TokenBullet.Aim(m)) != null;
+    }
 }
 
 public class TokenAbsorbGold : TokenObj
@@ -294,14 +311,44 @@ public class TokenStateCheck : TokenObj
     }
 }
 
-public class TokenSetAi : SKY.Token
+public class TokenSetAi : TokenObj
 {
+    string _script;
+
     public override string GetDetail(bool is_name) { return is_name ? "设定AI" : "参数:AI脚本"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _script, 0);
+        return true;
+    }
+
+    // 换上新的脚本AI, 从第一步开始
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        m.ai = new AiScript(_script);
+        return true;
+    }
 }
 
-public class TokenChangeModel : SKY.Token
+public class TokenChangeModel : TokenObj
 {
+    string _model;
+
     public override string GetDetail(bool is_name) { return is_name ? "更换模型" : "参数:模型名称"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _model, 0);
+        return true;
+    }
+
+    // 模型换成新模型的一份, 挂在对象下
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        m.obj.DelChilds(true);
+        return UnityTool.LoadPrefab(_model, m.trans, Vector3.zero, Vector3.one) != null;
+    }
 }
 
 public class TokenFlashPos : TokenObj
@@ -334,9 +381,49 @@ public class TokenColliderDie : TokenObj
     }
 }
 
-public class TokenBullet : SKY.Token
+public class TokenBullet : TokenWeaponAttack
 {
+    float _angle;
+
     public override string GetDetail(bool is_name) { return is_name ? "发射子弹" : "参数:子弹ID,[角度,默认:0]"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _angle, 1);
+        return base.Parse(param);
+    }
+
+    // 瞄准方向转过角度
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        return Fire(m, _weapon, Quaternion.Euler(0, 0, _angle) * Aim(m)) != null;
+    }
+
+    /// <summary>
+    /// 子弹ID是武器表的行: 子弹模型, 子弹速度, 属性给出的每秒伤害为一颗的伤害; 从对象的开火点发出
+    /// </summary>
+    public static Bullet Fire(MonsterObj m, string id, Vector3 dir)
+    {
+        TableWeapon w = TableRecordTemplate<TableWeapon, string>.Get(id);
+        if (w == null) return null;
+        AttrData attr = new AttrData(26u);
+        w.attr.CalcAttr(attr, new AttrParam(m, null));
+        return Bullet.Create(w.bullet, m, m.GetFirePos().position, dir, w.bulletSpeed, attr[Attr.HARM_SENOND]);
+    }
+
+    // 朝开火目标, 没有时敌人朝主角, 友方朝前
+    public static Vector3 Aim(MonsterObj m)
+    {
+        if (m.fireTarget) return m.fireTarget.trans.position - m.trans.position;
+        return m.isEnemy ? Player.playerPos - m.trans.position : m.aimDir;
+    }
+
+    // 怪物的武器是武器表里与怪物同名的行
+    public static Bullet Fire(MonsterObj m)
+    {
+        Monster monster = m as Monster;
+        return monster ? Fire(m, monster.table.id, Aim(m)) : null;
+    }
 }
 
 public class TokenAddHp : TokenObj
@@ -372,7 +459,7 @@ public class TokenShowBossHp : TokenObj
 
 public class TokenBatteryNoFire : SKY.Token
 {
-    float _time;
+    protected float _time;
 
     public override string GetDetail(bool is_name) { return is_name ? "炮塔禁止开火" : "参数:持续时间"; }
 
@@ -392,9 +479,19 @@ public class TokenBatteryNoFire : SKY.Token
     }
 }
 
-public class TokenBatteryNoHarm : SKY.Token
+public class TokenBatteryNoHarm : TokenBatteryNoFire
 {
     public override string GetDetail(bool is_name) { return is_name ? "炮塔无伤害" : "参数:持续时间"; }
+
+    // 炮塔加上"炮塔无伤害"状态, 到时去掉
+    protected override bool Ready(object sender, object e)
+    {
+        Pedestal.ForEach(b => {
+            State s = b.StateAdd("炮塔无伤害", new AttrParam(b, null));
+            if (s != null) DelayAction.Exec(_time, s.PopSelf);
+        });
+        return true;
+    }
 }
 
 public class TokenExecScrip : SKY.Token
@@ -406,12 +503,12 @@ public class TokenExecScrip : SKY.Token
     public override bool Parse(ParseParam param)
     {
         _script = TokenGame.I().Parse(param.ToString(0));
-        return _script != null;
+        return true;
     }
 
     protected override bool Ready(object sender, object e)
     {
-        return _script.Exec(sender, e) != null;
+        return _script != null && _script.Exec(sender, e) != null;
     }
 }
 
@@ -434,7 +531,32 @@ public class TokenBatteryEffect : SKY.Token
     }
 }
 
-public class TokenFireLoop : SKY.Token
+public class TokenFireLoop : TokenObj
 {
+    float _space;
+    int _count;
+
     public override string GetDetail(bool is_name) { return is_name ? "循环开火" : "参数:开火间隔,开火次数"; }
+
+    public override bool Parse(ParseParam param)
+    {
+        param.Read(ref _space, 0);
+        param.Read(ref _count, 1, 1);
+        return true;
+    }
+
+    // 对象用自己的武器隔一段时间开一次火
+    protected override bool Ready(MonsterObj m, AttrParam e)
+    {
+        float space = _space, timeNext = 0;
+        int count = _count;
+        TokenEvery.Run(() => {
+            if (!m || m.isDied) return false;
+            if (m.runTime.time < timeNext) return true;
+            TokenBullet.Fire(m);
+            timeNext = m.runTime.time + space;
+            return --count > 0;
+        });
+        return true;
+    }
 }
