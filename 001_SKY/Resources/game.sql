@@ -26,7 +26,7 @@ CREATE TABLE TableState (id TEXT PRIMARY KEY, type INTEGER, isHelpful INTEGER, c
   spaceToken TEXT, time TEXT, spaceTime TEXT, spaceCount TEXT);
 -- 炮台: 一行一级, next 为下一级; 价格为 "数量,货币类型" (UIPrice.Detail)
 CREATE TABLE TableBattery (id TEXT PRIMARY KEY, model TEXT, weapon TEXT, level INTEGER, levelUpLevel INTEGER, levelUpNext TEXT,
-  next TEXT, root TEXT, isAttrCheckSame INTEGER, createPrice TEXT, createMaxPrice TEXT, sellPrice TEXT,
+  next TEXT, root TEXT, isAttrCheckSame INTEGER, createMaxInfo TEXT, createPrice TEXT, createMaxPrice TEXT, sellPrice TEXT,
   repairPrice TEXT, piecePrice TEXT, pieceNum INTEGER, quality INTEGER, hp INTEGER, 伤害 INTEGER, 攻击速度 INTEGER,
   iconBig TEXT, nameIcon TEXT, detail TEXT, 品质框 TEXT, 品质名称 TEXT, 类型名称 TEXT, 状态图标 TEXT, 状态名称 TEXT,
   状态描述 TEXT, 攻击状态图标 TEXT, 攻击状态描述 TEXT);
