@@ -63,4 +63,43 @@ public class Tokens12Tests
         GameWorld.Run(0.4f);
         Assert.True(m.trans.position.y < y);
     }
+
+    [Fact]
+    public void AiCuresFlashesAndFriendsHeal()
+    {
+        Fight(1);
+        Monster hurt = Mon("小怪", 1, 6), healer = Mon("小怪", 0, 6);
+        hurt.OnHit(null, 5);
+        healer.ai = new AiScript("AI治疗(3,0.5,3);AI闪现(顶正中,0.5)");
+        GameWorld.Run(0.6f);
+        Assert.Equal(8, hurt.attr.get(Attr.HP));
+        GameWorld.Run(0.5f);
+        Assert.InRange(healer.trans.position.y, 10.4f, 11.6f);
+
+        Player.I().OnHit(null, 1);
+        int hp = Player.I().hp;
+        TableMonster.Create("医疗兵", Vector3.zero, false);
+        GameWorld.Run(3.1f);
+        Assert.Equal(hp + 1, Player.I().hp);
+    }
+
+    // the items dropped near (0,-6), away from the stage's timed drops
+    static Item[] Near()
+    {
+        return Scene.itemRoot.GetComponentsInChildren<Item>().Where(i => !i.isDied && Maths.Distance2D(i.trans.position, new Vector3(0, -6)) < 2.5f).ToArray();
+    }
+
+    [Fact]
+    public void DropsOneCardAStageAndTheBoxScattersItsItems()
+    {
+        Fight(2);
+        GameTask.allowFire = false;
+        Assert.NotNull(UnityTool.Find(Scene.monsterRoot, "宝箱怪"));
+        Exec("掉落卡牌(卡牌2);掉落卡牌(卡牌3);关卡死亡掉落(宝箱)", Mon("小怪", 0, -6));
+        Item[] items = Near();
+        Assert.Equal(new[] { "", "卡2" }, items.Select(i => i.card).OrderBy(c => c));
+        items.First(i => i.card == "").MouseClick();
+        GameWorld.Run(0.1f);
+        Assert.Equal(4, Near().Length);
+    }
 }
