@@ -102,4 +102,24 @@ public class Tokens12Tests
         GameWorld.Run(0.1f);
         Assert.Equal(4, Near().Length);
     }
+
+    [Fact]
+    public void FormationFillsWandersAndTakesNewOrders()
+    {
+        Fight(13);
+        Phalanx p = TablePhalanx.Create("三角阵", new Vector3(0, 5));
+        GameWorld.Run(0.5f);
+        Assert.Equal(3, p.monsterCount);
+        // shielded from the player's fire
+        Exec("设定阵型属性(加状态,复活无敌)", p.gameObject);
+        Vector3 at = p.trans.position;
+        GameWorld.Run(1.5f);
+        Assert.NotEqual(at, p.trans.position);
+
+        Exec("阵型恒定速度(5);阵型随机排列;阵型切换AI(AI闪现(顶,0.2))", p.gameObject);
+        Assert.Equal(5, p.speedFollow);
+        GameWorld.Run(0.3f);
+        p.ForEach(m => Assert.True(m.isAlwaysSpeed && m.trans.position.y > 10));
+        Assert.Equal(3, p.monsterCount);
+    }
 }
