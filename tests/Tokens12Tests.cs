@@ -122,4 +122,37 @@ public class Tokens12Tests
         p.ForEach(m => Assert.True(m.isAlwaysSpeed && m.trans.position.y > 10));
         Assert.Equal(3, p.monsterCount);
     }
+
+    // the tutorial's text step: the game waits for a tap on the black screen
+    static void TapBlack()
+    {
+        Assert.True(GameTask.isPause);
+        UICamera.Click(NGuiForm.FindForm("Black").Find("btnAnykey").gameObject);
+        GameWorld.Run(0.2f);
+        Assert.False(GameTask.isPause);
+    }
+
+    [Fact]
+    public void TutorialStepsWaitForThePlayer()
+    {
+        Fight(0);
+        TapBlack();
+        Assert.True(GameTask.allowFire);
+        Exec("掉落宝箱物品(金币,2)", Mon("小怪", 0, -6));
+        for (int i = 0; i < 2; i++)
+        {
+            foreach (Item item in Scene.itemRoot.GetComponentsInChildren<Item>()) item.MouseClick();
+            GameWorld.Run(0.5f);
+        }
+        TapBlack();
+        Pedestal p = Pedestal.FindPedestal(Pedestal.Style.Battery, true, false);
+        Assert.True(Pedestal.helpMakeBatter && p.helpMakeBatterAlone);
+        TableBattery.Create("骨头战士1", p);
+        GameWorld.Run(0.2f);
+        TapBlack();
+        p.Sell();
+        GameWorld.Run(0.2f);
+        TapBlack();
+        Assert.Equal(0, Time.timeScale);
+    }
 }
