@@ -113,3 +113,16 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
   (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
+-- ==== tok13: object tokens, monster actions, dummy children (helper tok13)
+-- 子弹ID 与怪物的武器都是武器表的行 (怪物的武器: 与怪物同名的行); 属性的 HARM_SENOND 为一颗子弹的伤害
+INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1');
+-- 炮台怪: BOSS挂点上的子怪, 原地不动; 游荡怪: BOSS召唤的, 转着反弹移动, 隔一段时间开火
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '准备动作(idle,1)');
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,5);反弹移动(2)');
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('炮塔无伤害', 4, 0, 'HARM_SENOND*0', '0');
+-- BOSS: 换上带挂点的模型, 挂上子怪和受击部位, 然后循环: 到位, 准备, 子怪和自己开火, 召唤, 等召唤的死完, 冲向目标
+UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);创建子怪(炮台怪,左炮);创建子怪(炮台怪,右炮);创建受击部位(核心,1.5);'
+  || '设定AI(移动到点(0,6,3);准备动作(attack,1);子怪特效(左炮,1000);子怪开火(左炮);子怪开火(右炮);开火(怪物子弹,3);战道开火(怪物子弹,2);'
+  || '镜头震动(0.3,0.5);召唤怪物(游荡怪,1,顶左);动作等待怪物(idle);随机目标移动(4,0.5));移动到点(0,6,3)' WHERE id = '大王';
