@@ -36,4 +36,35 @@ public class Tokens13Tests
         Assert.Null(m.StateFind(TableRecordTemplate<TableState, string>.Get("减速")));
         Assert.Equal(90f, m.trans.eulerAngles.z, 0);
     }
+
+    [Fact]
+    public void ActionsRunOneAfterAnotherFromTheScript()
+    {
+        Monster m = NewMonster("小怪", 0, 5);
+        Exec("设定AI(移动到点(1,2,30);召唤怪物(快怪,2,顶左);播放动作(attack,0.5);开火(怪物子弹,2);动作等待怪物(idle);移动到点(-1,0,30);眩晕(5))", m);
+        GameWorld.Run(0.3f);
+        Assert.Equal("(1.0, 2.0)", new Vector2(m.trans.position.x, m.trans.position.y).ToString());
+        GameWorld.Run(1.5f);
+        Assert.Equal(2, Scene.bulletRoot.childCount);
+        Assert.IsType<ActionPoseWaitMonster>(m.action);
+        foreach (Monster q in Scene.monsterRoot.GetComponentsInChildren<Monster>()) if (q != m) Object.Destroy(q.gameObject);
+        GameWorld.Run(0.3f);
+        Assert.Equal("(-1.0, 0.0)", new Vector2(m.trans.position.x, m.trans.position.y).ToString());
+    }
+
+    [Fact]
+    public void DummiesHoldChildrenEffectsAndHitParts()
+    {
+        Monster m = NewMonster("小怪", 0, 5);
+        Exec("更换模型(model/boss_dummy);创建子怪(炮台怪,左炮);创建受击部位(核心,2);子怪特效(左炮,1000);子怪开火(左炮)", m);
+        Transform gun = UnityTool.Find(m.trans, "左炮");
+        Assert.Equal("炮台怪", gun.gameObject.GetComponentInChildren<Monster>().table.id);
+        Assert.Equal(1, Scene.bulletRoot.childCount);
+        MonsterPart part = m.obj.GetComponentInChildren<MonsterPart>();
+        Assert.Equal(UnityTool.Find(m.trans, "核心").position, part.trans.position);
+        part.OnHit(null, 4);
+        Assert.Equal(6, m.attr.get(Attr.HP));
+        GameWorld.Run(1);
+        Assert.Equal(gun.position, gun.gameObject.GetComponentInChildren<Monster>().trans.position);
+    }
 }
