@@ -283,7 +283,7 @@ public class DataTests
         Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
         // prices "数量,货币类型", linked levels
         TableBattery b = TableBattery.Get("骨头战士1");
-        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
+        Assert.Equal(UIPrice.Kind.Money, b.createPrice.kind);
         Assert.Equal(10, b.createPrice.price);
         Assert.Same(b, b.rootTable);
         Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
