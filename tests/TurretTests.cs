@@ -242,4 +242,41 @@ public class TurretTests
         Assert.False(UIRelive.I().isShow);
         Assert.True(UIReport.I().isShow);
     }
+
+    [Fact]
+    public void DropsAreCollectedByATapAndTheirTokensPayOut()
+    {
+        Fight();
+        // monsters dying drop by the stage's drop tokens (half of the time)
+        for (int i = 0; i < 30 && Scene.itemRoot.childCount == 0; i++)
+        {
+            TableMonster.Create("小怪", new Vector3(0, 5, 0), true).OnHit(null, 1e6f);
+            GameWorld.Run(0.1f);
+        }
+        Assert.NotNull(Scene.itemRoot.GetChild(0).GetComponent<Item>());
+        Scene.itemRoot.gameObject.DelChilds(true);
+
+        int gear = Player.I().gear, hp = Player.I().hp, star = Player.I().star;
+        string[] ids = { "金币", "幸运星", "卡牌", "炮台碎片", "桃心" };
+        Item[] items = new Item[ids.Length];
+        for (int i = 0; i < ids.Length; i++) items[i] = Item.Create(TableItem.Get(ids[i]), new Vector3(i * 2 - 4, 2, 0));
+        foreach (Item item in items) Touch(item.trans);
+        GameWorld.Run(0.5f);
+        Assert.Equal(0, Scene.itemRoot.childCount);
+        Assert.Equal(gear + 10, Player.I().gear);
+        Assert.Equal(star + 5, Player.I().star);
+        Assert.Equal(1, UIFight.I().cardRoot.childCount);
+        Assert.Equal(1, UISave.I().player.FindBattery("火焰塔1", -1).piece);
+        Assert.Equal(hp + 1, Player.I().hp);
+
+        // a price kind's toast shows its icon; the black screen's tap runs its callback once
+        UIText.I().ScreenText("", UIPrice.Kind.RMB);
+        Assert.True(Ui("Text", "RMB").activeSelf);
+        Assert.False(Ui("Text", "Money").activeSelf);
+        int closed = 0;
+        UIBlack.I().Show(() => closed++);
+        Tap("Black", "btnAnykey");
+        Tap("Black", "btnAnykey");
+        Assert.Equal(1, closed);
+    }
 }
