@@ -279,4 +279,46 @@ public class TurretTests
         Tap("Black", "btnAnykey");
         Assert.Equal(1, closed);
     }
+
+    [Fact]
+    public void FormationsFollowDropOnTheLastDeathAndRemoveThemselves()
+    {
+        // the player's turret stays away, so the monsters live
+        GameWorld.Start();
+        Player.I().NewPlayer(13);
+        GameWorld.Run(2.5f);
+        Player.I().SetShow(false);
+        GameWorld.Run(6);
+        Phalanx node = Scene.teamRoot.GetChild(0).GetComponent<Phalanx>();
+        Assert.Equal(3, node.monsterCount);
+        // linked monsters keep their places as the formation moves
+        Monster m = node.GetMonster(0);
+        Vector3 offset = m.trans.position - m.teamLink.trans.position;
+        GameWorld.Run(1);
+        Assert.True((m.trans.position - m.teamLink.trans.position).magnitude <= offset.magnitude + 0.5f);
+        // the formation's tokens
+        TokenGame.I().Parse("设定阵型属性(跟随速度,7)").Exec(node.gameObject);
+        Assert.Equal(7f, node.speedFollow);
+        TokenGame.I().Parse("阵型无怪时删除").Exec(node.gameObject);
+        GameWorld.Run(0.1f);
+        Assert.True(node);
+        node.aiScript = new TokenScript();
+        TokenGame.I().Parse("脚本结束").Exec(node.gameObject);
+        Assert.Null(node.aiScript);
+        // the last one to die runs the die token (gear) and drops; the empty formation goes
+        int gear = Player.I().gear;
+        node.GetMonster(2).OnHit(null, 1e6f);
+        node.GetMonster(1).OnHit(null, 1e6f);
+        Assert.Equal(gear, Player.I().gear);
+        node.GetMonster(0).OnHit(null, 1e6f);
+        Assert.Equal(gear + 5, Player.I().gear);
+        GameWorld.Run(4);
+        Assert.False(node);
+
+        // a formation cleared by its token
+        Phalanx other = TablePhalanx.Create("三角阵", Vector3.zero);
+        TokenGame.I().Parse("阵型怪物清除").Exec(other.gameObject);
+        GameWorld.Run(0.1f);
+        Assert.False(other);
+    }
 }
