@@ -321,4 +321,49 @@ public class TurretTests
         GameWorld.Run(0.1f);
         Assert.False(other);
     }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 900 && !done(); i++) GameWorld.Run(GameWorld.FRAME);
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheFlyingStageSwitchesLaysOutItsRowsAndTheGroundComesBack()
+    {
+        Fight(10);
+        // ground to flying: the ship takes the player away, the field goes up, the ground is hidden
+        RunUntil(() => !Scene.防御圈.gameObject.activeSelf);
+        Assert.Equal(1000f, Scene.fightCamera.transform.position.y);
+        Assert.False(Player.I().gameObject.activeSelf);
+        Assert.False(Pedestal.GetPedestal(Pedestal.Style.Battery, 0).gameObject.activeSelf);
+        RunUntil(() => GameTask.I().fly.flyMain != null);
+        Monster ship = GameTask.I().fly.flyMain;
+        Assert.Equal("飞船", ship.tag);
+        // rows of diamonds and hearts, capped at one team each
+        GameWorld.Run(5);
+        Transform fly = GameObject.Find("/Scene/fly").transform;
+        int diamonds = 0, hearts = 0;
+        ItemFly diamond = null;
+        for (int i = 0; i < fly.childCount; i++)
+        {
+            if (fly.GetChild(i).name.StartsWith("diamond")) { diamonds++; diamond = fly.GetChild(i).GetComponent<ItemFly>(); }
+            if (fly.GetChild(i).name.StartsWith("heart")) hearts++;
+        }
+        Assert.Equal(6, diamonds);
+        Assert.Equal(1, hearts);
+        // the ship touching an item takes it
+        int rmb = Player.I().rmb;
+        diamond.trans.position = ship.trans.position;
+        GameWorld.Run(0.1f);
+        Assert.False(diamond);
+        Assert.Equal(rmb + 1, Player.I().rmb);
+        // the next ground stage restores everything
+        RunUntil(() => Scene.防御圈.gameObject.activeSelf);
+        Assert.Equal(0f, Scene.fightCamera.transform.position.y);
+        Assert.Equal(10f, Scene.fightCamera.orthographicSize);
+        Assert.True(Pedestal.GetPedestal(Pedestal.Style.Battery, 0).gameObject.activeSelf);
+        Assert.Null(GameTask.I().fly.flyMain);
+        RunUntil(() => Player.I().gameObject.activeSelf);
+    }
 }

@@ -324,9 +324,9 @@ public class GameTask : GameObj
         else
         {
             UIFight.I().cardRoot.gameObject.SetActive(false);
-            // a stage without a boss fires and runs at once
+            // a stage without a boss fires and runs at once (a flying one once its ship is there)
             _allowFire = true;
-            StartRun();
+            if (!_table.isFly) StartRun();
         }
     }
     // the stage's create tokens plan their monsters before they run
