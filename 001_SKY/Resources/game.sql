@@ -69,18 +69,20 @@ INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sel
 -- ==== turret: batteries, items, cards, the hero tree's skills (helper turret)
 -- 炮台: 骨头战士1..5 为准备界面的五个星级 (level 1..5, next 相连); 骨头战士1+ / 1++ 为战斗中的升级 (level 0)
 UPDATE TableBattery SET levelUpNext = '骨头战士1+', createMaxInfo = '骨头战士1++', createMaxPrice = '25', next = '骨头战士2',
-  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name',
+  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name', hp = 10,
   detail = '近战的骨头战士', 品质框 = 'frame0', 品质名称 = 'quality0', 类型名称 = 'type_gun', 状态图标 = '', 攻击状态图标 = ''
   WHERE id = '骨头战士1';
 INSERT INTO TableBattery (id, model, weapon, level, levelUpLevel, levelUpNext, next, root, createMaxInfo, createPrice, createMaxPrice,
   sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES
-  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 30, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 40, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 24, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 28, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 32, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 36, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 25, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 12, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 14, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 12, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 14, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 16, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 18, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 15, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+INSERT INTO TableBattery (id, model, weapon, level, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度,
+  iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES ('冰冻塔1', 'model/battery', '机枪1', 1, '冰冻塔1', '12', '12', '6', '150', 5, 0, 10, 6, 4, 'ui/battery3', 'ui/battery3_name', '', '');
 UPDATE TableBattery SET 状态名称 = 'ui/state_fire_name', 状态描述 = '灼烧', 攻击状态描述 = '点燃敌人', detail = '喷火的塔' WHERE id = '火焰塔1';
 -- 道具: token 为拾取时的指令 (发送者为道具, 参数的 self 为道具)
 INSERT INTO TableItem (id, model, token, card, battery) VALUES

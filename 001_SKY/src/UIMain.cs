@@ -15,6 +15,10 @@ public class UIMain : UIBase
             SceneMain.I().isShow = false;
             Player.I().NewPlayer();
         };
+        UIEventListener.Get(_form.Find("btnReady").gameObject).onClick = delegate(GameObject b)
+        {
+            UIReady.I().Show();
+        };
     }
 
     public static UIMain I()
