@@ -178,9 +178,12 @@ public class TurretTests
         Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
     }
 
+    // hits to death, past the last revive's invincibility
     static void Die()
     {
-        while (!Player.I().isDied) Player.I().OnHit(null, 1);
+        Player.I().StateDel("复活无敌");
+        for (int i = 0; i < 10 && !Player.I().isDied; i++) Player.I().OnHit(null, 1);
+        Assert.True(Player.I().isDied);
         GameWorld.Run(GameWorld.FRAME);
     }
 
@@ -229,17 +232,138 @@ public class TurretTests
         Assert.NotNull(b.StateFind(TableState.Get("复活无敌")));
         // an ad watched revives too; after the last cost the report opens at once
         AdsAdMob.I().watched = true;
-        GameWorld.Run(3.5f);
         Die();
         Tap("Relive", "btnMovie");
         AdsAdMob.I().watched = false;
         Assert.False(Player.I().isDied);
-        GameWorld.Run(3.5f);
         Die();
         Tap("Relive", "btnRelive");
-        GameWorld.Run(3.5f);
         Die();
         Assert.False(UIRelive.I().isShow);
         Assert.True(UIReport.I().isShow);
+    }
+
+    [Fact]
+    public void DropsAreCollectedByATapAndTheirTokensPayOut()
+    {
+        Fight();
+        // monsters dying drop by the stage's drop tokens (half of the time)
+        for (int i = 0; i < 30 && Scene.itemRoot.childCount == 0; i++)
+        {
+            TableMonster.Create("小怪", new Vector3(0, 5, 0), true).OnHit(null, 1e6f);
+            GameWorld.Run(0.1f);
+        }
+        Assert.NotNull(Scene.itemRoot.GetChild(0).GetComponent<Item>());
+        Scene.itemRoot.gameObject.DelChilds(true);
+
+        int gear = Player.I().gear, hp = Player.I().hp, star = Player.I().star;
+        string[] ids = { "金币", "幸运星", "卡牌", "炮台碎片", "桃心" };
+        Item[] items = new Item[ids.Length];
+        for (int i = 0; i < ids.Length; i++) items[i] = Item.Create(TableItem.Get(ids[i]), new Vector3(i * 2 - 4, 2, 0));
+        foreach (Item item in items) Touch(item.trans);
+        GameWorld.Run(0.5f);
+        Assert.Equal(0, Scene.itemRoot.childCount);
+        Assert.Equal(gear + 10, Player.I().gear);
+        Assert.Equal(star + 5, Player.I().star);
+        Assert.Equal(1, UIFight.I().cardRoot.childCount);
+        Assert.Equal(1, UISave.I().player.FindBattery("火焰塔1", -1).piece);
+        Assert.Equal(hp + 1, Player.I().hp);
+
+        // a price kind's toast shows its icon; the black screen's tap runs its callback once
+        UIText.I().ScreenText("", UIPrice.Kind.RMB);
+        Assert.True(Ui("Text", "RMB").activeSelf);
+        Assert.False(Ui("Text", "Money").activeSelf);
+        int closed = 0;
+        UIBlack.I().Show(() => closed++);
+        Tap("Black", "btnAnykey");
+        Tap("Black", "btnAnykey");
+        Assert.Equal(1, closed);
+    }
+
+    [Fact]
+    public void FormationsFollowDropOnTheLastDeathAndRemoveThemselves()
+    {
+        // the player's turret stays away, so the monsters live
+        GameWorld.Start();
+        Player.I().NewPlayer(13);
+        GameWorld.Run(2.5f);
+        Player.I().SetShow(false);
+        GameWorld.Run(6);
+        Phalanx node = Scene.teamRoot.GetChild(0).GetComponent<Phalanx>();
+        Assert.Equal(3, node.monsterCount);
+        // linked monsters keep their places as the formation moves
+        Monster m = node.GetMonster(0);
+        Vector3 offset = m.trans.position - m.teamLink.trans.position;
+        GameWorld.Run(1);
+        Assert.True((m.trans.position - m.teamLink.trans.position).magnitude <= offset.magnitude + 0.5f);
+        // the formation's tokens
+        TokenGame.I().Parse("设定阵型属性(跟随速度,7)").Exec(node.gameObject);
+        Assert.Equal(7f, node.speedFollow);
+        TokenGame.I().Parse("阵型无怪时删除").Exec(node.gameObject);
+        GameWorld.Run(0.1f);
+        Assert.True(node);
+        node.aiScript = new TokenScript();
+        TokenGame.I().Parse("脚本结束").Exec(node.gameObject);
+        Assert.Null(node.aiScript);
+        // the last one to die runs the die token (gear) and drops; the empty formation goes
+        int gear = Player.I().gear;
+        node.GetMonster(2).OnHit(null, 1e6f);
+        node.GetMonster(1).OnHit(null, 1e6f);
+        Assert.Equal(gear, Player.I().gear);
+        node.GetMonster(0).OnHit(null, 1e6f);
+        Assert.Equal(gear + 5, Player.I().gear);
+        GameWorld.Run(4);
+        Assert.False(node);
+
+        // a formation cleared by its token
+        Phalanx other = TablePhalanx.Create("三角阵", Vector3.zero);
+        TokenGame.I().Parse("阵型怪物清除").Exec(other.gameObject);
+        GameWorld.Run(0.1f);
+        Assert.False(other);
+    }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 900 && !done(); i++) GameWorld.Run(GameWorld.FRAME);
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheFlyingStageSwitchesLaysOutItsRowsAndTheGroundComesBack()
+    {
+        Fight(10);
+        // ground to flying: the ship takes the player away, the field goes up, the ground is hidden
+        RunUntil(() => !Scene.防御圈.gameObject.activeSelf);
+        Assert.Equal(1000f, Scene.fightCamera.transform.position.y);
+        Assert.False(Player.I().gameObject.activeSelf);
+        Assert.False(Pedestal.GetPedestal(Pedestal.Style.Battery, 0).gameObject.activeSelf);
+        RunUntil(() => GameTask.I().fly.flyMain != null);
+        Monster ship = GameTask.I().fly.flyMain;
+        Assert.Equal("飞船", ship.tag);
+        // rows of diamonds and hearts, capped at one team each
+        GameWorld.Run(5);
+        Transform fly = GameObject.Find("/Scene/fly").transform;
+        int diamonds = 0, hearts = 0;
+        ItemFly diamond = null;
+        for (int i = 0; i < fly.childCount; i++)
+        {
+            if (fly.GetChild(i).name.StartsWith("diamond")) { diamonds++; diamond = fly.GetChild(i).GetComponent<ItemFly>(); }
+            if (fly.GetChild(i).name.StartsWith("heart")) hearts++;
+        }
+        Assert.Equal(6, diamonds);
+        Assert.Equal(1, hearts);
+        // the ship touching an item takes it
+        int rmb = Player.I().rmb;
+        diamond.trans.position = ship.trans.position;
+        GameWorld.Run(0.1f);
+        Assert.False(diamond);
+        Assert.Equal(rmb + 1, Player.I().rmb);
+        // the next ground stage restores everything
+        RunUntil(() => Scene.防御圈.gameObject.activeSelf);
+        Assert.Equal(0f, Scene.fightCamera.transform.position.y);
+        Assert.Equal(10f, Scene.fightCamera.orthographicSize);
+        Assert.True(Pedestal.GetPedestal(Pedestal.Style.Battery, 0).gameObject.activeSelf);
+        Assert.Null(GameTask.I().fly.flyMain);
+        RunUntil(() => Player.I().gameObject.activeSelf);
     }
 }

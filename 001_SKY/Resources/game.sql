@@ -69,18 +69,20 @@ INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sel
 -- ==== turret: batteries, items, cards, the hero tree's skills (helper turret)
 -- 炮台: 骨头战士1..5 为准备界面的五个星级 (level 1..5, next 相连); 骨头战士1+ / 1++ 为战斗中的升级 (level 0)
 UPDATE TableBattery SET levelUpNext = '骨头战士1+', createMaxInfo = '骨头战士1++', createMaxPrice = '25', next = '骨头战士2',
-  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name',
+  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name', hp = 10,
   detail = '近战的骨头战士', 品质框 = 'frame0', 品质名称 = 'quality0', 类型名称 = 'type_gun', 状态图标 = '', 攻击状态图标 = ''
   WHERE id = '骨头战士1';
 INSERT INTO TableBattery (id, model, weapon, level, levelUpLevel, levelUpNext, next, root, createMaxInfo, createPrice, createMaxPrice,
   sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES
-  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 30, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 40, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 24, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 28, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 32, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 36, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 25, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 12, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 14, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 12, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 14, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 16, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 18, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 15, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+INSERT INTO TableBattery (id, model, weapon, level, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度,
+  iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES ('冰冻塔1', 'model/battery', '机枪1', 1, '冰冻塔1', '12', '12', '6', '150', 5, 0, 10, 6, 4, 'ui/battery3', 'ui/battery3_name', '', '');
 UPDATE TableBattery SET 状态名称 = 'ui/state_fire_name', 状态描述 = '灼烧', 攻击状态描述 = '点燃敌人', detail = '喷火的塔' WHERE id = '火焰塔1';
 -- 道具: token 为拾取时的指令 (发送者为道具, 参数的 self 为道具)
 INSERT INTO TableItem (id, model, token, card, battery) VALUES
@@ -113,3 +115,56 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
   (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
+-- ==== tok12: cards, the AI, drops, formations and the tutorial (helper tok12)
+-- 卡牌: 缩小消灭 / 怪物聚集 / 友军 / 空中支援; 掉落卡牌的道具
+INSERT INTO TableCard (id, name, icon, detail, token) VALUES
+  ('卡2', '缩小', 'ui/card2', '怪物缩小消失', '缩小消灭(0.5)'),
+  ('卡3', '聚集', 'ui/card3', '怪物聚到中间', '怪物聚集(1,0,4)'),
+  ('卡4', '友军', 'ui/card4', '两个友军帮忙', '创建友军(友军,2,10)'),
+  ('卡5', '支援', 'ui/card5', '飞机空中支援', '创建空中支援(飞机,10)');
+INSERT INTO TableItem (id, model, token, card, battery) VALUES
+  ('卡牌2', 'model/item/card', '加卡牌()', '卡2', ''), ('卡牌3', 'model/item/card', '加卡牌()', '卡3', ''),
+  ('卡牌4', 'model/item/card', '加卡牌()', '卡4', ''), ('卡牌5', 'model/item/card', '加卡牌()', '卡5', ''),
+  ('宝箱', 'model/item/card', '掉落宝箱物品(shuffle(金币,幸运星),3)', '', '');
+-- 友军和飞机打最近的怪, 医疗兵治疗; 敌方: 治疗怪下落并治疗同伴, 闪现怪, 宝箱怪
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES
+  ('友军', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.5)'),
+  ('飞机', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.3)'),
+  ('医疗兵', 'model/monster', 10, 0, 0, '自由治疗(1,3)'),
+  ('治疗怪', 'model/monster', 10, 1, 1, 'AI下落移动(1);AI治疗(3,2,3)'),
+  ('闪现怪', 'model/monster', 8, 2, 1, 'AI自由移动(3);AI闪现(顶,1)'),
+  ('宝箱怪', 'model/monster', 5, 1, 0, 'AI自由移动(1,-4,4,8,3)');
+-- 第二关: 死亡掉落卡牌(每关一张)和宝箱, 定时掉幸运星, 开场出现宝箱怪、治疗怪和闪现怪
+UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌4,卡牌5),0.3);关卡死亡掉落(宝箱,0.1)',
+  tokenDropTime = '关卡定时掉落(幸运星,4+rand(0,4));掉落宝箱怪(宝箱怪,顶);掉落宝箱怪(治疗怪,顶左);掉落宝箱怪(闪现怪,顶右)' WHERE id = 2;
+-- 三角阵: 建好后每个点一个小怪, 在上半场随机走动
+UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型随机目标(2,1)' WHERE id = '三角阵';
+-- 新手关 0 (Player.NewPlayer(0)): 顺序指令一步步引导, 最后一步等BOSS和怪物都没了
+INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
+  tokenCreate, tokenOrder, tokenDropDie) VALUES
+  (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
+  '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
+  '关卡死亡掉落(宝箱)');
+
+-- ==== tok13: object tokens, monster actions, dummy children (helper tok13)
+-- 子弹ID 与怪物的武器都是武器表的行 (怪物的武器: 与怪物同名的行); 属性的 HARM_SENOND 为一颗子弹的伤害
+INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1');
+-- 炮台怪: BOSS挂点上的子怪, 原地不动; 游荡怪: BOSS召唤的, 转着反弹移动, 隔一段时间开火
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '准备动作(idle,1)');
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,5);反弹移动(2)');
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('炮塔无伤害', 4, 0, 'HARM_SENOND*0', '0');
+-- BOSS: 换上带挂点的模型, 挂上子怪和受击部位, 然后循环: 到位, 准备, 子怪和自己开火, 召唤, 等召唤的死完, 冲向目标
+UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);创建子怪(炮台怪,左炮);创建子怪(炮台怪,右炮);创建受击部位(核心,1.5);'
+  || '设定AI(移动到点(0,6,3);准备动作(attack,1);子怪特效(左炮,1000);子怪开火(左炮);子怪开火(右炮);开火(怪物子弹,3);战道开火(怪物子弹,2);'
+  || '镜头震动(0.3,0.5);召唤怪物(游荡怪,1,顶左);动作等待怪物(idle);随机目标移动(4,0.5));移动到点(0,6,3)' WHERE id = '大王';
+
+-- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
+-- ==== (rows of TableWeapon added after this line name their columns)
+ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
+UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
+UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
+UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
+-- the boss drops monsters every 6 s
+UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
