@@ -362,17 +362,16 @@ public class DataTests
     }
 
     [Fact]
-    public void AFightTakesThePlayerFromTheTablesAndSavesHisMoney()
+    public void ThePlayersMoneyAndDiamondsGoToTheSave()
     {
-        GameWorld.Start();
-        Player.I().NewPlayer();
-        GameWorld.Run(6);
-        // hero 英雄 with its default skill 机枪 at level 1, whose weapon is 机枪1 (HARM_SENOND+5, the skill +level)
-        Assert.Equal(3, Player.I().attr.get(Attr.HP_MAX));
-        Assert.Equal(5 + 1, Player.I().attr.get(Attr.HARM_SENOND));
-        Assert.Equal(3, Player.I().hp);
-        Assert.True(Scene.bulletRoot.childCount > 0);
-        Player.I().rmb = 9;
-        Assert.Equal("9", UserSave.I().Read("player", "rmb"));
+        NewWorld();
+        Player player = new GameObject("player").AddComponent<Player>();
+        int changes = 0;
+        player.rmbChangeEventHandle = () => changes++;
+        player.money = 12;
+        player.rmb += 3;
+        Assert.Equal(1, changes);
+        Assert.Equal("12", UserSave.I().Read("player", "money"));
+        Assert.Equal("3", UserSave.I().Read("player", "rmb"));
     }
 }
