@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SKY;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
@@ -196,5 +197,91 @@ public class FightTests
         Assert.Null(m.StateFind(slow.table));
         Assert.Equal(1, m.attr[Attr.MOVE_SCALE]);
         Assert.Equal(4, m.attr[Attr.HP]);
+    }
+
+    [Fact]
+    public void SceneFindsBombsClearsGreysAndMovesTheCamera()
+    {
+        Fight();
+        Monster a = Make("小怪", -2, 2), b = Make("小怪", 2, 6), c = Make("小怪", 2.5f, 4);
+        foreach (Monster m in new[] { a, b, c }) m.SwitchAction(null);
+        GameTask.boss = c;
+        Vector3 o = Vector3.zero;
+        Assert.Same(a, Scene.I().Find(o, 1));
+        Assert.Same(a, Scene.I().Find(o, 0));
+        Assert.Same(c, Scene.I().FindNearest(o, -1000, a));
+        Assert.Same(c, Scene.I().FindXLow(new Vector3(2, 0, 0)));
+        Assert.Same(b, Scene.I().FindRand(o, 5));
+        var list = new List<Transform>();
+        Scene.I().FindArray(list);
+        Assert.Equal(new[] { a.trans, c.trans, b.trans }, list);
+        var array = new FindMonsterArray();
+        array.CreateList();
+        Assert.Equal(new[] { a, c, b }, new[] { array.FindNext(), array.FindNext(), array.FindNext() });
+        Player.I().attr.set(Attr.HP, 1);
+        Assert.Same(Player.I(), Scene.I().FindCureFriend(o));
+        double hp = a.attr.get(Attr.HP);
+        Scene.I().Bomb(a.trans.position, 0.5f, 3, "", 9);
+        Assert.Equal(1, Scene.I().Bomb(c, 0.5f, 5, "", "", 9));
+        Scene.I().RectBomb(b, 1, 1, 4, "", "");
+        Assert.Equal(new[] { hp - 3, hp - 1, hp - 4 }, new[] { a, c, b }.Select(m => m.attr.get(Attr.HP)));
+        Bullet mine = Bullet.Create("model/bullet", Player.I(), o, Vector3.up, 0, 1), theirs = Bullet.Create("model/bullet", a, o, Vector3.up, 0, 1);
+        Scene.I().ClearBullet();
+        Scene.I().ClearMonster();
+        Run(FRAME);
+        Assert.True(mine && !theirs && !a && !b && c);
+        Scene.I().Clear();
+        Run(FRAME);
+        Assert.True(Scene.monsterRoot.childCount == 0 && !mine);
+        Scene.ShowGray(true);
+        Scene.ShowGray(true);
+        Scene.ShowGray(false);
+        Assert.True(Scene.grayObj.activeSelf);
+        Scene.ShowGray(false);
+        Assert.False(Scene.grayObj.activeSelf);
+        // the shake comes back; the close-up stops time, zooms to 6 and back to 10; the restore undoes a zoom
+        Transform cam = Scene.fightCamera.transform;
+        Vector3 home = cam.position;
+        Scene.I().CameraSnake();
+        Run(0.3f);
+        Assert.NotEqual(home, cam.position);
+        Run(0.6f);
+        Assert.Equal(home, cam.position);
+        Scene.I().CameraNear(new Vector3(2, 3, 0));
+        Run(0.5f);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(new Vector3(2, 3, home.z), cam.position);
+        Assert.Equal(6, Scene.fightCamera.orthographicSize);
+        Run(0.7f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(10, Scene.fightCamera.orthographicSize);
+        Scene.fightCamera.orthographicSize = 4;
+        Scene.I().RestoreCamera();
+        Run(0.4f);
+        Assert.Equal(10, Scene.fightCamera.orthographicSize);
+    }
+
+    [Fact]
+    public void DefineReadsConfigPlacesLanesConvertsPricesAndBuilds()
+    {
+        GameWorld.Start();
+        Assert.Equal(new object[] { 360f, 3f, new Vector3(0, -6, -50) }, new object[] { Define.ANGLE_SPEED, Define.TASK_ALLOW_FIRE_TIME, Define.ENTER_GAME_POS });
+        Vector3 top = Define.posTop(0), birth = Define.posMonsterBirth((RunWay)2, -1);
+        Assert.Equal(new[] { -10.325f, 11.5f, -11.5f, -2.065f, 15, -1, 2.065f }.Select(f => Math.Round(f, 3)),
+            new[] { top.x, top.y, Define.posBottom((RunWay)5).y, birth.x, birth.y, birth.z, Define.PosX((RunWay)3) }.Select(f => Math.Round(f, 3)));
+        Assert.Equal(5, Define.ToSceneH(480));
+        Assert.Equal(new[] { true, false, true, false }, new[] { Define.isScreenOut(new Vector3(8.1f, 0)), Define.isScreenOut(new Vector3(0, 10)), Define.isMonsterOut(new Vector3(0, 20.1f)), Define.isMonsterOut(new Vector3(-9.9f, 0)) });
+        TableBattery t = TableBattery.Get("骨头战士1");
+        Assert.Equal(50, Define.GetPrice(t, new UISave.Battery { level = -1 }).price);
+        Assert.Equal(30, Define.GetPrice(t, new UISave.Battery { level = 2 }).price);
+        GameObject box = new GameObject("box");
+        Define.AddBox(box);
+        Assert.True(box.GetComponent<BoxCollider>().isTrigger && box.GetComponent<BoxCollider>().size.z == 1 && box.GetComponent<Rigidbody>().isKinematic);
+        Define.AddBox(box, false);
+        Assert.Single(box.GetComponentsInChildren<Collider>());
+        Assert.Null(Define.AddLight(new Color { r = 1 }, box.transform, 2));
+        GameObject light = Define.AddLight(Color.red, box.transform, 2);
+        Assert.Same(box.transform, light.transform.parent);
+        Assert.Equal(new Vector3(2, 2, 2), light.transform.localScale);
     }
 }
