@@ -366,4 +366,72 @@ public class TurretTests
         Assert.Null(GameTask.I().fly.flyMain);
         RunUntil(() => Player.I().gameObject.activeSelf);
     }
+
+    [Fact]
+    public void TheReadyScreenUnlocksUpgradesAndEquipsBatteriesShownOnTheMainScene()
+    {
+        GameWorld.Start();
+        UISave.PlayerSave save = UISave.I().player;
+        save.money = 1000;
+        save.rmb = 1000;
+        save.maxWave = 12;
+        save.FindBattery("骨头战士1", -1).piece = 10;
+        save.AddBattery("火焰塔1", 5);
+        // back from a fight, which hid the main scene
+        SceneMain.I().isShow = false;
+        Player.I().ShowMain();
+        GameWorld.Run(1);
+        // the main scene: best wave in 3D digits, the mark of a battery ready to level up, the shop pose
+        Assert.Equal("num1(Clone)", GameObject.Find("/SceneMain/wave/四字组/dummy00").transform.GetChild(0).name);
+        Assert.True(SceneMain.I().新炮塔标志.activeSelf);
+        Tap("Main", "btnReady");
+        Assert.True(UIReady.I().isShow);
+        Assert.False(UIMain.I().isShow);
+        // the hero's skill tree and back
+        Tap("Ready", "btnHero");
+        Assert.Equal(UISkill.Style.Hero, UISkill.I().showStyle);
+        Tap("Skill", "btnHide");
+        Assert.True(UIReady.I().isShow);
+
+        // unlock with the pieces and coins, or with diamonds
+        Tap("Ready", "火焰塔1");
+        Tap("BatteryDetail", "炮台解锁");
+        Assert.Equal(0, save.FindBattery("火焰塔1", -1).level);
+        Assert.Equal(850, save.money);
+        Tap("Ready", "冰冻塔1");
+        Tap("BatteryDetail", "炮台钻石解锁");
+        Assert.Equal(0, save.FindBattery("冰冻塔1", -1).level);
+        Assert.Equal(950, save.rmb);
+        // upgrade: the popup, its gain blinking; then to the top level with diamonds
+        Tap("Ready", "骨头战士1");
+        Tap("BatteryDetail", "btnLeaveUp");
+        Assert.Equal(1, save.FindBattery("骨头战士1", -1).level);
+        GameObject gain = Ui("BatteryDetail_shengxing", "生命/升级值");
+        bool shown = gain.activeSelf;
+        GameWorld.Run(0.2f);
+        Assert.NotEqual(shown, gain.activeSelf);
+        Tap("BatteryDetail_shengxing", "btnDetailReturn");
+        Tap("BatteryDetail", "btnLeaveUpMax");
+        Assert.Equal(4, save.FindBattery("骨头战士1", -1).level);
+        Assert.Equal(910, save.rmb);
+        Assert.False(Ui("BatteryDetail", "btnLeaveUpMax").activeSelf);
+        Tap("BatteryDetail_shengxing", "btnDetailReturn");
+        Tap("BatteryDetail", "btnDetailReturn");
+
+        // equipped: sorted after the first equipped one, on the main scene's second slot; unequipped: back
+        float cell = Ui("Ready", "grdBattery").GetComponent<UIGrid>().cellWidth;
+        Assert.Equal(2 * cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
+        Tap("Ready", "冰冻塔1");
+        Tap("BatteryDetail", "btnUnEquip");
+        Assert.True(save.FindBattery("冰冻塔1", -1).isSelect);
+        Assert.Equal(cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
+        Assert.True(SceneMain.I().六个炮塔[3].transform.parent.gameObject.activeSelf);
+        Tap("BatteryDetail", "btnEquip");
+        Assert.Equal(2 * cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
+        Assert.False(SceneMain.I().六个炮塔[3].transform.parent.gameObject.activeSelf);
+        // back to the main menu
+        Tap("BatteryDetail", "btnDetailReturn");
+        Tap("Ready", "btnReturn");
+        Assert.True(UIMain.I().isShow);
+    }
 }
