@@ -434,4 +434,25 @@ public class TurretTests
         Tap("Ready", "btnReturn");
         Assert.True(UIMain.I().isShow);
     }
+
+    [Fact]
+    public void UILabelAddTypesItsTextThenShakesTheCamera()
+    {
+        GameWorld.Start();
+        UILabelAdd add = new GameObject("talk").AddComponent<UILabelAdd>();
+        UILabel label = add.GetComponent<UILabel>();
+        add.ShowText("我是大王!", 0.5f, 1);
+        GameWorld.Run(0.5f);
+        Assert.Equal("", label.text);
+        GameWorld.Run(0.5f);
+        Assert.True(label.text.Length > 0 && label.text.Length < 5);
+        Vector3 camera = Scene.fightCamera.transform.position;
+        GameWorld.Run(0.6f);
+        Assert.Equal("我是大王!", label.text);
+        Assert.NotEqual(camera, Scene.fightCamera.transform.position);
+        // no animation: at once
+        add.ShowText("好", 0, 0);
+        Assert.Equal("好", label.text);
+        UnityEngine.Object.Destroy(add.gameObject);
+    }
 }
