@@ -9,6 +9,8 @@ public class Tokens12Tests
     static void Fight(uint task)
     {
         GameWorld.Start();
+        // a wave report of the last test's fight loads its next stage when it closes
+        for (int i = 0; i < 20 && GameTask.isPause; i++) GameWorld.Run(0.5f);
         Player.I().NewPlayer(task);
         GameWorld.Run(8);
     }
@@ -49,13 +51,14 @@ public class Tokens12Tests
     public void HitsPushBackScaleAndDaze()
     {
         Fight(1);
-        Monster m = Mon("小怪", 0, 4);
+        // off the middle lane, where the stage's monsters walk
+        Monster m = Mon("小怪", -3, 4);
         Shoot(m, "击中缩放(0.5,0.4);击中脚本(击退(2,0.4))");
         Assert.True(m.trans.localScale.x < 0.9f);
         GameWorld.Run(0.4f);
         Assert.InRange(m.trans.position.y, 5.8f, 6.1f);
         Assert.Equal(1f, m.trans.localScale.x, 2);
-        m = Mon("小怪", 2, 3);
+        m = Mon("小怪", 3, 3);
         Shoot(m, "击晕(1)");
         float y = m.trans.position.y;
         GameWorld.Run(0.8f);
@@ -95,6 +98,7 @@ public class Tokens12Tests
         Fight(2);
         GameTask.allowFire = false;
         Assert.NotNull(UnityTool.Find(Scene.monsterRoot, "宝箱怪"));
+        GameTask.允许掉落卡牌 = true;
         Exec("掉落卡牌(卡牌2);掉落卡牌(卡牌3);关卡死亡掉落(宝箱)", Mon("小怪", 0, -6));
         Item[] items = Near();
         Assert.Equal(new[] { "", "卡2" }, items.Select(i => i.card).OrderBy(c => c));
@@ -139,7 +143,8 @@ public class Tokens12Tests
         TapBlack();
         Assert.True(GameTask.allowFire);
         Exec("掉落宝箱物品(金币,2)", Mon("小怪", 0, -6));
-        for (int i = 0; i < 2; i++)
+        // the player's kills drop boxes too: every item on the field is tapped
+        for (int i = 0; i < 10 && !GameTask.isPause; i++)
         {
             foreach (Item item in Scene.itemRoot.GetComponentsInChildren<Item>()) item.MouseClick();
             GameWorld.Run(0.5f);
@@ -153,6 +158,9 @@ public class Tokens12Tests
         p.Sell();
         GameWorld.Run(0.2f);
         TapBlack();
+        // the camera looks at the boss with the game stopped, then comes back
         Assert.Equal(0, Time.timeScale);
+        GameWorld.Run(1.5f);
+        Assert.Equal(1, Time.timeScale);
     }
 }
