@@ -38,7 +38,7 @@ public class Tokens12Tests
         Assert.False(a || b);
         Exec("使用卡牌(卡4)", null);
         GameWorld.Run(0.5f);
-        Assert.Equal(2, Scene.friendRoot.childCount);
+        Assert.Equal(3, Scene.friendRoot.childCount);
     }
 
     static void Shoot(Monster m, string script)

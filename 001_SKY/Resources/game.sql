@@ -113,27 +113,38 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
   (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
+-- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
+-- ==== (rows of TableWeapon added after this line name their columns)
+ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
+UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
+UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
+UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
+-- the boss drops monsters every 6 s
+UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
 -- ==== tok12: cards, the AI, drops, formations and the tutorial (helper tok12)
--- 卡牌: 缩小消灭 / 怪物聚集 / 友军 / 空中支援; 掉落卡牌的道具
+-- 卡牌: 缩小消灭 / 怪物聚集 / 友军 / 空中支援 / 工程兵; 掉落卡牌的道具
 INSERT INTO TableCard (id, name, icon, detail, token) VALUES
   ('卡2', '缩小', 'ui/card2', '怪物缩小消失', '缩小消灭(0.5)'),
   ('卡3', '聚集', 'ui/card3', '怪物聚到中间', '怪物聚集(1,0,4)'),
-  ('卡4', '友军', 'ui/card4', '两个友军帮忙', '创建友军(友军,2,10)'),
-  ('卡5', '支援', 'ui/card5', '飞机空中支援', '创建空中支援(飞机,10)');
+  ('卡4', '友军', 'ui/card4', '友军和医疗兵帮忙', '创建友军(友军,2,10);创建友军(医疗兵,1,10)'),
+  ('卡5', '支援', 'ui/card5', '飞机空中支援', '创建空中支援(飞机,10)'),
+  ('卡6', '工程', 'ui/card6', '工程兵升级一座炮塔', '创建友军(工程兵,1,3)');
 INSERT INTO TableItem (id, model, token, card, battery) VALUES
   ('卡牌2', 'model/item/card', '加卡牌()', '卡2', ''), ('卡牌3', 'model/item/card', '加卡牌()', '卡3', ''),
   ('卡牌4', 'model/item/card', '加卡牌()', '卡4', ''), ('卡牌5', 'model/item/card', '加卡牌()', '卡5', ''),
+  ('卡牌6', 'model/item/card', '加卡牌()', '卡6', ''),
   ('宝箱', 'model/item/card', '掉落宝箱物品(shuffle(金币,幸运星),3)', '', '');
--- 友军和飞机打最近的怪, 医疗兵治疗; 敌方: 治疗怪下落并治疗同伴, 闪现怪, 宝箱怪
+-- 友军和飞机打最近的怪, 医疗兵治疗, 工程兵升级炮塔; 敌方: 治疗怪下落并治疗同伴, 闪现怪, 宝箱怪
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES
   ('友军', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.5)'),
   ('飞机', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.3)'),
   ('医疗兵', 'model/monster', 10, 0, 0, '自由治疗(1,3)'),
+  ('工程兵', 'model/monster', 10, 0, 0, '炮塔升级(1)'),
   ('治疗怪', 'model/monster', 10, 1, 1, 'AI下落移动(1);AI治疗(3,2,3)'),
   ('闪现怪', 'model/monster', 8, 2, 1, 'AI自由移动(3);AI闪现(顶,1)'),
   ('宝箱怪', 'model/monster', 5, 1, 0, 'AI自由移动(1,-4,4,8,3)');
 -- 第二关: 死亡掉落卡牌(每关一张)和宝箱, 定时掉幸运星, 开场出现宝箱怪、治疗怪和闪现怪
-UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌4,卡牌5),0.3);关卡死亡掉落(宝箱,0.1)',
+UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌4,卡牌5,卡牌6),0.3);关卡死亡掉落(宝箱,0.1)',
   tokenDropTime = '关卡定时掉落(幸运星,4+rand(0,4));掉落宝箱怪(宝箱怪,顶);掉落宝箱怪(治疗怪,顶左);掉落宝箱怪(闪现怪,顶右)' WHERE id = 2;
 -- 三角阵: 建好后每个点一个小怪, 在上半场随机走动
 UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型随机目标(2,1)' WHERE id = '三角阵';
@@ -143,12 +154,7 @@ INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheck
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
   '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
   '关卡死亡掉落(宝箱)');
-
--- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
--- ==== (rows of TableWeapon added after this line name their columns)
-ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
-UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
-UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
-UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
--- the boss drops monsters every 6 s
-UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
+-- 武器击中: 机枪2 的子弹让怪物一缩, 散弹击退, 激光击晕
+UPDATE TableWeapon SET tokenHit = tokenHit || ';击中缩放(0.8,0.2)' WHERE id = '机枪2';
+UPDATE TableWeapon SET tokenHit = tokenHit || ';击退(0.5,0.1)' WHERE id = '散弹1';
+UPDATE TableWeapon SET tokenHit = tokenHit || ';击晕(0.3)' WHERE id = '激光1';

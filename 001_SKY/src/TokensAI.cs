@@ -104,16 +104,16 @@ public class ActionBatteryUp : ActionBase
         return true;
     }
 
-    // 随机免费升级几座能升级的炮塔, 然后结束
-    public override void Update()
+    // 随机免费升级几座能升级的炮塔; 之后一直停着, AI脚本不再重复
+    public override void Start()
     {
+        base.Start();
         List<Pedestal> list = Pedestal.GetPedestal(Pedestal.Style.Battery).FindAll(p => !p.isEmpty && TableRecordTemplate<TableBattery, string>.Get(p.battery.table.levelUpNext) != null);
         ArrayTool.RandomShuffle(list, 0, 0);
         for (int i = 0; i < list.Count && i < _count; i++)
         {
             TableRecordTemplate<TableBattery, string>.Get(list[i].battery.table.levelUpNext).Create(list[i], 0d);
         }
-        _isRun = false;
     }
 }
 
