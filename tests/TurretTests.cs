@@ -134,4 +134,112 @@ public class TurretTests
         Assert.True(p3.isEmpty);
         Assert.Equal(died + 1, Battery.dieCount);
     }
+
+    static int Triggers(string path)
+    {
+        var a = UnityTool.Find(GameObject.Find("/UI/Fight").transform, path).GetComponent<Animator>();
+        return ((System.Collections.IList)typeof(Animator).GetField("_triggers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a)).Count;
+    }
+
+    [Fact]
+    public void StarsRaiseTheSkillThenABranchIsPickedAndThePlayerFollowsTheBestWeapon()
+    {
+        Fight();
+        TableSkill gun = TableSkill.Get("机枪");
+        Assert.Equal(1, gun.skillData.level);
+        // short of stars nothing happens; enough: the skill levels, with sound and animation
+        int shown = Triggers("skillLevelup_base");
+        Player.I().star = 14;
+        GameWorld.Run(0.5f);
+        Assert.Equal(1, gun.skillData.level);
+        Player.I().star = 15;
+        GameWorld.Run(0.5f);
+        Assert.Equal(2, gun.skillData.level);
+        Assert.Equal(0, Player.I().star);
+        Assert.True(Triggers("skillLevelup_base") > shown);
+        // maxed with two next skills: the branch choice, the game held
+        Player.I().star = 20;
+        GameWorld.Run(0.5f);
+        Assert.Equal(3, gun.skillData.level);
+        Assert.True(UISkill.I().isShow);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Ui("Skill", "散弹/prefabSkill(Clone)/brnLevelUp").activeSelf);
+        // the detail panel of a node
+        Tap("Skill", "激光/prefabSkill(Clone)/detailClick");
+        Assert.True(UISkillDetail.I().isShow);
+        Assert.Equal("穿透的光", Ui("Skill", "skillDetail/skillDetail").GetComponent<UILabel>().text);
+        // the pick levels the branch; the player takes its weapon and model
+        Tap("Skill", "散弹/prefabSkill(Clone)/brnLevelUp");
+        GameWorld.Run(0.2f);
+        Assert.False(UISkill.I().isShow);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, TableSkill.Get("散弹").skillData.level);
+        Assert.Same(TableWeapon.Get("散弹1"), UISkill.I().FindBestWeapon().first);
+        Assert.StartsWith("player_shot", Player.I().body.transform.GetChild(0).name);
+    }
+
+    static void Die()
+    {
+        while (!Player.I().isDied) Player.I().OnHit(null, 1);
+        GameWorld.Run(GameWorld.FRAME);
+    }
+
+    [Fact]
+    public void ReviveCountsDownTakesDiamondsOrAnAdAndReportsAfterTheLastCost()
+    {
+        Fight();
+        Player.I().rmb = 100;
+        Battery b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Assert.True(UIRelive.I().isShow);
+        Assert.True(App.isPause);
+        Assert.Equal("150", Ui("Relive", "reliveLabel").GetComponent<UILabel>().text);
+        Assert.Equal("num5(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+        // short of diamonds: the toast, gone after 3 s
+        Assert.True(Ui("Relive", "relive_grey").activeSelf);
+        Tap("Relive", "btnRelive");
+        Assert.True(UIText.I().isShow);
+        Assert.Equal("Diamond is not enough", Ui("Text", "Label").GetComponent<UILabel>().text);
+        GameWorld.Run(3.1f);
+        Assert.False(UIText.I().isShow);
+        // the stand-in's ad is not watched; skip takes a second off
+        Tap("Relive", "btnMovie");
+        Assert.True(UIRelive.I().isShow);
+        Assert.False(Ui("Relive", "btnMovie").activeSelf);
+        Tap("Relive", "btnSkip");
+        Assert.Equal("num4(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
+
+        // the count goes on by the clock's seconds to the report
+        for (int i = 0; i < 3; i++) Tap("Relive", "btnSkip");
+        System.Threading.Thread.Sleep(1100);
+        GameWorld.Run(GameWorld.FRAME);
+        Assert.True(UIReport.I().isShow);
+        UIReport.I().Hide();
+
+        // with diamonds: HP refilled, invincible player and batteries
+        Fight();
+        Player.I().rmb = 1000;
+        b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
+        Die();
+        Tap("Relive", "btnRelive");
+        Assert.False(UIRelive.I().isShow);
+        Assert.Equal(850, Player.I().rmb);
+        Assert.Equal(TableHero.Get("英雄").hp, Player.I().hp);
+        Assert.NotNull(Player.I().StateFind(TableState.Get("复活无敌")));
+        Assert.NotNull(b.StateFind(TableState.Get("复活无敌")));
+        // an ad watched revives too; after the last cost the report opens at once
+        AdsAdMob.I().watched = true;
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnMovie");
+        AdsAdMob.I().watched = false;
+        Assert.False(Player.I().isDied);
+        GameWorld.Run(3.5f);
+        Die();
+        Tap("Relive", "btnRelive");
+        GameWorld.Run(3.5f);
+        Die();
+        Assert.False(UIRelive.I().isShow);
+        Assert.True(UIReport.I().isShow);
+    }
 }
