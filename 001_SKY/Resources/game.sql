@@ -69,18 +69,20 @@ INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sel
 -- ==== turret: batteries, items, cards, the hero tree's skills (helper turret)
 -- 炮台: 骨头战士1..5 为准备界面的五个星级 (level 1..5, next 相连); 骨头战士1+ / 1++ 为战斗中的升级 (level 0)
 UPDATE TableBattery SET levelUpNext = '骨头战士1+', createMaxInfo = '骨头战士1++', createMaxPrice = '25', next = '骨头战士2',
-  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name',
+  createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name', hp = 10,
   detail = '近战的骨头战士', 品质框 = 'frame0', 品质名称 = 'quality0', 类型名称 = 'type_gun', 状态图标 = '', 攻击状态图标 = ''
   WHERE id = '骨头战士1';
 INSERT INTO TableBattery (id, model, weapon, level, levelUpLevel, levelUpNext, next, root, createMaxInfo, createPrice, createMaxPrice,
   sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES
-  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 30, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 40, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 24, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 28, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 32, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 36, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 25, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+  ('骨头战士1+', 'model/battery', '机枪2', 0, 1, '骨头战士1++', '', '骨头战士1', '骨头战士1++', '15', '20', '15', '8', '100', 10, 0, 12, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士1++', 'model/battery', '机枪2', 0, 2, '', '', '骨头战士1', '', '20', '', '20', '10', '100', 10, 0, 14, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 12, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 14, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 16, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 18, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 15, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
+INSERT INTO TableBattery (id, model, weapon, level, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度,
+  iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES ('冰冻塔1', 'model/battery', '机枪1', 1, '冰冻塔1', '12', '12', '6', '150', 5, 0, 10, 6, 4, 'ui/battery3', 'ui/battery3_name', '', '');
 UPDATE TableBattery SET 状态名称 = 'ui/state_fire_name', 状态描述 = '灼烧', 攻击状态描述 = '点燃敌人', detail = '喷火的塔' WHERE id = '火焰塔1';
 -- 道具: token 为拾取时的指令 (发送者为道具, 参数的 self 为道具)
 INSERT INTO TableItem (id, model, token, card, battery) VALUES
@@ -113,6 +115,20 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
   (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
+-- ==== tok13: object tokens, monster actions, dummy children (helper tok13)
+-- 子弹ID 与怪物的武器都是武器表的行 (怪物的武器: 与怪物同名的行); 属性的 HARM_SENOND 为一颗子弹的伤害
+INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1');
+-- 炮台怪: BOSS挂点上的子怪, 原地不动; 游荡怪: BOSS召唤的, 转着反弹移动, 隔一段时间开火
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '准备动作(idle,1)');
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,5);反弹移动(2)');
+INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('炮塔无伤害', 4, 0, 'HARM_SENOND*0', '0');
+-- BOSS: 换上带挂点的模型, 挂上子怪和受击部位, 然后循环: 到位, 准备, 子怪和自己开火, 召唤, 等召唤的死完, 冲向目标
+UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);创建子怪(炮台怪,左炮);创建子怪(炮台怪,右炮);创建受击部位(核心,1.5);'
+  || '设定AI(移动到点(0,6,3);准备动作(attack,1);子怪特效(左炮,1000);子怪开火(左炮);子怪开火(右炮);开火(怪物子弹,3);战道开火(怪物子弹,2);'
+  || '镜头震动(0.3,0.5);召唤怪物(游荡怪,1,顶左);动作等待怪物(idle);随机目标移动(4,0.5));移动到点(0,6,3)' WHERE id = '大王';
+
 -- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
 -- ==== (rows of TableWeapon added after this line name their columns)
 ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
@@ -121,6 +137,7 @@ UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散�
 UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
 -- the boss drops monsters every 6 s
 UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
+
 -- ==== tok12: cards, the AI, drops, formations and the tutorial (helper tok12)
 -- 卡牌: 缩小消灭 / 怪物聚集 / 友军 / 空中支援 / 工程兵; 掉落卡牌的道具
 INSERT INTO TableCard (id, name, icon, detail, token) VALUES
