@@ -56,8 +56,8 @@ public class TokenBulletSplit : TokenBulletHit
         dir = dir / dir.magnitude;
         for (int i = 0; i < _count; i++) {
             Vector3 d = Quaternion.Euler(0, 0, _count > 1 ? _angle * i / (_count - 1) - _angle / 2 : 0) * dir;
-            // from beyond the target, so that they do not hit it again
-            Bullet.Create(w.bullet, b.owner, target.trans.position + d * target.radius * 2, d, w.bulletSpeed, b.power);
+            // from clear of the target, so that they do not hit it again
+            Bullet.Create(w.bullet, b.owner, target.trans.position + d * target.radius * 4, d, w.bulletSpeed, b.power);
         }
         return true;
     }
