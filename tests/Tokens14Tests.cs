@@ -90,4 +90,18 @@ public class Tokens14Tests
         Assert.Equal(2f, Hp(ms[0]));
         Player.I().enabled = true;
     }
+
+    [Fact]
+    public void BatteriesAreHealedUpToFullAndGoUpALevel()
+    {
+        Stage(1);
+        Pedestal p = Pedestal.GetPedestal(Pedestal.Style.Battery, 2);
+        Battery b = TableBattery.Create("骨头战士1", p);
+        Wait(2);
+        b.attr.set(Attr.HP, 5);
+        Exec("全体加血(100);炮塔加星(1)", null);
+        Assert.Equal(b.attr[Attr.HP_MAX], b.attr[Attr.HP]);
+        Assert.Equal("骨头战士1+", p.battery.table.id);
+        Player.I().enabled = true;
+    }
 }
