@@ -283,7 +283,7 @@ public class DataTests
         Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
         // prices "数量,货币类型", linked levels
         TableBattery b = TableBattery.Get("骨头战士1");
-        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
+        Assert.Equal(UIPrice.Kind.Money, b.createPrice.kind);
         Assert.Equal(10, b.createPrice.price);
         Assert.Same(b, b.rootTable);
         Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
@@ -358,5 +358,20 @@ public class DataTests
         Assert.Equal(5, p.FindBattery("火焰塔1", 0).piece);
         Assert.Same(TableBattery.Get("火焰塔1"), p.FindBattery("火焰塔1", 0).GetTable());
         Assert.True(p.FindBattery("火焰塔1", 0).isMaxLevel());
+    }
+
+    [Fact]
+    public void AFightTakesThePlayerFromTheTablesAndSavesHisMoney()
+    {
+        GameWorld.Start();
+        Player.I().NewPlayer();
+        GameWorld.Run(6);
+        // hero 英雄 with its default skill 机枪 at level 1, whose weapon is 机枪1 (HARM_SENOND+5, the skill +level)
+        Assert.Equal(3, Player.I().attr.get(Attr.HP_MAX));
+        Assert.Equal(5 + 1, Player.I().attr.get(Attr.HARM_SENOND));
+        Assert.Equal(3, Player.I().hp);
+        Assert.True(Scene.bulletRoot.childCount > 0);
+        Player.I().rmb = 9;
+        Assert.Equal("9", UserSave.I().Read("player", "rmb"));
     }
 }
