@@ -166,3 +166,5 @@ UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散�
 UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
 -- the boss drops monsters every 6 s
 UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
+-- a team of three, made one every 0.5 s
+INSERT INTO TableTeam (id, count, space) VALUES ('三只', 3, 0.5);
