@@ -35,13 +35,6 @@ public static class TokenGameTool
             if (m != null && !m.isDied && (range <= 0 || SKY.Maths.Distance2D(m.trans.position, pos) <= range)) act(m);
         });
     }
-
-    public static Monster CreateDown(string id, Vector3 pos)
-    {
-        Monster m = TableMonster.Create(id, pos, true);
-        if (m != null) m.SwitchAction(new ActionMove(Vector3.down, -1, 0), true);
-        return m;
-    }
 }
 
 public class TokenRangeState : SKY.Token
@@ -223,7 +216,7 @@ public class TokenCreateTeamRandTarget : SKY.Token
         for (int i = 0; i < count; i++) {
             Monster m = TableMonster.Create(_monster.CalcOne(), Define.posMonsterBirth((RunWay)Maths.Rand(0, 6)), true);
             MonsterObj target = Pedestal.Find();
-            if (m != null) m.SwitchAction(new ActionMoveTarget(m, target.trans.position, _speed), true);
+            if (m != null) m.SwitchAction(new ActionMoveTarget(m, target.trans.position, _speed));
         }
         return true;
     }
@@ -260,7 +253,7 @@ public class TokenCreateBowTeam : SKY.TokenTime
     {
         if (GameTask.runTime.time < _timeNext) return;
         _num--;
-        TokenGameTool.CreateDown(_monster.CalcOne(), new Vector3(Pedestal.BATTERY_X[BOW[_num % BOW.Length]], 10));
+        TableMonster.Create(_monster.CalcOne(), new Vector3(Pedestal.BATTERY_X[BOW[_num % BOW.Length]], 10), true);
         _timeNext = GameTask.runTime.time + _space;
         if (_num <= 0) PopSelf();
     }
@@ -375,7 +368,7 @@ public class TokenBossAction : SKY.Token
 // Runs the command with the boss as its sender
 public class TokenBossExec : SKY.Token
 {
-    protected TokenBase _token;
+    TokenBase _token;
 
     public override string GetDetail(bool is_name) { return is_name ? "BOSS执行" : "参数:指令"; }
 
@@ -491,7 +484,7 @@ public class TokenBossFallMonster : SKY.Token
         Vector3 pos = GameTask.boss.trans.position;
         int count = (int)AttrValue.Calc(_count);
         for (int i = 0; i < count; i++) {
-            TokenGameTool.CreateDown(_monster.CalcOne(), pos + new Vector3(Maths.Rand(-2f, 2f), 0, 0));
+            TableMonster.Create(_monster.CalcOne(), pos + new Vector3(Maths.Rand(-2f, 2f), 0, 0), true);
         }
         return true;
     }
