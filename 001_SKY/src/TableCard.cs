@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using SKY;
 
+/// <summary>
+/// 卡牌表: token 为使用卡牌时的指令
+/// </summary>
 public class TableCard : SKY.TableRecordTemplate<TableCard, string>
 {
     public TokenBase token;
