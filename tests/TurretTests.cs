@@ -340,6 +340,8 @@ public class TurretTests
         RunUntil(() => GameTask.I().fly.flyMain != null);
         Monster ship = GameTask.I().fly.flyMain;
         Assert.Equal("飞船", ship.tag);
+        // aside, so that it takes nothing by itself
+        ship.trans.position += new Vector3(20, 0, 0);
         // rows of diamonds and hearts, capped at one team each
         GameWorld.Run(5);
         Transform fly = GameObject.Find("/Scene/fly").transform;
