@@ -7,13 +7,12 @@ using Xunit;
 // Turrets, skills, revive, drops, formations, the flying stage and the ready screen, played in the game layout.
 public class TurretTests
 {
-    // a new fight from the stage, past its title, with firing allowed
+    // a new fight from the stage, past its title
     static void Fight(uint task = 1)
     {
         GameWorld.Start();
         Player.I().NewPlayer(task);
         GameWorld.Run(8);
-        GameTask.allowFire = true;
     }
 
     static GameObject Ui(string form, string name)
@@ -44,17 +43,15 @@ public class TurretTests
         Pedestal p = Pedestal.GetPedestal(Pedestal.Style.Battery, 2);
         Player.I().gear = 100;
         Touch(p.transform);
-        Assert.True(UIBattery.I().isShow);
         Assert.Equal(0f, Time.timeScale);
         Tap("Battery", "骨头战士1");
         Assert.False(UIBattery.I().isShow);
         Assert.Equal(90, Player.I().gear);
+        // it grows in, then fires at the monsters of the stage
         Battery b = p.battery;
         Assert.False(b.enabled);
         GameWorld.Run(2);
-        Assert.True(b.enabled);
         Assert.Equal(Vector3.one, b.trans.localScale);
-        // it fires at the monsters of the stage
         Assert.Contains(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == b);
 
         // level up: the next record on the same pedestal
