@@ -111,9 +111,11 @@ public class Tokens12Tests
     public void FormationFillsWandersAndTakesNewOrders()
     {
         Fight(13);
-        Phalanx p = TablePhalanx.Create("三角阵", new Vector3(0, 5));
+        // two of a kind share the table's script: each fills its own points
+        Phalanx p = TablePhalanx.Create("三角阵", new Vector3(0, 5)), q = TablePhalanx.Create("三角阵", new Vector3(0, 8));
         GameWorld.Run(0.5f);
         Assert.Equal(3, p.monsterCount);
+        Assert.Equal(3, q.monsterCount);
         // shielded from the player's fire
         Exec("设定阵型属性(加状态,复活无敌)", p.gameObject);
         Vector3 at = p.trans.position;

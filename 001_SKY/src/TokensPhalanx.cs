@@ -8,6 +8,17 @@ public class TokenPhalanxBase : SKY.TokenTime
 {
     protected Phalanx _node;
 
+    // 表里的指令是同种阵型共用的: 每个阵型执行时用一份拷贝
+    public override TokenBase Exec(object sender, object e = null, ITokenManage manage = null)
+    {
+        return ((TokenPhalanxBase)MemberwiseClone()).Run(sender, e, manage);
+    }
+
+    TokenBase Run(object sender, object e, ITokenManage manage)
+    {
+        return base.Exec(sender, e, manage);
+    }
+
     public static Phalanx Find(object sender)
     {
         GameObject t = sender as GameObject;
