@@ -123,8 +123,8 @@ public class Tokens12Tests
         Assert.NotEqual(at, p.trans.position);
 
         Exec("阵型恒定速度(5);阵型随机排列;阵型切换AI(AI闪现(顶,0.2))", p.gameObject);
-        Assert.Equal(5, p.speedFollow);
         GameWorld.Run(0.3f);
+        Assert.Equal(5, p.speedFollow);
         p.ForEach(m => Assert.True(m.isAlwaysSpeed && m.trans.position.y > 10));
         Assert.Equal(3, p.monsterCount);
     }

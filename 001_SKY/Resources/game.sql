@@ -163,8 +163,8 @@ INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES
 -- 第二关: 死亡掉落卡牌(每关一张)和宝箱, 定时掉幸运星, 开场出现宝箱怪、治疗怪和闪现怪
 UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌4,卡牌5,卡牌6),0.3);关卡死亡掉落(宝箱,0.1)',
   tokenDropTime = '关卡定时掉落(幸运星,4+rand(0,4));掉落宝箱怪(宝箱怪,顶);掉落宝箱怪(治疗怪,顶左);掉落宝箱怪(闪现怪,顶右)' WHERE id = 2;
--- 三角阵: 建好后每个点一个小怪, 在上半场随机走动
-UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型随机目标(2,1)' WHERE id = '三角阵';
+-- 三角阵: 建好后每个点一个小怪(不受减速), 在上半场随机走动
+UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型恒定速度(3);阵型随机目标(2,1)' WHERE id = '三角阵';
 -- 新手关 0 (Player.NewPlayer(0)): 顺序指令一步步引导, 最后一步等BOSS和怪物都没了
 INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
   tokenCreate, tokenOrder, tokenDropDie) VALUES

@@ -256,7 +256,7 @@ public class TokenBossHPShare : TokenPhalanxBase
     }
 }
 
-public class TokenAlwaySpeed : SKY.Token
+public class TokenAlwaySpeed : TokenPhalanxBase
 {
     protected float _speed;
 
@@ -268,13 +268,20 @@ public class TokenAlwaySpeed : SKY.Token
         return true;
     }
 
-    // 阵型以恒定速度跟随, 怪物不受减速影响
     protected override bool Ready(object sender, object e)
     {
-        Phalanx node = TokenPhalanxBase.Find(sender);
-        if (node == null) return false;
-        node.speedFollow = _speed;
-        node.ForEach(m => m.isAlwaysSpeed = true);
-        return true;
+        _node = Find(sender);
+        return _node != null;
+    }
+
+    // 阵型建好后(下一帧)以恒定速度跟随, 怪物不受减速影响
+    protected override void Update()
+    {
+        if (_node)
+        {
+            _node.speedFollow = _speed;
+            _node.ForEach(m => m.isAlwaysSpeed = true);
+        }
+        PopSelf();
     }
 }
