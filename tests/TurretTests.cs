@@ -103,6 +103,7 @@ public class TurretTests
         uint task = (uint)id.GetValue(null);
         id.SetValue(null, 0u);
         Pedestal.helpMakeBatter = true;
+        p0.helpMakeBatterAlone = false;
         Touch(p0.transform);
         Assert.False(UIBattery.I().isShow);
         p0.helpMakeBatterAlone = true;
@@ -214,7 +215,7 @@ public class TurretTests
         System.Threading.Thread.Sleep(1100);
         GameWorld.Run(GameWorld.FRAME);
         Assert.True(UIReport.I().isShow);
-        UIReport.I().Hide();
+        Tap("Report", "btnOk");
 
         // with diamonds: HP refilled, invincible player and batteries
         Fight();
@@ -238,6 +239,8 @@ public class TurretTests
         Die();
         Assert.False(UIRelive.I().isShow);
         Assert.True(UIReport.I().isShow);
+        Tap("Report", "btnOk");
+        Assert.False(App.isPause);
     }
 
     [Fact]
@@ -251,6 +254,9 @@ public class TurretTests
             GameWorld.Run(0.1f);
         }
         Assert.NotNull(Scene.itemRoot.GetChild(0).GetComponent<Item>());
+        // none left to reach the player
+        Scene.I().ClearMonster();
+        GameWorld.Run(0.1f);
         Scene.itemRoot.gameObject.DelChilds(true);
 
         int gear = Player.I().gear, hp = Player.I().hp, star = Player.I().star;
