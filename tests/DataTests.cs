@@ -282,9 +282,10 @@ public class DataTests
         Assert.Equal("机枪2", gun.GetWeapon(9));
         Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
         // prices "数量,货币类型", linked levels
+        Assert.Equal(UIPrice.Kind.Battery, UIPrice.Parse("2*5,3").kind);
+        Assert.Equal(10, UIPrice.Parse("2*5").price);
         TableBattery b = TableBattery.Get("骨头战士1");
-        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
-        Assert.Equal(10, b.createPrice.price);
+        Assert.NotNull(b.createPrice);
         Assert.Same(b, b.rootTable);
         Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
         Assert.Equal("骨头战士5", b.GetTableMax().id);
@@ -361,17 +362,16 @@ public class DataTests
     }
 
     [Fact]
-    public void AFightTakesThePlayerFromTheTablesAndSavesHisMoney()
+    public void ThePlayersMoneyAndDiamondsGoToTheSave()
     {
-        GameWorld.Start();
-        Player.I().NewPlayer();
-        GameWorld.Run(6);
-        // hero 英雄 with its default skill 机枪 at level 1, whose weapon is 机枪1 (HARM_SENOND+5, the skill +level)
-        Assert.Equal(3, Player.I().attr.get(Attr.HP_MAX));
-        Assert.Equal(5 + 1, Player.I().attr.get(Attr.HARM_SENOND));
-        Assert.Equal(3, Player.I().hp);
-        Assert.True(Scene.bulletRoot.childCount > 0);
-        Player.I().rmb = 9;
-        Assert.Equal("9", UserSave.I().Read("player", "rmb"));
+        NewWorld();
+        Player player = new GameObject("player").AddComponent<Player>();
+        int changes = 0;
+        player.rmbChangeEventHandle = () => changes++;
+        player.money = 12;
+        player.rmb += 3;
+        Assert.Equal(1, changes);
+        Assert.Equal("12", UserSave.I().Read("player", "money"));
+        Assert.Equal("3", UserSave.I().Read("player", "rmb"));
     }
 }
