@@ -28,6 +28,11 @@ public class GameStartTests
         Assert.False(menu.isShow);
         Assert.True(Player.I().isFight);
         Assert.True(UIFight.I().isShow);
+
+        // back to the menu, as the report does
+        Menu();
+        Assert.True(menu.isShow);
+        Assert.False(UIFight.I().isShow);
     }
 
     [Fact]
@@ -77,6 +82,7 @@ public class GameStartTests
         UIWaiting.I().Show();
         Assert.Equal((hint + 1) % 3, Hint(waiting));
         UIWaiting.I().Hide();
+        Menu();
     }
 
     // the one hint shown
