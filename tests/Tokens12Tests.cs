@@ -39,6 +39,8 @@ public class Tokens12Tests
         Exec("使用卡牌(卡4)", null);
         GameWorld.Run(0.5f);
         Assert.Equal(3, Scene.friendRoot.childCount);
+        // the friends fire for 10 s: gone before other tests
+        Scene.friendRoot.gameObject.DelChilds(true);
     }
 
     static void Shoot(Monster m, string script)
@@ -156,6 +158,7 @@ public class Tokens12Tests
         Assert.True(Pedestal.helpMakeBatter && p.helpMakeBatterAlone);
         TableBattery.Create("骨头战士1", p);
         GameWorld.Run(0.2f);
+        Assert.False(Pedestal.helpMakeBatter || p.helpMakeBatterAlone);
         TapBlack();
         p.Sell();
         GameWorld.Run(0.2f);

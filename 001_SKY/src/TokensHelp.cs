@@ -74,18 +74,25 @@ public class TokenFightHelpClickBox : TokenFightHelpBase
 public class TokenFightHelpBattery : TokenFightHelpBase
 {
     int _count;
+    Pedestal _pedestal;
 
     public override string GetDetail(bool is_name) { return is_name ? "引导炮塔" : "无参"; }
 
-    // 允许在第一个空炮座建造, 建好一座炮塔时结束
+    // 这一步只允许在第一个空炮座建造, 建好一座炮塔时结束
     protected override bool Ready(object sender, object e)
     {
-        Pedestal p = Pedestal.FindPedestal(Pedestal.Style.Battery, true, false);
-        if (p == null) return false;
+        _pedestal = Pedestal.FindPedestal(Pedestal.Style.Battery, true, false);
+        if (_pedestal == null) return false;
         Pedestal.helpMakeBatter = true;
-        p.helpMakeBatterAlone = true;
+        _pedestal.helpMakeBatterAlone = true;
         _count = Battery.createCount;
         return base.Ready(sender, e);
+    }
+
+    protected override void Clear()
+    {
+        Pedestal.helpMakeBatter = false;
+        _pedestal.helpMakeBatterAlone = false;
     }
 
     protected override bool isWait { get { return true; } }
