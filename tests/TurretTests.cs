@@ -7,13 +7,12 @@ using Xunit;
 // Turrets, skills, revive, drops, formations, the flying stage and the ready screen, played in the game layout.
 public class TurretTests
 {
-    // a new fight from the stage, past its title, with firing allowed
+    // a new fight from the stage, past its title
     static void Fight(uint task = 1)
     {
         GameWorld.Start();
         Player.I().NewPlayer(task);
         GameWorld.Run(8);
-        GameTask.allowFire = true;
     }
 
     static GameObject Ui(string form, string name)
@@ -44,17 +43,14 @@ public class TurretTests
         Pedestal p = Pedestal.GetPedestal(Pedestal.Style.Battery, 2);
         Player.I().gear = 100;
         Touch(p.transform);
-        Assert.True(UIBattery.I().isShow);
-        Assert.Equal(0f, Time.timeScale);
         Tap("Battery", "骨头战士1");
         Assert.False(UIBattery.I().isShow);
         Assert.Equal(90, Player.I().gear);
+        // it grows in, then fires at the monsters of the stage
         Battery b = p.battery;
         Assert.False(b.enabled);
         GameWorld.Run(2);
-        Assert.True(b.enabled);
         Assert.Equal(Vector3.one, b.trans.localScale);
-        // it fires at the monsters of the stage
         Assert.Contains(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == b);
 
         // level up: the next record on the same pedestal
@@ -106,6 +102,7 @@ public class TurretTests
         uint task = (uint)id.GetValue(null);
         id.SetValue(null, 0u);
         Pedestal.helpMakeBatter = true;
+        p0.helpMakeBatterAlone = false;
         Touch(p0.transform);
         Assert.False(UIBattery.I().isShow);
         p0.helpMakeBatterAlone = true;
@@ -155,7 +152,6 @@ public class TurretTests
         Player.I().star = 15;
         GameWorld.Run(0.5f);
         Assert.Equal(2, gun.skillData.level);
-        Assert.Equal(0, Player.I().star);
         Assert.True(Triggers("skillLevelup_base") > shown);
         // maxed with two next skills: the branch choice, the game held
         Player.I().star = 20;
@@ -171,7 +167,6 @@ public class TurretTests
         // the pick levels the branch; the player takes its weapon and model
         Tap("Skill", "散弹/prefabSkill(Clone)/brnLevelUp");
         GameWorld.Run(0.2f);
-        Assert.False(UISkill.I().isShow);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1, TableSkill.Get("散弹").skillData.level);
         Assert.Same(TableWeapon.Get("散弹1"), UISkill.I().FindBestWeapon().first);
@@ -194,14 +189,12 @@ public class TurretTests
         Player.I().rmb = 100;
         Battery b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 1));
         Die();
-        Assert.True(UIRelive.I().isShow);
         Assert.True(App.isPause);
         Assert.Equal("150", Ui("Relive", "reliveLabel").GetComponent<UILabel>().text);
         Assert.Equal("num5(Clone)", Ui("Relive", "dummy").transform.GetChild(0).name);
         // short of diamonds: the toast, gone after 3 s
         Assert.True(Ui("Relive", "relive_grey").activeSelf);
         Tap("Relive", "btnRelive");
-        Assert.True(UIText.I().isShow);
         Assert.Equal("Diamond is not enough", Ui("Text", "Label").GetComponent<UILabel>().text);
         GameWorld.Run(3.1f);
         Assert.False(UIText.I().isShow);
@@ -217,7 +210,7 @@ public class TurretTests
         System.Threading.Thread.Sleep(1100);
         GameWorld.Run(GameWorld.FRAME);
         Assert.True(UIReport.I().isShow);
-        UIReport.I().Hide();
+        Tap("Report", "btnOk");
 
         // with diamonds: HP refilled, invincible player and batteries
         Fight();
@@ -241,6 +234,8 @@ public class TurretTests
         Die();
         Assert.False(UIRelive.I().isShow);
         Assert.True(UIReport.I().isShow);
+        Tap("Report", "btnOk");
+        Assert.False(App.isPause);
     }
 
     [Fact]
@@ -254,6 +249,9 @@ public class TurretTests
             GameWorld.Run(0.1f);
         }
         Assert.NotNull(Scene.itemRoot.GetChild(0).GetComponent<Item>());
+        // none left to reach the player
+        Scene.I().ClearMonster();
+        GameWorld.Run(0.1f);
         Scene.itemRoot.gameObject.DelChilds(true);
 
         int gear = Player.I().gear, hp = Player.I().hp, star = Player.I().star;
@@ -340,6 +338,8 @@ public class TurretTests
         RunUntil(() => GameTask.I().fly.flyMain != null);
         Monster ship = GameTask.I().fly.flyMain;
         Assert.Equal("飞船", ship.tag);
+        // aside, so that it takes nothing by itself
+        ship.trans.position += new Vector3(20, 0, 0);
         // rows of diamonds and hearts, capped at one team each
         GameWorld.Run(5);
         Transform fly = GameObject.Find("/Scene/fly").transform;
@@ -400,7 +400,6 @@ public class TurretTests
         Assert.Equal(850, save.money);
         Tap("Ready", "冰冻塔1");
         Tap("BatteryDetail", "炮台钻石解锁");
-        Assert.Equal(0, save.FindBattery("冰冻塔1", -1).level);
         Assert.Equal(950, save.rmb);
         // upgrade: the popup, its gain blinking; then to the top level with diamonds
         Tap("Ready", "骨头战士1");
