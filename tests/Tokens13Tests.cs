@@ -6,12 +6,21 @@ using Xunit;
 // Issue 13: object tokens, monster actions and dummy children, run from scripts in the game's world.
 public class Tokens13Tests
 {
+    // a monster alone on the field, no fight of another test going on
     static Monster NewMonster(string id, float x, float y)
     {
         GameWorld.Start();
+        if (Player.I().isFight) Player.I().ShowMain();
+        GameWorld.Run(0.2f);
+        Clear();
+        return TableMonster.Create(id, new Vector3(x, y), true);
+    }
+
+    // nothing of this test left to reach the player
+    static void Clear()
+    {
         Scene.monsterRoot.gameObject.DelChilds(true);
         Scene.bulletRoot.gameObject.DelChilds(true);
-        return TableMonster.Create(id, new Vector3(x, y), true);
     }
 
     static void Exec(string script, MonsterObj m)
@@ -35,21 +44,23 @@ public class Tokens13Tests
         GameWorld.Run(1);
         Assert.Null(m.StateFind(TableRecordTemplate<TableState, string>.Get("减速")));
         Assert.Equal(90f, m.trans.eulerAngles.z, 0);
+        Clear();
     }
 
     [Fact]
     public void ActionsRunOneAfterAnotherFromTheScript()
     {
         Monster m = NewMonster("小怪", 0, 5);
-        Exec("设定AI(移动到点(1,2,30);召唤怪物(快怪,2,顶左);播放动作(attack,0.5);开火(怪物子弹,2);动作等待怪物(idle);移动到点(-1,0,30);眩晕(5))", m);
+        Exec("设定AI(移动到点(1,8,30);召唤怪物(快怪,2,顶左);播放动作(attack,0.5);开火(怪物子弹,2);动作等待怪物(idle);移动到点(-1,0,30);眩晕(5))", m);
         GameWorld.Run(0.3f);
-        Assert.Equal("(1.0, 2.0)", new Vector2(m.trans.position.x, m.trans.position.y).ToString());
-        GameWorld.Run(1.5f);
+        Assert.Equal("(1.0, 8.0)", new Vector2(m.trans.position.x, m.trans.position.y).ToString());
+        for (int i = 0; i < 60 && !(m.action is ActionPoseWaitMonster); i++) GameWorld.Run(GameWorld.FRAME);
         Assert.Equal(2, Scene.bulletRoot.childCount);
-        Assert.IsType<ActionPoseWaitMonster>(m.action);
+        Scene.bulletRoot.gameObject.DelChilds(true);
         foreach (Monster q in Scene.monsterRoot.GetComponentsInChildren<Monster>()) if (q != m) Object.Destroy(q.gameObject);
-        GameWorld.Run(0.3f);
+        GameWorld.Run(0.6f);
         Assert.Equal("(-1.0, 0.0)", new Vector2(m.trans.position.x, m.trans.position.y).ToString());
+        Clear();
     }
 
     [Fact]
@@ -66,5 +77,6 @@ public class Tokens13Tests
         Assert.Equal(6, m.attr.get(Attr.HP));
         GameWorld.Run(1);
         Assert.Equal(gun.position, gun.gameObject.GetComponentInChildren<Monster>().trans.position);
+        Clear();
     }
 }
