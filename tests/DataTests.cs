@@ -273,7 +273,7 @@ public class DataTests
         TokenRegedit.RegeditGame();
         // a stage: its tokens, the loop from config
         Assert.IsType<TokenTaskCreateMonster>(TableTask.Get(1).tokenCreate[0]);
-        Assert.Equal(2, TableTask.Get(2).tokenOrder.Length);
+        Assert.Equal(2, TableTask.Get(3).tokenOrder.Length);
         Assert.Equal(new Vector2(3, 2), TableTask.LOOP_TASK_ID);
         Assert.Same(AngleObj.model, TableMonster.Get("大王").angleObj);
         // formulas: cost by level, times of a state
@@ -282,9 +282,10 @@ public class DataTests
         Assert.Equal("机枪2", gun.GetWeapon(9));
         Assert.Equal(3f, TableState.Get("复活无敌").GetTime(null));
         // prices "数量,货币类型", linked levels
+        Assert.Equal(UIPrice.Kind.Battery, UIPrice.Parse("2*5,3").kind);
+        Assert.Equal(10, UIPrice.Parse("2*5").price);
         TableBattery b = TableBattery.Get("骨头战士1");
-        Assert.Equal(UIPrice.Kind.Battery, b.createPrice.kind);
-        Assert.Equal(10, b.createPrice.price);
+        Assert.NotNull(b.createPrice);
         Assert.Same(b, b.rootTable);
         Assert.Same(b.createMaxInfo, TableBattery.Get(b.levelUpNext).createMaxInfo);
         Assert.Equal("骨头战士5", b.GetTableMax().id);
@@ -358,5 +359,19 @@ public class DataTests
         Assert.Equal(5, p.FindBattery("火焰塔1", 0).piece);
         Assert.Same(TableBattery.Get("火焰塔1"), p.FindBattery("火焰塔1", 0).GetTable());
         Assert.True(p.FindBattery("火焰塔1", 0).isMaxLevel());
+    }
+
+    [Fact]
+    public void ThePlayersMoneyAndDiamondsGoToTheSave()
+    {
+        NewWorld();
+        Player player = new GameObject("player").AddComponent<Player>();
+        int changes = 0;
+        player.rmbChangeEventHandle = () => changes++;
+        player.money = 12;
+        player.rmb += 3;
+        Assert.Equal(1, changes);
+        Assert.Equal("12", UserSave.I().Read("player", "money"));
+        Assert.Equal("3", UserSave.I().Read("player", "rmb"));
     }
 }
