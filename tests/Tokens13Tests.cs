@@ -79,4 +79,21 @@ public class Tokens13Tests
         Assert.Equal(gun.position, gun.gameObject.GetComponentInChildren<Monster>().trans.position);
         Clear();
     }
+
+    [Fact]
+    public void StateCheckNeedsItsStateAndBatteryTokensLastTheirTime()
+    {
+        Monster m = NewMonster("小怪", 0, 5);
+        Assert.Null(TokenGame.I().Parse("状态检查(减速,对象加血(-3))").Exec(m.gameObject, null));
+        Assert.Equal(10, m.attr.get(Attr.HP));
+        Battery b = TableBattery.Create("骨头战士1", Pedestal.GetPedestal(Pedestal.Style.Battery, 0));
+        GameWorld.Run(1.5f);
+        Exec("炮塔无伤害(1);炮塔禁止开火(1)", m);
+        Assert.False(b.enabled);
+        Assert.Equal(0, b.attr[Attr.HARM_SENOND]);
+        GameWorld.Run(1.2f);
+        Assert.True(b.enabled);
+        b.Clear();
+        Clear();
+    }
 }
