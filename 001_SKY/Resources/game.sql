@@ -120,9 +120,9 @@ UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星
 INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1');
 INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1');
 INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1');
--- 炮台怪: BOSS挂点上的子怪, 原地每3秒开一次火; 游荡怪: BOSS召唤的, 转着反弹移动, 隔一段时间开火
-INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '倒计时开火(3,炮台怪)');
-INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,5);反弹移动(2)');
+-- 炮台怪: BOSS挂点上的子怪, 原地不动, BOSS叫它时开火; 游荡怪: BOSS召唤的, 转着走向随机战道, 隔一段时间开火
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '准备动作(idle,1)');
+INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,3);随机战道移动(2)');
 INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('炮塔无伤害', 4, 0, 'HARM_SENOND*0', '0');
 -- BOSS: 换上带挂点的模型, 挂上子怪和受击部位, 然后循环: 到位, 准备, 子怪和自己开火, 召唤, 等召唤的死完, 冲向目标
 UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);创建子怪(炮台怪,左炮);创建子怪(炮台怪,右炮);创建受击部位(核心,1.5);'
