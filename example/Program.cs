@@ -41,7 +41,7 @@ class Program
                     Frame();
                 break;
             case "tap":
-                Tap(GameObject.Find(rest));
+                if (Find(rest)) Tap(Find(rest));
                 break;
             case "touch":
                 int button = n.Length > 3 ? int.Parse(n[3]) : 0;
@@ -53,7 +53,7 @@ class Program
                 Frame();
                 break;
             case "menu":
-                Menu(GameObject.Find(n[0]), rest.Substring(n[0].Length + 1));
+                if (Find(n[0])) Menu(Find(n[0]), rest.Substring(n[0].Length + 1));
                 Frame();
                 break;
             case "click":
@@ -67,8 +67,8 @@ class Program
             case "show":
                 if (rest.Length == 0)
                     Host.drawn.ForEach(Console.WriteLine);
-                else
-                    Show(GameObject.Find(rest).transform, "");
+                else if (Find(rest))
+                    Show(Find(rest).transform, "");
                 break;
             case "":
                 break;
@@ -77,6 +77,14 @@ class Program
                 break;
             }
         }
+    }
+
+    // the object at PATH; a path that names none is said, and the command skipped
+    static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) Console.WriteLine("not found: " + path);
+        return go;
     }
 
     static float Number(string s)

@@ -14,8 +14,8 @@ CREATE TABLE TableTask (id INTEGER PRIMARY KEY, title TEXT, boss TEXT, music TEX
 -- 怪物: model 为 Resources 下的模型, 无模型为脚本怪; ai 为AI脚本
 CREATE TABLE TableMonster (id TEXT PRIMARY KEY, model TEXT, hp REAL, speed REAL, harmSecond REAL, ai TEXT, followEffect TEXT);
 CREATE TABLE TableHero (id TEXT PRIMARY KEY, hp INTEGER, hpMax INTEGER, speed REAL, scale REAL, angle REAL, skill TEXT);
--- 武器: bullet 为子弹模型, fireTime 为开火间隔(秒)
-CREATE TABLE TableWeapon (id TEXT PRIMARY KEY, playerModel TEXT, bullet TEXT, bulletSpeed REAL, fireTime REAL, rotationRate REAL, attr TEXT);
+-- 武器: bullet 为子弹模型, fireTime 为开火间隔(秒), tokenHit 为子弹击中时的指令
+CREATE TABLE TableWeapon (id TEXT PRIMARY KEY, playerModel TEXT, bullet TEXT, bulletSpeed REAL, fireTime REAL, rotationRate REAL, attr TEXT, tokenHit TEXT);
 -- 技能: needMoney 为升到下一级的幸运星公式, weapon 为每级的武器
 CREATE TABLE TableSkill (id TEXT PRIMARY KEY, name TEXT, detail TEXT, type TEXT, icon TEXT, 名称图标 TEXT, 底板名称 TEXT,
   levelMax INTEGER, weaponLevel INTEGER, isCanLevelUp INTEGER, next TEXT, needMoney TEXT, weapon TEXT, attr TEXT);
@@ -54,8 +54,8 @@ INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('大王'
 -- 英雄: skill 为 技能树,默认技能
 INSERT INTO TableHero VALUES ('英雄', 3, 3, 0, 1, 0, '枪手,机枪');
 -- 武器
-INSERT INTO TableWeapon VALUES ('机枪1', 'model/player', 'model/bullet', 20, 0.25, 1, 'HARM_SENOND+5');
-INSERT INTO TableWeapon VALUES ('机枪2', 'model/player', 'model/bullet', 24, 0.2, 1.5, 'HARM_SENOND+8');
+INSERT INTO TableWeapon VALUES ('机枪1', 'model/player', 'model/bullet', 20, 0.25, 1, 'HARM_SENOND+5', NULL);
+INSERT INTO TableWeapon VALUES ('机枪2', 'model/player', 'model/bullet', 24, 0.2, 1.5, 'HARM_SENOND+8', '子弹爆炸(1.5,0.5);击中缩放(0.8,0.2)');
 -- 技能
 INSERT INTO TableSkill VALUES ('机枪', '机枪', '射速更快', '武器', 'ui/skill_gun', 'ui/skill_gun_name', 'skill_bg', 3, 1, 1, '', '10+level*5', '机枪1,机枪2,机枪2', 'HARM_SENOND+level');
 -- 状态
@@ -98,8 +98,8 @@ INSERT INTO TableCard (id, name, icon, detail, token) VALUES ('卡1', '加血', 
 UPDATE TableSkill SET next = '散弹,激光' WHERE id = '机枪';
 INSERT INTO TableSkill VALUES ('散弹', '散弹', '一次多发', '武器', 'ui/skill_shot', 'ui/skill_shot_name', 'skill_bg', 2, 2, 1, '', '10+level*5', '散弹1,散弹1', 'HARM_SENOND+level*2');
 INSERT INTO TableSkill VALUES ('激光', '激光', '穿透的光', '武器', 'ui/skill_laser', 'ui/skill_laser_name', 'skill_bg', 2, 3, 1, '', '10+level*5', '激光1,激光1', 'HARM_SENOND+level*3');
-INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6');
-INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10');
+INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6', '子弹分裂(散弹1,3,40);击退(0.5,0.1)');
+INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10', '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5);击晕(0.3)');
 -- 飞行关卡: 10 地面 -> 11 飞行 -> 12 地面 (从 10 开始: Player.NewPlayer(10))
 INSERT INTO TableTask (id, title, music, isFly, gameTypeParam, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数) VALUES
   (10, '', 'fight', 0, '', 0, 0, 1, 0, 1, 1),
@@ -117,9 +117,9 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
 -- ==== tok13: object tokens, monster actions, dummy children (helper tok13)
 -- 子弹ID 与怪物的武器都是武器表的行 (怪物的武器: 与怪物同名的行); 属性的 HARM_SENOND 为一颗子弹的伤害
-INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1');
-INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1');
-INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1');
+INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1', NULL);
+INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1', NULL);
+INSERT INTO TableWeapon VALUES ('游荡怪', '', 'model/bullet', 6, 1, 1, 'HARM_SENOND+1', NULL);
 -- 炮台怪: BOSS挂点上的子怪, 原地不动, BOSS叫它时开火; 游荡怪: BOSS召唤的, 转着走向随机战道, 隔一段时间开火
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('炮台怪', 'model/monster', 20, 0, 1, '准备动作(idle,1)');
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES ('游荡怪', 'model/monster', 8, 2, 1, '旋转动画(0,0,90);循环开火(1.5,3);随机战道移动(2)');
@@ -129,12 +129,7 @@ UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);
   || '设定AI(移动到点(0,6,3);准备动作(attack,1);子怪特效(左炮,1000);子怪开火(左炮);子怪开火(右炮);开火(怪物子弹,3);战道开火(怪物子弹,2);'
   || '镜头震动(0.3,0.5);召唤怪物(游荡怪,1,顶左);动作等待怪物(idle);随机目标移动(4,0.5));移动到点(0,6,3)' WHERE id = '大王';
 
--- ==== tok14: game and bullet tokens (helper tok14). tokenHit: the weapon's bullet tokens where it hits
--- ==== (rows of TableWeapon added after this line name their columns)
-ALTER TABLE TableWeapon ADD COLUMN tokenHit TEXT;
-UPDATE TableWeapon SET tokenHit = '子弹爆炸(1.5,0.5)' WHERE id = '机枪2';
-UPDATE TableWeapon SET tokenHit = '子弹分裂(散弹1,3,40)' WHERE id = '散弹1';
-UPDATE TableWeapon SET tokenHit = '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5)' WHERE id = '激光1';
+-- ==== tok14: game and bullet tokens (helper tok14)
 -- the boss drops monsters every 6 s
 UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
 -- a team of three, made one every 0.5 s
@@ -173,7 +168,3 @@ INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheck
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
   '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
   '关卡死亡掉落(宝箱)');
--- 武器击中: 机枪2 的子弹让怪物一缩, 散弹击退, 激光击晕
-UPDATE TableWeapon SET tokenHit = tokenHit || ';击中缩放(0.8,0.2)' WHERE id = '机枪2';
-UPDATE TableWeapon SET tokenHit = tokenHit || ';击退(0.5,0.1)' WHERE id = '散弹1';
-UPDATE TableWeapon SET tokenHit = tokenHit || ';击晕(0.3)' WHERE id = '激光1';
