@@ -266,6 +266,12 @@ public class TurretTests
         Assert.Equal(1, UIFight.I().cardRoot.childCount);
         Assert.Equal(1, UISave.I().player.FindBattery("火焰塔1", -1).piece);
         Assert.Equal(hp + 1, Player.I().hp);
+        // a tap on the card (shown in a boss stage) uses it (卡1: 加血) and takes it from the card root
+        UIFight.I().cardRoot.gameObject.SetActive(true);
+        UICamera.Click(UIFight.I().cardRoot.GetChild(0).gameObject);
+        GameWorld.Run(0.1f);
+        Assert.Equal(0, UIFight.I().cardRoot.childCount);
+        Assert.Equal(hp + 2, Player.I().hp);
 
         // a price kind's toast shows its icon; the black screen's tap runs its callback once
         UIText.I().ScreenText("", UIPrice.Kind.RMB);

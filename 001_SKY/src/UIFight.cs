@@ -129,12 +129,17 @@ public class UIFight : UIBase
         ShowFor(_leaveUp, 1f);
     }
 
-    // a card won: its icon joins the card root
+    // a card won: its icon joins the card root; tapping it uses the card (使用卡牌) and the icon goes
     public void AddCard(string card)
     {
         GameObject obj = UnityTool.ClonePrefab(_form.Find("cardPrefab").gameObject, _cardRoot);
         obj.name = card;
         obj.SetActive(true);
+        UIEventListener.Get(obj).onClick = delegate (GameObject b)
+        {
+            TokenGame.I().Parse("使用卡牌(" + card + ")").Exec(null, null, GameTask.tokenInstance);
+            UnityEngine.Object.Destroy(b);
+        };
     }
 
     public void Snake()
