@@ -81,13 +81,15 @@ public class FightTests
         // the order tokens take turns: a monster at 顶左, then one at 顶右
         var sides = new HashSet<int>();
         Until(() => { foreach (Monster o in Scene.monsterRoot.GetComponentsInChildren<Monster>()) if (o != boss) sides.Add(Math.Sign(o.trans.position.x)); return sides.Count == 2; });
-        // the boss dies: OnBossDie, the close-up stops time, then the loop goes back to stage 2
+        // the boss dies: OnBossDie, the close-up stops time
         boss.OnHit(null, 1e6f);
         Assert.False(GameTask.hasBoss);
         Assert.False(GameTask.allowFire);
         Assert.Equal(0, Time.timeScale);
         Run(1.2f);
         Assert.Equal(1, Time.timeScale);
+        // the monsters left cleared, the loop goes back
+        Scene.I().ClearMonster();
         Until(() => GameTask.tableId == (uint)TableTask.LOOP_TASK_ID.y);
     }
 

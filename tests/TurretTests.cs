@@ -49,9 +49,18 @@ public class TurretTests
         // it grows in, then fires at the monsters of the stage
         Battery b = p.battery;
         Assert.False(b.enabled);
-        GameWorld.Run(2);
+        // a monster above it, out of the player's reach while his turret is still
+        Player.I().enabled = false;
+        TableMonster.Create("小怪", p.transform.position + new Vector3(0, 8, 0), true);
+        bool fired = false;
+        for (int i = 0; i < 90 && !fired; i++)
+        {
+            GameWorld.Run(GameWorld.FRAME);
+            fired = Array.Exists(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == b);
+        }
+        Assert.True(fired);
         Assert.Equal(Vector3.one, b.trans.localScale);
-        Assert.Contains(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == b);
+        Player.I().enabled = true;
 
         // level up: the next record on the same pedestal
         Touch(p.transform);
