@@ -35,6 +35,7 @@ public class FightTests
         Player.I().NewPlayer();
         Run(3);
         Scene.I().Clear();
+        GameTask.allowFire = true;
         Run(FRAME);
     }
 
@@ -76,7 +77,9 @@ public class FightTests
         Assert.IsType<ActionMovePoint>(boss.action);
         Assert.Same(((AiScript)boss.ai).script, GameTask.bossScript);
         Assert.False(GameTask.allowFire);
-        Run(Define.TASK_ALLOW_FIRE_TIME + 0.2f);
+        Run(1);
+        Assert.DoesNotContain(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.owner == Player.I());
+        Run(Define.TASK_ALLOW_FIRE_TIME - 0.8f);
         Assert.True(GameTask.allowFire);
         // the order tokens take turns: a monster at 顶左, then one at 顶右
         var sides = new HashSet<int>();

@@ -40,10 +40,10 @@ public class WeaponAttrModel : WeaponBase
         return _firePos;
     }
 
-    // 暂停时不开火
+    // 暂停时或禁止射击时不开火
     public void OnUpdate()
     {
-        if (_table == null || GameTask.isPause || _owner.runTime.time < _nextFire) return;
+        if (_table == null || GameTask.isPause || !GameTask.allowFire || _owner.runTime.time < _nextFire) return;
         _nextFire = _owner.runTime.time + _table.fireTime;
         Bullet.Create(_table.bullet, _owner, GetFirePos().position, _owner.aimDir, _table.bulletSpeed, _attr[Attr.HARM_SENOND] * _table.fireTime, _table.tokenHit);
     }
