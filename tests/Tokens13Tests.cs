@@ -3,7 +3,7 @@ using SKY;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: object tokens, monster actions and dummy children, run from scripts in the game's world.
+// Object tokens, monster actions and dummy children, run from scripts in the game's world.
 public class Tokens13Tests
 {
     // a monster alone on the field, no fight of another test going on

@@ -6,7 +6,7 @@ INSERT INTO TableEffect VALUES (2, '炮台出现完毕', 'prefab=effect/battery_
 INSERT INTO TableEffect VALUES (3, '状态跟随', 'prefab=effect/state_follow&time=1&param=跟随');
 INSERT INTO TableEffect VALUES (1000, '子弹击中', 'prefab=effect/hit&time=0.5');
 
--- ==== data: the tables of the fight (helper data). Lists are comma separated, tokens 名称(参数,...) joined by ';',
+-- ==== the tables of the fight. Lists are comma separated, tokens 名称(参数,...) joined by ';',
 -- ==== formulas as in AttrValue.Read, attr fields as "名称+公式;名称*公式;名称=公式" (see AttrValue)
 CREATE TABLE TableTask (id INTEGER PRIMARY KEY, title TEXT, boss TEXT, music TEXT, isFly INTEGER, gameTypeParam TEXT,
   addWaveNum INTEGER, isWaveReport INTEGER, isCheckMonsterDie INTEGER, timeTotal REAL, 血量系数 REAL, BOSS血量系数 REAL,
@@ -66,7 +66,7 @@ INSERT INTO TableState (id, type, isHelpful, attr, time) VALUES ('减速', 4, 0,
 INSERT INTO TableBattery (id, model, weapon, level, next, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度, iconBig) VALUES
   ('骨头战士1', 'model/battery', '机枪1', 1, '', '骨头战士1', '10', '5', '5', '100', 10, 0, 20, 5, 4, 'ui/battery1');
 
--- ==== turret: batteries, items, cards, the hero tree's skills (helper turret)
+-- ==== batteries, items, cards, the hero tree's skills
 -- 炮台: 骨头战士1..5 为准备界面的五个星级 (level 1..5, next 相连); 骨头战士1+ / 1++ 为战斗中的升级 (level 0)
 UPDATE TableBattery SET levelUpNext = '骨头战士1+', createMaxInfo = '骨头战士1++', createMaxPrice = '25', next = '骨头战士2',
   createPrice = '10', sellPrice = '10', repairPrice = '6', piecePrice = '100', nameIcon = 'ui/battery1_name', hp = 10,
@@ -115,7 +115,7 @@ INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonste
   (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
--- ==== tok13: object tokens, monster actions, dummy children (helper tok13)
+-- ==== object tokens, monster actions, dummy children
 -- 子弹ID 与怪物的武器都是武器表的行 (怪物的武器: 与怪物同名的行); 属性的 HARM_SENOND 为一颗子弹的伤害
 INSERT INTO TableWeapon VALUES ('怪物子弹', '', 'model/bullet', 8, 0.4, 1, 'HARM_SENOND+1', NULL);
 INSERT INTO TableWeapon VALUES ('炮台怪', '', 'model/bullet', 10, 0.5, 1, 'HARM_SENOND+1', NULL);
@@ -129,13 +129,13 @@ UPDATE TableMonster SET ai = '显示BOSS血条();更换模型(model/boss_dummy);
   || '设定AI(移动到点(0,6,3);准备动作(attack,1);子怪特效(左炮,1000);子怪开火(左炮);子怪开火(右炮);开火(怪物子弹,3);战道开火(怪物子弹,2);'
   || '镜头震动(0.3,0.5);召唤怪物(游荡怪,1,顶左);动作等待怪物(idle);随机目标移动(4,0.5));移动到点(0,6,3)' WHERE id = '大王';
 
--- ==== tok14: game and bullet tokens (helper tok14)
+-- ==== game and bullet tokens
 -- the boss drops monsters every 6 s
 UPDATE TableTask SET tokenStart = 'BOSS定时脚本(6,BOSS落怪(小怪,2))' WHERE id = 3;
 -- a team of three, made one every 0.5 s
 INSERT INTO TableTeam (id, count, space) VALUES ('三只', 3, 0.5);
 
--- ==== tok12: cards, the AI, drops, formations and the tutorial (helper tok12)
+-- ==== cards, the AI, drops, formations and the tutorial
 -- 卡牌: 缩小消灭 / 怪物聚集 / 友军 / 空中支援 / 工程兵; 掉落卡牌的道具
 INSERT INTO TableCard (id, name, icon, detail, token) VALUES
   ('卡2', '缩小', 'ui/card2', '怪物缩小消失', '缩小消灭(0.5)'),
