@@ -28,11 +28,11 @@ public class ActionBase : SKY.Token
 }
 
 /// <summary>
-/// 跟着按住的触点移动(飞船): 按住时以移动速度向触点的场景位置靠近, x不出屏幕
+/// 按对象的运行时间走的动作: _last 为上次更新的时间, 开始和重新活动时从现在算起 (不活动的时间不算移动)
 /// </summary>
-public class ActionMoveJoystick : ActionBase
+public class ActionTimed : ActionBase
 {
-    float _last;
+    protected float _last;
 
     public override void Start()
     {
@@ -44,7 +44,13 @@ public class ActionMoveJoystick : ActionBase
     {
         _last = owner.runTime.time;
     }
+}
 
+/// <summary>
+/// 跟着按住的触点移动(飞船): 按住时以移动速度向触点的场景位置靠近, x不出屏幕
+/// </summary>
+public class ActionMoveJoystick : ActionTimed
+{
     public override void Update()
     {
         float now = owner.runTime.time;
@@ -63,12 +69,10 @@ public class ActionMoveJoystick : ActionBase
 /// <summary>
 /// 以速度(不大于0时用移动速度)走到目标点, 到了就结束
 /// </summary>
-public class ActionMoveTarget : ActionBase
+public class ActionMoveTarget : ActionTimed
 {
     Vector3 _target;
     float _speed;
-    float _last;
-
     public ActionMoveTarget(MonsterObj owner, Vector3 target, float speed)
     {
         this.owner = owner;
@@ -76,16 +80,6 @@ public class ActionMoveTarget : ActionBase
         _speed = speed;
     }
 
-    public override void Start()
-    {
-        base.Start();
-        OnActive(true);
-    }
-
-    public override void OnActive(bool isActive)
-    {
-        _last = owner.runTime.time;
-    }
 
     public override void Update()
     {
@@ -100,14 +94,12 @@ public class ActionMoveTarget : ActionBase
 /// <summary>
 /// 沿方向以速度(不大于0时用移动速度)移动; time 大于0时走这么久结束, 否则一直走
 /// </summary>
-public class ActionMove : ActionBase
+public class ActionMove : ActionTimed
 {
     Vector3 _dir;
     float _speed;
     float _time;
     float _timeOver;
-    float _last;
-
     public ActionMove(Vector3 dir, float speed, float time)
     {
         _dir = dir / dir.magnitude;
@@ -118,14 +110,7 @@ public class ActionMove : ActionBase
     public override void Start()
     {
         base.Start();
-        OnActive(true);
         _timeOver = _time > 0 ? _last + _time : float.MaxValue;
-    }
-
-    // the time away does not count as moving
-    public override void OnActive(bool isActive)
-    {
-        _last = owner.runTime.time;
     }
 
     public override void Update()
@@ -140,26 +125,15 @@ public class ActionMove : ActionBase
 /// <summary>
 /// 跟着阵形的点走(阵形的跟随速度, 不大于0时直接在点上); 点没了就结束, 结束时离开阵形
 /// </summary>
-public class ActionFollowPhalanx : ActionBase
+public class ActionFollowPhalanx : ActionTimed
 {
     PhalanxLink _follow;
-    float _last;
 
     public ActionFollowPhalanx(PhalanxLink follow)
     {
         _follow = follow;
     }
 
-    public override void Start()
-    {
-        base.Start();
-        OnActive(true);
-    }
-
-    public override void OnActive(bool isActive)
-    {
-        _last = owner.runTime.time;
-    }
 
     public override void Update()
     {

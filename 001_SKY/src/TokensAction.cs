@@ -16,12 +16,7 @@ public class ActionMoveTo : ActionBase
     // 向目标走一步, 到达时返回true
     protected bool MoveTo(Vector3 target)
     {
-        Vector3 pos = owner.trans.position;
-        target.z = pos.z;
-        Vector3 d = target - pos;
-        float step = owner.GetMoveSpeed(_speed) * Time.deltaTime;
-        owner.trans.position = d.magnitude <= step ? target : pos + d * (step / d.magnitude);
-        return d.magnitude <= step;
+        return TokenSender.MoveTo(owner.trans, target, owner.GetMoveSpeed(_speed));
     }
 
     public override void Update()
