@@ -274,7 +274,15 @@ public class DataTests
         // a stage: its tokens, the loop from config
         Assert.IsType<TokenTaskCreateMonster>(TableTask.Get(1).tokenCreate[0]);
         Assert.Equal(2, TableTask.Get(3).tokenOrder.Length);
-        Assert.Equal(new Vector2(3, 2), TableTask.LOOP_TASK_ID);
+        Assert.Equal(new Vector2(5, 2), TableTask.LOOP_TASK_ID);
+        // play from 1 to the loop: two stages, the boss, ground → fly → ground (the formation), each stage there
+        string chain = "";
+        for (uint id = 1; id <= TableTask.LOOP_TASK_ID.x; id++)
+        {
+            TableTask t = TableTask.Get(id);
+            chain += t.isFly ? "F" : !string.IsNullOrEmpty(t.boss) ? "B" : t.tokenCreate[0] is TokenTaskCreatePhalanx ? "P" : "G";
+        }
+        Assert.Equal("GGBFP", chain);
         Assert.Same(AngleObj.model, TableMonster.Get("大王").angleObj);
         // formulas: cost by level, times of a state
         TableSkill gun = TableSkill.Get("机枪");

@@ -84,16 +84,18 @@ public class FightTests
         // the order tokens take turns: a monster at 顶左, then one at 顶右
         var sides = new HashSet<int>();
         Until(() => { foreach (Monster o in Scene.monsterRoot.GetComponentsInChildren<Monster>()) if (o != boss) sides.Add(Math.Sign(o.trans.position.x)); return sides.Count == 2; });
-        // the boss dies: OnBossDie, the close-up stops time
+        // the boss dies: OnBossDie, the close-up stops time, the monsters left die with it
+        Monster[] left = Scene.monsterRoot.GetComponentsInChildren<Monster>();
         boss.OnHit(null, 1e6f);
         Assert.False(GameTask.hasBoss);
         Assert.False(GameTask.allowFire);
+        Assert.All(left, o => Assert.True(o.isDied));
         Assert.Equal(0, Time.timeScale);
         Run(1.2f);
         Assert.Equal(1, Time.timeScale);
-        // the monsters left cleared, the loop goes back
-        Scene.I().ClearMonster();
-        Until(() => GameTask.tableId == (uint)TableTask.LOOP_TASK_ID.y);
+        // the empty field ends the stage: the report, then the flying stage
+        Until(() => UIFightWave.I().isShow);
+        Until(() => GameTask.tableId == 4);
     }
 
     [Fact]

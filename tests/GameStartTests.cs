@@ -23,16 +23,23 @@ public class GameStartTests
         Assert.NotNull(TokenGame.I().Parse("加血(1)"));
         Assert.True(menu.isShow);
 
+        // the first game of the save is the tutorial
+        UserSave.I().Write("game", "playCount", "0");
         UICamera.Click(menu.Find("btnStart").gameObject);
         GameWorld.Run(3);
         Assert.False(menu.isShow);
         Assert.True(Player.I().isFight);
         Assert.True(UIFight.I().isShow);
+        Assert.Equal(0u, GameTask.tableId);
 
-        // back to the menu, as the report does
+        // back to the menu, as the report does; the next game starts at stage 1
         Menu();
         Assert.True(menu.isShow);
         Assert.False(UIFight.I().isShow);
+        UICamera.Click(menu.Find("btnStart").gameObject);
+        GameWorld.Run(3);
+        Assert.Equal(1u, GameTask.tableId);
+        Menu();
     }
 
     [Fact]

@@ -112,7 +112,7 @@ public class Tokens12Tests
     [Fact]
     public void FormationFillsWandersAndTakesNewOrders()
     {
-        Fight(13);
+        Fight(5);
         // two of a kind share the table's script: each fills its own points
         Phalanx p = TablePhalanx.Create("三角阵", new Vector3(0, 5)), q = TablePhalanx.Create("三角阵", new Vector3(0, 8));
         GameWorld.Run(0.5f);

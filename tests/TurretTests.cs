@@ -298,7 +298,7 @@ public class TurretTests
     {
         // the player's turret stays away, so the monsters live
         GameWorld.Start();
-        Player.I().NewPlayer(13);
+        Player.I().NewPlayer(5);
         GameWorld.Run(2.5f);
         Player.I().SetShow(false);
         GameWorld.Run(6);
@@ -344,7 +344,10 @@ public class TurretTests
     [Fact]
     public void TheFlyingStageSwitchesLaysOutItsRowsAndTheGroundComesBack()
     {
-        Fight(10);
+        // the boss stage's end leads on to the flying stage
+        Fight(3);
+        RunUntil(() => GameTask.boss != null);
+        GameTask.boss.OnHit(null, 1e6f);
         // ground to flying: the ship takes the player away, the field goes up, the ground is hidden
         RunUntil(() => !Scene.防御圈.gameObject.activeSelf);
         Assert.Equal(1000f, Scene.fightCamera.transform.position.y);

@@ -40,7 +40,7 @@ CREATE TABLE TableTeam (id TEXT PRIMARY KEY, count INTEGER, space REAL);
 CREATE TABLE TableFly (id TEXT PRIMARY KEY, array TEXT, startLength REAL, speed REAL, endTime REAL, overLength REAL,
   rmbCount TEXT, hpCount TEXT, spaceNext TEXT, spaceUnit TEXT);
 CREATE TABLE TableFlyTeam (id TEXT PRIMARY KEY, name TEXT, row TEXT, col TEXT);
--- 关卡: 1 第一关, 2 第二关(顺序创建, 限时), 3 BOSS关; 3 结束后回到 2 (config 关卡/循环关卡)
+-- 关卡: 1 第一关, 2 第二关(顺序创建, 限时), 3 BOSS关, 4 飞行关, 5 阵形关; 5 结束后回到 2 (config 关卡/循环关卡)
 INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenCreate) VALUES
   (1, '第一关', 'fight', 1, 1, 1, 60, 1, 1, '创建怪物(小怪,顶正中,1,3)');
 INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, states, tokenCreate) VALUES
@@ -100,19 +100,16 @@ INSERT INTO TableSkill VALUES ('散弹', '散弹', '一次多发', '武器', 'ui
 INSERT INTO TableSkill VALUES ('激光', '激光', '穿透的光', '武器', 'ui/skill_laser', 'ui/skill_laser_name', 'skill_bg', 2, 3, 1, '', '10+level*5', '激光1,激光1', 'HARM_SENOND+level*3');
 INSERT INTO TableWeapon VALUES ('散弹1', 'model/player_shot', 'model/bullet', 18, 0.3, 1, 'HARM_SENOND+6', '子弹分裂(散弹1,3,40);击退(0.5,0.1)');
 INSERT INTO TableWeapon VALUES ('激光1', 'model/player_laser', 'model/bullet', 30, 0.15, 1, 'HARM_SENOND+10', '激光缩放(4,0.2);子弹延迟伤害(0.5,0.5);击晕(0.3)');
--- 飞行关卡: 10 地面 -> 11 飞行 -> 12 地面 (从 10 开始: Player.NewPlayer(10))
+-- 飞行关卡: BOSS关 3 (地面) -> 4 飞行 -> 阵形关 5 (地面)
 INSERT INTO TableTask (id, title, music, isFly, gameTypeParam, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数) VALUES
-  (10, '', 'fight', 0, '', 0, 0, 1, 0, 1, 1),
-  (11, '', 'fight', 1, '飞行1', 0, 0, 1, 0, 1, 1),
-  (12, '', 'fight', 0, '', 1, 1, 1, 60, 1, 1);
-UPDATE TableTask SET tokenCreate = '创建怪物(小怪,顶正中,2,3)' WHERE id = 12;
+  (4, '', 'fight', 1, '飞行1', 0, 0, 1, 0, 1, 1);
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond) VALUES ('主角飞船', 'model/ship', 100, 8, 0);
 INSERT INTO TableFly VALUES ('飞行1', '钻石队,桃心队,钻石队,桃心队', 12, 6, 6, 25, '1', '1', '3', '1.5');
 INSERT INTO TableFlyTeam VALUES ('钻石队', '飞行钻石', '2', '3'), ('桃心队', '飞行桃心', '1', '1');
--- 阵形: 13 一个三角阵, 最后一个怪死时加齿轮
+-- 阵形: 5 一个三角阵, 最后一个怪死时加齿轮
 INSERT INTO TablePhalanx VALUES ('三角阵', 'model/phalanx', '', '加钱(5)', 3);
 INSERT INTO TableTask (id, title, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数, tokenCreate, tokenDropDie) VALUES
-  (13, '阵形', 'fight', 1, 0, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
+  (5, '阵形', 'fight', 1, 1, 1, 0, 1, 1, '创建阵形(三角阵,顶正中,1,1)', '');
 -- 第一关的怪物死亡时掉落道具
 UPDATE TableTask SET tokenDropDie = '关卡死亡掉落(shuffle(金币,幸运星,卡牌,炮台碎片,桃心),0.5)' WHERE id = 1;
 -- ==== object tokens, monster actions, dummy children
@@ -162,7 +159,7 @@ UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌
   tokenDropTime = '关卡定时掉落(幸运星,4+rand(0,4));掉落宝箱怪(宝箱怪,顶);掉落宝箱怪(治疗怪,顶左);掉落宝箱怪(闪现怪,顶右)' WHERE id = 2;
 -- 三角阵: 建好后每个点一个小怪(不受减速), 在上半场随机走动
 UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型恒定速度(3);阵型随机目标(2,1)' WHERE id = '三角阵';
--- 新手关 0 (Player.NewPlayer(0)): 顺序指令一步步引导, 最后一步等BOSS和怪物都没了
+-- 新手关 0 (存档的第一局, 之后进入 1): 顺序指令一步步引导, 最后一步等BOSS和怪物都没了
 INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
   tokenCreate, tokenOrder, tokenDropDie) VALUES
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',

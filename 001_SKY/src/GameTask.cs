@@ -274,6 +274,12 @@ public class GameTask : GameObj
     {
         _hasBoss = false;
         _allowFire = false;
+        // the boss takes the field with it: the running order stops, no other follows (the deadline is
+        // now), and the empty field ends the stage
+        TokenTime order = _tokenOrder as TokenTime;
+        if (order != null) order.PopSelf();
+        _timeTotal = runTime.time;
+        Scene.I().ClearMonster();
     }
     public void LoadBoss()
     {
@@ -283,8 +289,8 @@ public class GameTask : GameObj
        UIFight.I().cardRoot.gameObject.SetActive(!_table.isFly);
 
         _boss = TableMonster.Create(_bossId, GetCreatePos("顶正中"), true);
-        // Firing stays off for TASK_ALLOW_FIRE_TIME after the boss spawns. In this class only this
-        // callback sets it back on.
+        // Firing stays off for TASK_ALLOW_FIRE_TIME after the boss spawns; a stage without a boss
+        // sets it on in LoadTable.
         DelayAction.Exec(Define.TASK_ALLOW_FIRE_TIME, () =>
         {
             _allowFire = true;

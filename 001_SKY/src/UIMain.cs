@@ -13,13 +13,16 @@ public class UIMain : UIBase
         UIEventListener.Get(_form.Find("btnStart").gameObject).onClick = delegate(GameObject b)
         {
             SceneMain.I().isShow = false;
-            Player.I().NewPlayer();
+            Player.I().NewPlayer(startTask);
         };
         UIEventListener.Get(_form.Find("btnReady").gameObject).onClick = delegate(GameObject b)
         {
             UIReady.I().Show();
         };
     }
+
+    // the first game of a save (play count 0) is the tutorial, stage 0; later games start at 1
+    public static uint startTask { get { return StringTool.ToInt(UserSave.I().Read("game", "playCount"), 0) == 0 ? 0u : 1u; } }
 
     public static UIMain I()
     {

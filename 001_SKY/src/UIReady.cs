@@ -41,7 +41,7 @@ public class UIReady : UIBase
         {
             Hide();
             SceneMain.I().isShow = false;
-            Player.I().NewPlayer();
+            Player.I().NewPlayer(UIMain.startTask);
         };
         UIEventListener.Get(_form.Find("btnReturn").gameObject).onClick = delegate(GameObject b)
         {
