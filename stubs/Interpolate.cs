@@ -16,7 +16,9 @@ public class Interpolate
 
     public static double CatmullRom(double previous, double start, double end, double next, float elapsedTime, float duration)
     {
+        // Hermite form, tangents (end - previous) / 2 and (next - start) / 2: at t = 0 and t = 1 the other terms are
+        // 0, so it gives start and end exactly, even for millisecond time stamps
         double t = elapsedTime / duration, t2 = t * t, t3 = t2 * t;
-        return 0.5 * (2 * start + (end - previous) * t + (2 * previous - 5 * start + 4 * end - next) * t2 + (3 * start - previous - 3 * end + next) * t3);
+        return (2 * t3 - 3 * t2 + 1) * start + (3 * t2 - 2 * t3) * end + (t3 - 2 * t2 + t) * (end - previous) / 2 + (t3 - t2) * (next - start) / 2;
     }
 }

@@ -53,9 +53,23 @@ public class EngineTests
 
         snake.Play();
         List<int> counts = new List<int>();
-        for (int i = 0; i < 6; i++) { Thread.Sleep(15); Host.Step(1 / 30f); counts.Add(MeshOf(go).vertices.Length); Strip(MeshOf(go)); }
+        // down to the head alone: the spline's last point is the newest node's time stamp exactly
+        for (int i = 0; i < 7; i++) { Thread.Sleep(15); Host.Step(1 / 30f); counts.Add(MeshOf(go).vertices.Length); Strip(MeshOf(go)); }
         Assert.True(counts[0] < 2 * n);
         for (int i = 1; i < counts.Count; i++) Assert.True(counts[i] < counts[i - 1], string.Join(",", counts));
+        Assert.Equal(2, counts[6]);
+    }
+
+    [Fact]
+    public void CatmullRomGivesItsEndPointsExactlyForMillisecondStamps()
+    {
+        for (int k = 1; k < 10; k++)
+        {
+            double p = 347000000000.0, s = p + 1.55 * k, e = s + 16.25;
+            Assert.Equal(e, Interpolate.CatmullRom(p, s, e, e, 7, 7));
+            Assert.Equal(s, Interpolate.CatmullRom(p, s, e, e + 17, 0, 7));
+        }
+        Assert.Equal(new Vector3(2, 3, 4), Interpolate.CatmullRom(Vector3.zero, Vector3.one, new Vector3(2, 3, 4), new Vector3(5, 5, 5), 3, 3));
     }
 
     [Fact]
