@@ -102,7 +102,15 @@ class Program
     {
         if (go.GetComponent<UIWidget>() || go.GetComponent<UIEventListener>() || go.GetComponent<UIButton>())
         {
-            UICamera.Click(go);
+            // NGUI sends the click from UICamera's Update: what the handler throws is logged and the run goes on
+            try
+            {
+                UICamera.Click(go);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
             Frame();
             return;
         }
