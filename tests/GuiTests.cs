@@ -18,6 +18,12 @@ public class GuiTests
 {
     static void NewScreen()
     {
+        // the forms that earlier tests left shown leave with their desktop
+        for (int i = 0; i < GuiScreen.I().formCount; ++i)
+        {
+            GuiForm f = GuiScreen.I().GetForm(i);
+            if (f.isShow) f.layer.Del(f);
+        }
         Host.Reset();
         Host.resourcesPath = TestPaths.Resources;
         GuiDesktop.Switch(new GuiDesktop());
@@ -111,6 +117,22 @@ public class GuiTests
         Assert.Contains("Box 130,160,80,20 GuiButton:ok-0", Host.drawn);
         Assert.Contains("Box 500,100,100,50 GuiForm:area-" + area.id, Host.drawn);
         Assert.Contains("Box 130,160,80,20 [控件:SKY.GuiButton-ok] 130,160,80,20", Host.drawn);
+
+        // a list's row and a plain form's control are selected and boxed where they are drawn
+        var rows = new GuiList { showRect = new Rect(10, 10, 80, 40), unitSize = new Vector2(80, 15) };
+        rows.Add(new GuiLabel { name = "r0" });
+        rows.Add(new GuiLabel { name = "r1" });
+        area.Add(rows);
+        var plain = new GuiForm { name = "plain", type = GuiForm.Type.None };
+        plain.Add(new GuiLabel { name = "tip", showRect = new Rect(700, 300, 60, 20) });
+        plain.Show();
+        GuiScreen.editor = new GuiDebug();
+        Mouse(520, 130, true);
+        Assert.Contains("Box 510,125,80,15 [控件:SKY.GuiLabel-r1] 510,125,80,15", Host.drawn);
+        Mouse(710, 310, false);
+        Mouse(710, 310, true);
+        GuiScreen.editor = null;
+        Assert.Contains("Box 700,300,60,20 [控件:SKY.GuiLabel-tip] 700,300,60,20", Host.drawn);
     }
 
     [Fact]

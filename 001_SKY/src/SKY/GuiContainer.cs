@@ -29,12 +29,34 @@ namespace SKY
             return null;
         }
 
-        // pos在容器所在的坐标里; 窗口,区域表单和列表的子控件以容器左上角为原点
+        // 子控件坐标的原点, 在容器所在的坐标里: 窗口,区域表单和列表的子控件以容器左上角为原点, 普通表单的子控件就在容器的坐标里
+        private Vector2 childOrigin
+        {
+            get
+            {
+                GuiForm f = this as GuiForm;
+                return f == null || f.type != GuiForm.Type.None ? new Vector2(_show_rect.x, _show_rect.y) : Vector2.zero;
+            }
+        }
+
+        // c 所在容器的原点(c.showRect 以它为原点), 在本容器所在的坐标里; c 不在其中时为 null
+        public Vector2? Origin(GuiComponent c)
+        {
+            foreach (GuiComponent child in _childs)
+            {
+                GuiContainer sub = child as GuiContainer;
+                Vector2? inner = child == c ? Vector2.zero : sub == null ? null : sub.Origin(c);
+                if (inner != null)
+                    return childOrigin + inner.Value;
+            }
+            return null;
+        }
+
+        // pos在容器所在的坐标里
         public GuiComponent Hit(Vector2 pos)
         {
-            GuiForm f = this as GuiForm;
-            if (f == null || f.type != GuiForm.Type.None)
-                pos = new Vector2(pos.x - _show_rect.x, pos.y - _show_rect.y);
+            Vector2 o = childOrigin;
+            pos = new Vector2(pos.x - o.x, pos.y - o.y);
 
             for (int i = _childs.Count - 1; i >= 0; --i)
             {

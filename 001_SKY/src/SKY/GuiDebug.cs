@@ -22,9 +22,17 @@ namespace SKY
                 if (f.isShow)
                     f.RenderDebug();
             }
-            if (_select != null)
+            // 点中的控件画在它画出的地方: 它的框加上所在容器(表单, 列表)的原点
+            Vector2? o = null;
+            for (int i = 0; i < GuiScreen.I().formCount && _select != null && o == null; ++i)
             {
-                Rect r = _select.form == null || _select.form.type == GuiForm.Type.None ? _select.showRect : new Rect(_select.form.showRect.x + _select.showRect.x, _select.form.showRect.y + _select.showRect.y, _select.showRect.width, _select.showRect.height);
+                GuiForm f = GuiScreen.I().GetForm(i);
+                if (f.isShow)
+                    o = f.Origin(_select);
+            }
+            if (o != null)
+            {
+                Rect r = new Rect(o.Value.x + _select.showRect.x, o.Value.y + _select.showRect.y, _select.showRect.width, _select.showRect.height);
                 GUI.Box(r, string.Format("{0} {1},{2},{3},{4}", _select.logName, r.x, r.y, r.width, r.height), styleUi);
             }
         }

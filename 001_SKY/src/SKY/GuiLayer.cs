@@ -81,12 +81,16 @@ namespace SKY
 			return null;
 		}
 
+		/// <summary>
+		/// A plain form (Type.None) draws its controls where they are, outside its own rect, so
+		/// only its controls hold the click; other forms hold it within their rect.
+		/// </summary>
 		public GuiComponent HitComponent(Vector2 pos)
 		{
 			GuiComponent ui;
 			for (int i = _forms.Count-1; i>=0; --i)
 			{
-				if (_forms[i].showRect.Contains(pos))
+				if (_forms[i].type == GuiForm.Type.None || _forms[i].showRect.Contains(pos))
 				{
 					ui = _forms[i].Hit(pos);
 					if (ui != null)
