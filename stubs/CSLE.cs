@@ -8,6 +8,7 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Scripting;
+using Microsoft.CodeAnalysis.Text;
 using UnityEngine;
 
 namespace CSLE
@@ -83,10 +84,25 @@ namespace CSLE
             public string code;
         }
 
+        // 编译过的脚本文件: 它的 using, 其余代码和它开始的行
+        class File
+        {
+            public string name, usings, body;
+            public int line;
+        }
+
+#if DEBUG
+        // 游戏(SKY.csproj)在 Debug 编译里定义 SKY_DEBUG, 替身和它以同一配置编译: 脚本也定义它
+        private const string DEFINES = "#define SKY_DEBUG\n#line 1\n";
+#else
+        private const string DEFINES = "";
+#endif
         private ScriptOptions _options;
         private static readonly CSharpParseOptions _script = new CSharpParseOptions(kind: SourceCodeKind.Script);
-        // 编译过的脚本文件(它的 using, 其余代码), 内容执行脚本前先把没执行过的文件一起执行进状态, 文件间可以互相使用
-        private List<KeyValuePair<string, string>> _files = new List<KeyValuePair<string, string>>();
+        // 一起编译得过的文件, 内容执行脚本前先把没执行过的文件一起执行进状态, 文件间可以互相使用
+        private List<File> _files = new List<File>();
+        // 用到的类还没编译的文件, 等以后的文件
+        private List<File> _waiting = new List<File>();
 
         public CLS_Environment(ICLS_Logger logger)
         {
@@ -123,26 +139,64 @@ namespace CSLE
             return new CLS_Content.Value { value = content.state.ReturnValue };
         }
 
-        // 语法错误时抛出第一条错误; 用到的类可以在以后编译的文件里, 其余错误在执行时抛出
+        // 和编译过的文件一起编译, 有错时抛出第一条错误, 文件不留下; 只有用到的类可以在以后编译的文件里
         public void File_CompileToken(string filename, IList<Token> listToken, bool embDebugToken)
         {
             string code = string.Concat(listToken.Select(t => t.text));
-            SyntaxTree tree = SyntaxFactory.ParseSyntaxTree(code, _script);
+            SyntaxTree tree = SyntaxFactory.ParseSyntaxTree(code, _script, filename);
             Diagnostic error = tree.GetDiagnostics().FirstOrDefault(d => d.Severity == DiagnosticSeverity.Error);
             if (error != null)
-                throw new Exception(filename + error.ToString());
-            CompilationUnitSyntax unit = (CompilationUnitSyntax)tree.GetRoot();
-            _files.Add(new KeyValuePair<string, string>(unit.Usings.ToFullString(), unit.WithUsings(default(SyntaxList<UsingDirectiveSyntax>)).ToFullString()));
+                throw new Exception(error.ToString());
+            SyntaxList<UsingDirectiveSyntax> usings = ((CompilationUnitSyntax)tree.GetRoot()).Usings;
+            int end = usings.Count == 0 ? 0 : usings.FullSpan.End;
+            File file = new File { name = filename, usings = code.Substring(0, end), body = code.Substring(end), line = tree.GetLineSpan(new TextSpan(end, 0)).StartLinePosition.Line + 1 };
+
+            // 有错的文件等着, 直到其余的一起编译得过
+            List<File> ready = new List<File>(_waiting) { file };
+            for (List<Diagnostic> errors = _Errors(ready); errors.Count > 0; errors = _Errors(ready))
+            {
+                error = errors.FirstOrDefault(d => !ready.Exists(f => _In(d, f)) || _In(d, file) && !_LaterClass(d));
+                if (error != null)
+                    throw new Exception(error.ToString());
+                ready.RemoveAll(f => errors.Exists(d => _In(d, f)));
+            }
+            _waiting.Add(file);
+            _waiting.RemoveAll(ready.Contains);
+            _files.AddRange(ready);
             logger.Log("build " + filename);
+        }
+
+        // 编译过的文件和 files 一起编译的错误
+        private List<Diagnostic> _Errors(List<File> files)
+        {
+            return CSharpScript.Create(DEFINES + _Source(_files.Concat(files)), _options).GetCompilation().GetDiagnostics()
+                .Where(d => d.Severity == DiagnosticSeverity.Error).ToList();
+        }
+
+        private static bool _In(Diagnostic d, File f)
+        {
+            return d.Location.GetMappedLineSpan().Path == f.name;
+        }
+
+        // 名字用作类(在类型处, 或 X.Y 的 X)时, 可以是以后的文件里的类
+        private static bool _LaterClass(Diagnostic d)
+        {
+            SyntaxNode node = d.Location.SourceTree.GetRoot().FindNode(d.Location.SourceSpan);
+            return d.Id == "CS0246" || d.Id == "CS0103" && node.Parent is MemberAccessExpressionSyntax m && m.Expression == node;
+        }
+
+        // 文件合成一段, using 在前; #line 让错误指向文件里的行
+        private static string _Source(IEnumerable<File> files)
+        {
+            return string.Concat(files.Select(f => "\n#line 1 \"" + f.name + "\"\n" + f.usings))
+                + string.Concat(files.Select(f => "\n#line " + f.line + " \"" + f.name + "\"\n" + f.body));
         }
 
         internal void Run(CLS_Content content, string code)
         {
-            // 没执行过的文件合成一段, using 在前
             if (content.files < _files.Count)
             {
-                List<KeyValuePair<string, string>> files = _files.Skip(content.files).ToList();
-                _Continue(content, string.Concat(files.Select(f => f.Key)) + string.Join("\n", files.Select(f => f.Value)));
+                _Continue(content, _Source(_files.Skip(content.files)));
                 content.files = _files.Count;
             }
             _Continue(content, code);
@@ -150,6 +204,7 @@ namespace CSLE
 
         private void _Continue(CLS_Content content, string code)
         {
+            code = DEFINES + code;
             content.state = content.state == null ?
                 CSharpScript.RunAsync(code, _options).GetAwaiter().GetResult() :
                 content.state.ContinueWithAsync(code, _options).GetAwaiter().GetResult();

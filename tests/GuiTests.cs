@@ -314,6 +314,11 @@ public class GuiTests
         Script("BuildProject", dir);
         Assert.Equal(10, Script("Execute", "PA.V + PB.W()"));
         Assert.Throws<Exception>(() => Script("BuildFile", "bad.cs", "class {"));
+        // a file that parses but does not compile is refused at build, its line named, and later scripts work
+        Assert.StartsWith("nosuch.cs(2,44): error CS0103", Assert.Throws<Exception>(() => Script("BuildFile", "nosuch.cs", "using System;\nclass Bad { public static int F() { return nosuch; } }")).Message);
+        Assert.Equal(4, Script("Eval", "2 + 2"));
+        Script("ClearValue");
+        Assert.Equal(8, Script("Execute", "Calc.Twice(4)"));
         Directory.Delete(dir, true);
     }
 }
