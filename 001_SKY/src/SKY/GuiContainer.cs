@@ -44,8 +44,7 @@ namespace SKY
         {
             foreach (GuiComponent child in _childs)
             {
-                GuiContainer sub = child as GuiContainer;
-                Vector2? inner = child == c ? Vector2.zero : sub == null ? null : sub.Origin(c);
+                Vector2? inner = child == c ? Vector2.zero : (child as GuiContainer)?.Origin(c);
                 if (inner != null)
                     return childOrigin + inner.Value;
             }
