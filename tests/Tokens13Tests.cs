@@ -81,6 +81,18 @@ public class Tokens13Tests
     }
 
     [Fact]
+    public void AHitPartIsOnItsOwnersSideItsOwnBulletsPassIt()
+    {
+        Monster m = NewMonster("小怪", 0, 5);
+        MonsterPart.Create(m, null, 2);
+        Bullet own = Bullet.Create("model/bullet", m, m.trans.position, Vector3.up, 0, 3);
+        GameWorld.Run(0.2f);
+        Assert.True(own);
+        Assert.Equal(10, m.attr.get(Attr.HP));
+        Clear();
+    }
+
+    [Fact]
     public void StateCheckNeedsItsStateAndBatteryTokensLastTheirTime()
     {
         Monster m = NewMonster("小怪", 0, 5);

@@ -21,6 +21,8 @@ public class MonsterPart : MonsterObj
 		box.size = Vector3.one * size;
 		var part = go.AddComponent<MonsterPart>();
 		part._owner = owner;
+		// a part is on its owner's side (bullets tell sides by isEnemy)
+		part._isEnemy = owner.isEnemy;
 		return part;
 	}
 
