@@ -135,6 +135,28 @@ public class FightTests
     }
 
     [Fact]
+    public void TheReviveScreenHoldsTheGamesTimeStageAndMonstersTheAppGoesOn()
+    {
+        Fight();
+        Monster walker = Make("小怪", 0, 5), mover = Make("宝箱怪", 2, 5);
+        bool stage = false, app = false;
+        Player.I().hp = 1;
+        Player.I().OnHit(null, 1);
+        DelayAction.ExecFrame(1, () => stage = true, null, GameTask.tokenInstance);
+        DelayAction.ExecFrame(1, () => app = true);
+        float t = GameTask.runTime.time;
+        Vector3[] at = { walker.trans.position, mover.trans.position };
+        Run(1);
+        Assert.True(app && !stage);
+        Assert.Equal(t, GameTask.runTime.time);
+        Assert.Equal(at, new[] { walker.trans.position, mover.trans.position });
+        UIRelive.I().Hide();
+        App.isPause = false;
+        Run(FRAME);
+        Assert.True(stage);
+    }
+
+    [Fact]
     public void IdleResumesWhenAnActionEndsAndAnAiScriptTakesTurns()
     {
         Fight();

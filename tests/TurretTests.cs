@@ -11,6 +11,10 @@ public class TurretTests
     static void Fight(uint task = 1)
     {
         GameWorld.Start();
+        // the last fight left first: its stage would end in a wave report that loads the next stage over the new
+        // game, where a dead player stands it still
+        if (Player.I().isFight) Player.I().ShowMain();
+        GameWorld.Run(0.2f);
         Player.I().NewPlayer(task);
         GameWorld.Run(8);
     }

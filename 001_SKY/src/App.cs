@@ -42,10 +42,11 @@ public class App : RPGApp
 
     protected override void Update()
     {
-        GameTask.runTime.Update();
+        // paused (the revive screen), the game's time and field stand still; the app's delays and the UI go on
+        if (!isPause) GameTask.runTime.Update();
         RealRunTime.TIME.Update();
         base.Update();
-        Scene.I().OnUpdate();
+        if (!isPause) Scene.I().OnUpdate();
         UIText.I().OnUpdate();
         GuiScreen.I().Update();
     }

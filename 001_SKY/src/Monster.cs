@@ -106,6 +106,8 @@ public class Monster : MonsterObj
 
     protected override void Update()
     {
+        // the game paused (the revive screen): monsters stand still, also those moved by the frame's time
+        if (App.isPause) return;
         _model.Update();
         base.Update();
         if (_isEnemy && !_isDied && Define.isMonsterOut(_trans.position))
