@@ -102,7 +102,7 @@ public class UIFight : UIBase
 
     public void OnLoadTask(TableTask table)
     {
-        _wave.text = table.id.ToString();
+        _wave.text = GameTask.I().waveNum.ToString();
     }
 
     public void ResetBossAngleIcon()
