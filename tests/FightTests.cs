@@ -157,6 +157,19 @@ public class FightTests
     }
 
     [Fact]
+    public void AFriendsBulletsHurtByItsTablesHarm()
+    {
+        Fight();
+        GameTask.allowFire = false;
+        Scene.bulletRoot.gameObject.DelChilds(true);
+        Monster target = Make("小怪", 0, 6);
+        target.SwitchAction(null);
+        Make("友军", 0, 3, false);
+        Until(() => target.attr.get(Attr.HP) < 10, 2);
+        Assert.Equal(8, target.attr.get(Attr.HP));
+    }
+
+    [Fact]
     public void IdleResumesWhenAnActionEndsAndAnAiScriptTakesTurns()
     {
         Fight();

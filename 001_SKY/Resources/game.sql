@@ -150,8 +150,8 @@ INSERT INTO TableItem (id, model, token, card, battery) VALUES
   ('宝箱', 'model/item/card', '掉落宝箱物品(shuffle(金币,幸运星),3)', '', '');
 -- 友军和飞机打最近的怪, 医疗兵治疗, 工程兵升级炮塔; 敌方: 治疗怪下落并治疗同伴, 闪现怪, 宝箱怪
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES
-  ('友军', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.5)'),
-  ('飞机', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.3)'),
+  ('友军', 'model/monster', 10, 0, 2, '自由攻击(model/bullet,0.5)'),
+  ('飞机', 'model/monster', 10, 0, 3, '自由攻击(model/bullet,0.3)'),
   ('医疗兵', 'model/monster', 10, 0, 0, '自由治疗(1,3)'),
   ('工程兵', 'model/monster', 10, 0, 0, '炮塔升级(1)'),
   ('治疗怪', 'model/monster', 10, 1, 1, 'AI下落移动(1);AI治疗(3,2,3)'),

@@ -52,6 +52,7 @@ public class Monster : MonsterObj
         _attr.set(Attr.HP_MAX, table.hp * (isBoss ? GameTask.hpBossRate : GameTask.hpRate));
         _attr.set(Attr.HP, _attr.get(Attr.HP_MAX));
         _attr.set(Attr.MOVE_SPEED, table.speed);
+        _attr.set(Attr.HARM_SENOND, table.harmSecond);
         _attrState = new AttrData(26u);
         _attrState.Copy(_attr);
 
