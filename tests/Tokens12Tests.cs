@@ -159,8 +159,9 @@ public class Tokens12Tests
         TableBattery.Create("骨头战士1", p);
         GameWorld.Run(0.2f);
         Assert.False(Pedestal.helpMakeBatter || p.helpMakeBatterAlone);
-        TapBlack();
-        p.Sell();
+        // a built pedestal does not open here: the sell step sells it, the player taps on to the boss's talk
+        Assert.True(p.isEmpty && GameTask.isPause);
+        UICamera.Click(NGuiForm.FindForm("Black").Find("btnAnykey").gameObject);
         GameWorld.Run(0.2f);
         TapBlack();
         // the camera looks at the boss with the game stopped, then comes back

@@ -166,5 +166,5 @@ UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型恒定速度(3);�
 INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
   tokenCreate, tokenOrder, tokenDropDie) VALUES
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
-  '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
+  '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;引导删除炮塔(卖掉炮塔可以收回齿轮);引导BOSS对话(我是大王!);引导BOSS',
   '关卡死亡掉落(宝箱)');

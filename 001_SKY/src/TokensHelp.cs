@@ -115,19 +115,15 @@ public class TokenFightHelpBoss : TokenFightHelpBase
 
 public class TokenFightHelpDelBattery : TokenFightHelpBase
 {
-    int _count;
+    public override string GetDetail(bool is_name) { return is_name ? "引导删除炮塔" : "参数:引导文字"; }
 
-    public override string GetDetail(bool is_name) { return is_name ? "引导删除炮塔" : "无参"; }
-
-    // 卖掉一座炮塔时结束
+    // 新手关点不开建好的炮座: 这一步替玩家卖掉建好的炮塔, 显示引导文字, 玩家点击黑屏后继续
     protected override bool Ready(object sender, object e)
     {
-        _count = Battery.sellCount;
+        Pedestal p = Pedestal.FindPedestal(Pedestal.Style.Battery, false, false);
+        if (p != null) p.Sell();
         return base.Ready(sender, e);
     }
-
-    protected override bool isWait { get { return true; } }
-    protected override bool isDone { get { return Battery.sellCount > _count; } }
 }
 
 public class TokenFightHelpBossTalk : TokenFightHelpBase
