@@ -181,9 +181,14 @@ public class FightTests
         Assert.Same(idle, m.action);
         TokenGame.I().Regedit(new TestStep(), "测试");
         TestStep.done.Clear();
-        m.ai = new AiScript("测试一步(1);脚本结束;测试一步(2)");
+        m.ai = new AiScript("测试一步(1);测试一步(2)");
         Run(4 * FRAME);
-        Assert.Equal(new[] { 1, 2, 1 }, TestStep.done.GetRange(0, 3));
+        // 脚本结束 ends it: sent by a stage's script (the running step ends first), or as its own step
+        TokenGame.I().Parse("脚本结束").Exec(m.gameObject);
+        Run(3 * FRAME);
+        m.ai = new AiScript("测试一步(3);脚本结束;测试一步(4)");
+        Run(3 * FRAME);
+        Assert.Equal(new[] { 1, 2, 1, 2, 1, 3 }, TestStep.done);
     }
 
     [Fact]

@@ -26,8 +26,13 @@ public class AiScript : AiBase
 
     public override void Start()
     {
+        TokenAi ai = owner as TokenAi;
+        if (ai != null) ai.aiScript = _script;
         Next();
     }
+
+    // 脚本结束 cleared the object's script: no step starts any more
+    bool isOver { get { return owner is TokenAi && ((TokenAi)owner).aiScript == null; } }
 
     public override void OnComplete(ActionBase action)
     {
@@ -37,7 +42,7 @@ public class AiScript : AiBase
     void Next()
     {
         // each step is parsed anew, so every run has its own action
-        for (int i = 0; i < _steps.Count; i++)
+        for (int i = 0; i < _steps.Count && !isOver; i++)
         {
             _index = (_index + 1) % _steps.Count;
             TokenBase token = TokenGame.I().Parse(_steps[_index]);

@@ -8,7 +8,7 @@ using SKY;
 /// 怪物(和友军): 怪物表的血量和速度, AI脚本, 没有AI又不在阵形里就顺着战道往下走.
 /// 血没了就死: 掉落(阵形的由阵形决定), BOSS的死还要推镜头; 走出屏幕的敌人就没了
 /// </summary>
-public class Monster : MonsterObj
+public class Monster : TokenAi
 {
     public static bool BOSS死亡中;
     public static bool 友军无敌;

@@ -13,7 +13,8 @@ public class TokenAiDel : Token {
 	}
 
 	protected override bool Ready(object sender,object e) {
-		GameObject t = sender as GameObject;
+		// a stage's script sends its object, an AI script's step the object itself
+		GameObject t = sender is MonsterObj ? ((MonsterObj)sender).gameObject : sender as GameObject;
 		if(!t) return false;
 		TokenAi ai = t.GetComponent<TokenAi>();
 		if(ai == null) return false;
