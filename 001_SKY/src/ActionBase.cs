@@ -123,7 +123,7 @@ public class ActionMove : ActionTimed
 }
 
 /// <summary>
-/// 跟着阵形的点走(阵形的跟随速度, 不大于0时直接在点上); 点没了就结束, 结束时离开阵形
+/// 跟着阵形的点走(阵形的跟随速度, 不大于0时直接在点上); 点没了就结束(没有AI时顺着战道往下走), 结束时离开阵形
 /// </summary>
 public class ActionFollowPhalanx : ActionTimed
 {
@@ -139,7 +139,9 @@ public class ActionFollowPhalanx : ActionTimed
     {
         if (!_follow)
         {
-            _isRun = false;
+            // 阵形没了: 和没有阵形的怪物一样, 按AI或顺着战道走
+            if (owner.ai == null) owner.SwitchAction(new ActionMove(Vector3.down, 0, 0), true);
+            else _isRun = false;
             return;
         }
         float now = owner.runTime.time;
