@@ -144,6 +144,6 @@ public class UIFight : UIBase
 
     public void Snake()
     {
-        HOTween.Shake(_form.form, 0.3f, "localPosition", Vector3.zero, false, 10f);
+        HOTween.Shake(_form.form, 0.3f, "localPosition", new Vector3(0, 10f, 0), true, 10f);
     }
 }
