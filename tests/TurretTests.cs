@@ -434,6 +434,9 @@ public class TurretTests
         Assert.Equal(910, save.rmb);
         Assert.False(Ui("BatteryDetail", "btnLeaveUpMax").activeSelf);
         Tap("BatteryDetail_shengxing", "btnDetailReturn");
+        // the top level is never ready: a tap on the upgrade leaves it there
+        Tap("BatteryDetail", "btnLeaveUp");
+        Assert.Equal(4, save.FindBattery("骨头战士1", -1).level);
         Tap("BatteryDetail", "btnDetailReturn");
 
         // equipped: sorted after the first equipped one, on the main scene's second slot; unequipped: back
