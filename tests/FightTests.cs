@@ -137,6 +137,41 @@ public class FightTests
     }
 
     [Fact]
+    public void TheReviveScreenHoldsTheGamesTimeStageAndMonstersTheAppGoesOn()
+    {
+        Fight();
+        Monster walker = Make("小怪", 0, 5), mover = Make("宝箱怪", 2, 5);
+        bool stage = false, app = false;
+        Player.I().hp = 1;
+        Player.I().OnHit(null, 1);
+        DelayAction.ExecFrame(1, () => stage = true, null, GameTask.tokenInstance);
+        DelayAction.ExecFrame(1, () => app = true);
+        float t = GameTask.runTime.time;
+        Vector3[] at = { walker.trans.position, mover.trans.position };
+        Run(1);
+        Assert.True(app && !stage);
+        Assert.Equal(t, GameTask.runTime.time);
+        Assert.Equal(at, new[] { walker.trans.position, mover.trans.position });
+        UIRelive.I().Hide();
+        App.isPause = false;
+        Run(FRAME);
+        Assert.True(stage);
+    }
+
+    [Fact]
+    public void AFriendsBulletsHurtByItsTablesHarm()
+    {
+        Fight();
+        GameTask.allowFire = false;
+        Scene.bulletRoot.gameObject.DelChilds(true);
+        Monster target = Make("小怪", 0, 6);
+        target.SwitchAction(null);
+        Make("友军", 0, 3, false);
+        Until(() => target.attr.get(Attr.HP) < 10, 2);
+        Assert.Equal(8, target.attr.get(Attr.HP));
+    }
+
+    [Fact]
     public void IdleResumesWhenAnActionEndsAndAnAiScriptTakesTurns()
     {
         Fight();
@@ -148,9 +183,14 @@ public class FightTests
         Assert.Same(idle, m.action);
         TokenGame.I().Regedit(new TestStep(), "测试");
         TestStep.done.Clear();
-        m.ai = new AiScript("测试一步(1);脚本结束;测试一步(2)");
+        m.ai = new AiScript("测试一步(1);测试一步(2)");
         Run(4 * FRAME);
-        Assert.Equal(new[] { 1, 2, 1 }, TestStep.done.GetRange(0, 3));
+        // 脚本结束 ends it: sent by a stage's script (the running step ends first), or as its own step
+        TokenGame.I().Parse("脚本结束").Exec(m.gameObject);
+        Run(3 * FRAME);
+        m.ai = new AiScript("测试一步(3);脚本结束;测试一步(4)");
+        Run(3 * FRAME);
+        Assert.Equal(new[] { 1, 2, 1, 2, 1, 3 }, TestStep.done);
     }
 
     [Fact]

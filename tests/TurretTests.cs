@@ -11,6 +11,10 @@ public class TurretTests
     static void Fight(uint task = 1)
     {
         GameWorld.Start();
+        // the last fight left first: its stage would end in a wave report that loads the next stage over the new
+        // game, where a dead player stands it still
+        if (Player.I().isFight) Player.I().ShowMain();
+        GameWorld.Run(0.2f);
         Player.I().NewPlayer(task);
         GameWorld.Run(8);
     }
@@ -433,6 +437,9 @@ public class TurretTests
         Assert.Equal(910, save.rmb);
         Assert.False(Ui("BatteryDetail", "btnLeaveUpMax").activeSelf);
         Tap("BatteryDetail_shengxing", "btnDetailReturn");
+        // the top level is never ready: a tap on the upgrade leaves it there
+        Tap("BatteryDetail", "btnLeaveUp");
+        Assert.Equal(4, save.FindBattery("骨头战士1", -1).level);
         Tap("BatteryDetail", "btnDetailReturn");
 
         // equipped: sorted after the first equipped one, on the main scene's second slot; unequipped: back

@@ -79,7 +79,7 @@ INSERT INTO TableBattery (id, model, weapon, level, levelUpLevel, levelUpNext, n
   ('骨头战士2', 'model/battery', '机枪1', 2, 0, '', '骨头战士3', '骨头战士1', '', '10', '', '10', '6', '200', 20, 0, 12, 6, 4, 'ui/battery1', 'ui/battery1_name', '', ''),
   ('骨头战士3', 'model/battery', '机枪1', 3, 0, '', '骨头战士4', '骨头战士1', '', '10', '', '10', '6', '300', 30, 0, 14, 7, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
   ('骨头战士4', 'model/battery', '机枪2', 4, 0, '', '骨头战士5', '骨头战士1', '', '10', '', '10', '6', '400', 40, 0, 16, 8, 5, 'ui/battery1', 'ui/battery1_name', '', ''),
-  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 0, 0, 18, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
+  ('骨头战士5', 'model/battery', '机枪2', 5, 0, '', '', '骨头战士1', '', '10', '', '10', '6', '0', 2147483647, 0, 18, 9, 6, 'ui/battery1', 'ui/battery1_name', '', ''),
   ('火焰塔1', 'model/battery', '机枪1', 1, 0, '', '', '火焰塔1', '', '12', '', '12', '6', '150', 5, 1, 15, 8, 3, 'ui/battery2', 'ui/battery2_name', 'ui/state_fire', 'ui/atk_fire');
 INSERT INTO TableBattery (id, model, weapon, level, root, createPrice, sellPrice, repairPrice, piecePrice, pieceNum, quality, hp, 伤害, 攻击速度,
   iconBig, nameIcon, 状态图标, 攻击状态图标) VALUES ('冰冻塔1', 'model/battery', '机枪1', 1, '冰冻塔1', '12', '12', '6', '150', 5, 0, 10, 6, 4, 'ui/battery3', 'ui/battery3_name', '', '');
@@ -147,8 +147,8 @@ INSERT INTO TableItem (id, model, token, card, battery) VALUES
   ('宝箱', 'model/item/card', '掉落宝箱物品(shuffle(金币,幸运星),3)', '', '');
 -- 友军和飞机打最近的怪, 医疗兵治疗, 工程兵升级炮塔; 敌方: 治疗怪下落并治疗同伴, 闪现怪, 宝箱怪
 INSERT INTO TableMonster (id, model, hp, speed, harmSecond, ai) VALUES
-  ('友军', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.5)'),
-  ('飞机', 'model/monster', 10, 0, 0, '自由攻击(model/bullet,0.3)'),
+  ('友军', 'model/monster', 10, 0, 2, '自由攻击(model/bullet,0.5)'),
+  ('飞机', 'model/monster', 10, 0, 3, '自由攻击(model/bullet,0.3)'),
   ('医疗兵', 'model/monster', 10, 0, 0, '自由治疗(1,3)'),
   ('工程兵', 'model/monster', 10, 0, 0, '炮塔升级(1)'),
   ('治疗怪', 'model/monster', 10, 1, 1, 'AI下落移动(1);AI治疗(3,2,3)'),
@@ -163,5 +163,5 @@ UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型恒定速度(3);�
 INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
   tokenCreate, tokenOrder, tokenDropDie) VALUES
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',
-  '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;战斗引导(点击炮塔卖掉它);引导删除炮塔;引导BOSS对话(我是大王!);引导BOSS',
+  '战斗引导(消灭怪物);引导进入战斗;引导点击宝箱;战斗引导(点击炮座建造炮塔);引导炮塔;引导删除炮塔(卖掉炮塔可以收回齿轮);引导BOSS对话(我是大王!);引导BOSS',
   '关卡死亡掉落(宝箱)');

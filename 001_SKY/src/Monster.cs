@@ -8,7 +8,7 @@ using SKY;
 /// 怪物(和友军): 怪物表的血量和速度, AI脚本, 没有AI又不在阵形里就顺着战道往下走.
 /// 血没了就死: 掉落(阵形的由阵形决定), BOSS的死还要推镜头; 走出屏幕的敌人就没了
 /// </summary>
-public class Monster : MonsterObj
+public class Monster : TokenAi
 {
     public static bool BOSS死亡中;
     public static bool 友军无敌;
@@ -52,6 +52,7 @@ public class Monster : MonsterObj
         _attr.set(Attr.HP_MAX, table.hp * (isBoss ? GameTask.hpBossRate : GameTask.hpRate));
         _attr.set(Attr.HP, _attr.get(Attr.HP_MAX));
         _attr.set(Attr.MOVE_SPEED, table.speed);
+        _attr.set(Attr.HARM_SENOND, table.harmSecond);
         _attrState = new AttrData(26u);
         _attrState.Copy(_attr);
 
@@ -106,6 +107,8 @@ public class Monster : MonsterObj
 
     protected override void Update()
     {
+        // the game paused (the revive screen): monsters stand still, also those moved by the frame's time
+        if (App.isPause) return;
         _model.Update();
         base.Update();
         if (_isEnemy && !_isDied && Define.isMonsterOut(_trans.position))
