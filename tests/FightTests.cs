@@ -32,6 +32,9 @@ public class FightTests
     static void Fight()
     {
         GameWorld.Start();
+        // the last fight left first, as the report does (a dead player stands the game still)
+        if (Player.I().isFight) Player.I().ShowMain();
+        Run(0.2f);
         Player.I().NewPlayer();
         Run(3);
         Scene.I().Clear();
@@ -84,7 +87,7 @@ public class FightTests
         // the order tokens take turns: a monster at 顶左, then one at 顶右
         var sides = new HashSet<int>();
         Until(() => { foreach (Monster o in Scene.monsterRoot.GetComponentsInChildren<Monster>()) if (o != boss) sides.Add(Math.Sign(o.trans.position.x)); return sides.Count == 2; });
-        // the boss dies: OnBossDie, the close-up stops time, the monsters left die with it
+        // the boss dies: OnBossDie, the close-up stops time, the monsters left and their bullets go with it
         Monster[] left = Scene.monsterRoot.GetComponentsInChildren<Monster>();
         boss.OnHit(null, 1e6f);
         Assert.False(GameTask.hasBoss);
@@ -93,6 +96,7 @@ public class FightTests
         Assert.Equal(0, Time.timeScale);
         Run(1.2f);
         Assert.Equal(1, Time.timeScale);
+        Assert.DoesNotContain(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.gameObject.layer == 9);
         // the empty field ends the stage: the report, then the flying stage
         Until(() => UIFightWave.I().isShow);
         Until(() => GameTask.tableId == 4);

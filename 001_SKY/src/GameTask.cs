@@ -274,12 +274,13 @@ public class GameTask : GameObj
     {
         _hasBoss = false;
         _allowFire = false;
-        // the boss takes the field with it: the running order stops, no other follows (the deadline is
-        // now), and the empty field ends the stage
+        // the boss takes the field with it (the monsters and their bullets): the running order stops, no
+        // other follows (the deadline is now), and the empty field ends the stage
         TokenTime order = _tokenOrder as TokenTime;
         if (order != null) order.PopSelf();
         _timeTotal = runTime.time;
         Scene.I().ClearMonster();
+        Scene.I().ClearBullet();
     }
     public void LoadBoss()
     {
