@@ -144,6 +144,9 @@ public class Tokens12Tests
     public void TutorialStepsWaitForThePlayer()
     {
         Fight(0);
+        // the boss stays out of the steps (it neither fires nor is shot), the player can't be hurt
+        Assert.False(GameTask.boss.gameObject.activeSelf);
+        int hp = Player.I().hp;
         TapBlack();
         Assert.True(GameTask.allowFire);
         Exec("掉落宝箱物品(金币,2)", Mon("小怪", 0, -6));
@@ -158,15 +161,30 @@ public class Tokens12Tests
         Assert.True(Pedestal.helpMakeBatter && p.helpMakeBatterAlone);
         TableBattery.Create("骨头战士1", p);
         GameWorld.Run(0.2f);
+        // the step ends once the turret stands; then the sell step sells it
+        Assert.True(Pedestal.helpMakeBatter && !p.isEmpty);
+        GameWorld.Run(2);
         Assert.False(Pedestal.helpMakeBatter || p.helpMakeBatterAlone);
         // a built pedestal does not open here: the sell step sells it, the player taps on to the boss's talk
         Assert.True(p.isEmpty && GameTask.isPause);
         UICamera.Click(NGuiForm.FindForm("Black").Find("btnAnykey").gameObject);
         GameWorld.Run(0.2f);
+        Assert.True(GameTask.boss.gameObject.activeSelf);
         TapBlack();
         // the camera looks at the boss with the game stopped, then comes back
         Assert.Equal(0, Time.timeScale);
         GameWorld.Run(1.5f);
         Assert.Equal(1, Time.timeScale);
+        Assert.Equal(hp, Player.I().hp);
+        // the boss dies: stage 1 runs its own three monsters alone, then its report
+        GameTask.boss.OnHit(null, 1e6f);
+        GameWorld.Run(2);
+        Assert.Equal(1u, GameTask.tableId);
+        Assert.False(Monster.友军无敌);
+        GameWorld.Run(7);
+        Scene.I().ClearMonster();
+        GameWorld.Run(3);
+        Assert.Equal(0, Scene.monsterRoot.childCount);
+        Assert.True(GameTask.isPause);
     }
 }

@@ -159,13 +159,17 @@ public class TurretTests
         Assert.Equal(1, gun.skillData.level);
         // short of stars nothing happens; enough: the skill levels, with sound and animation
         int shown = Triggers("skillLevelup_base");
+        double harm = Player.I().attr.get(Attr.HARM_SENOND);
         Player.I().star = 14;
         GameWorld.Run(0.5f);
         Assert.Equal(1, gun.skillData.level);
+        // the fight's panel prices the skill at its level: no toast that stars are short
+        Assert.False(UIText.I().isShow);
         Player.I().star = 15;
         GameWorld.Run(0.5f);
         Assert.Equal(2, gun.skillData.level);
         Assert.True(Triggers("skillLevelup_base") > shown);
+        Assert.True(Player.I().attr.get(Attr.HARM_SENOND) > harm);
         // maxed with two next skills: the branch choice, the game held
         Player.I().star = 20;
         GameWorld.Run(0.5f);

@@ -159,7 +159,7 @@ UPDATE TableTask SET tokenDropDie = '掉落卡牌(shuffle(卡牌2,卡牌3,卡牌
   tokenDropTime = '关卡定时掉落(幸运星,4+rand(0,4));掉落宝箱怪(宝箱怪,顶);掉落宝箱怪(治疗怪,顶左);掉落宝箱怪(闪现怪,顶右)' WHERE id = 2;
 -- 三角阵: 建好后每个点一个小怪(不受减速), 在上半场随机走动
 UPDATE TablePhalanx SET aniToken = '阵型创建(小怪);阵型恒定速度(3);阵型随机目标(2,1)' WHERE id = '三角阵';
--- 新手关 0 (存档的第一局, 之后进入 1): 顺序指令一步步引导, 最后一步等BOSS和怪物都没了
+-- 新手关 0 (存档的第一局, 之后进入 1): 顺序指令一步步引导, 玩家不受伤; BOSS到对话那步才出场, 最后一步等它死
 INSERT INTO TableTask (id, title, boss, music, addWaveNum, isWaveReport, isCheckMonsterDie, timeTotal, 血量系数, BOSS血量系数,
   tokenCreate, tokenOrder, tokenDropDie) VALUES
   (0, '新手引导', '大王', 'fight', 0, 0, 1, 0, 1, 0.3, '创建怪物(小怪,顶正中,3,20)',

@@ -466,6 +466,8 @@ public class GameTask : GameObj
 
     void Next()
     {
+        // the stage's tokens end with it: monsters it was still creating are no longer created
+        _tokenInstance.Clear(true);
         // Finishing stage LOOP_TASK_ID.x jumps to LOOP_TASK_ID.y instead of x + 1, so the stage
         // list repeats from there.
         uint nextId = _table.id + 1;

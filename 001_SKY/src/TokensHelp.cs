@@ -16,9 +16,11 @@ public class TokenFightHelpBase : SKY.TokenTime
         return true;
     }
 
-    // 显示引导文字, 游戏暂停到玩家点击黑屏
+    // 显示引导文字, 游戏暂停到玩家点击黑屏; 新手关里玩家和炮塔不受伤, BOSS到对话时才出场
     protected override bool Ready(object sender, object e)
     {
+        Monster.友军无敌 = true;
+        if (GameTask.boss) GameTask.boss.gameObject.SetActive(isBossShow);
         if (!string.IsNullOrEmpty(_text)) UIText.I().ScreenText(_text);
         if (!isWait)
         {
@@ -38,6 +40,7 @@ public class TokenFightHelpBase : SKY.TokenTime
     // 等待玩家操作的步骤
     protected virtual bool isWait { get { return false; } }
     protected virtual bool isDone { get { return false; } }
+    protected virtual bool isBossShow { get { return false; } }
 
     protected override void Update()
     {
@@ -73,19 +76,17 @@ public class TokenFightHelpClickBox : TokenFightHelpBase
 
 public class TokenFightHelpBattery : TokenFightHelpBase
 {
-    int _count;
     Pedestal _pedestal;
 
     public override string GetDetail(bool is_name) { return is_name ? "引导炮塔" : "无参"; }
 
-    // 这一步只允许在第一个空炮座建造, 建好一座炮塔时结束
+    // 这一步只允许在第一个空炮座建造, 炮塔建好立起来(建造动画完)时结束
     protected override bool Ready(object sender, object e)
     {
         _pedestal = Pedestal.FindPedestal(Pedestal.Style.Battery, true, false);
         if (_pedestal == null) return false;
         Pedestal.helpMakeBatter = true;
         _pedestal.helpMakeBatterAlone = true;
-        _count = Battery.createCount;
         return base.Ready(sender, e);
     }
 
@@ -96,21 +97,27 @@ public class TokenFightHelpBattery : TokenFightHelpBase
     }
 
     protected override bool isWait { get { return true; } }
-    protected override bool isDone { get { return Battery.createCount > _count; } }
+    protected override bool isDone { get { return _pedestal.battery != null && _pedestal.battery.enabled; } }
 }
 
 public class TokenFightHelpBoss : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导BOSS" : "无参"; }
 
-    // 镜头推向BOSS; 最后一步一直运行, BOSS和怪物都没了时关卡结束
+    // 镜头推向BOSS; 最后一步一直运行, BOSS死了关卡结束, 玩家和炮塔又会受伤
     protected override bool Ready(object sender, object e)
     {
         if (GameTask.boss) Scene.I().CameraNear(GameTask.boss.trans.position);
         return base.Ready(sender, e);
     }
 
+    protected override void Clear()
+    {
+        Monster.友军无敌 = false;
+    }
+
     protected override bool isWait { get { return true; } }
+    protected override bool isBossShow { get { return true; } }
 }
 
 public class TokenFightHelpDelBattery : TokenFightHelpBase
@@ -130,5 +137,6 @@ public class TokenFightHelpBossTalk : TokenFightHelpBase
 {
     public override string GetDetail(bool is_name) { return is_name ? "引导BOSS对话" : "参数:对话文字"; }
 
-    // BOSS说话: 同引导文字, 点击后继续
+    // BOSS出场说话: 同引导文字, 点击后继续
+    protected override bool isBossShow { get { return true; } }
 }

@@ -72,19 +72,12 @@ public class UISave
     }
 
     /// <summary>
-    /// A new game with this hero: its skill tree from the default skill, and the weapon of its
-    /// best skill to the player.
+    /// A new game with this hero: its skill tree from the default skill; the fight's skill panel
+    /// hands the weapon of its best skill to the player.
     /// </summary>
     public void OnNewPlayer(TableHero table)
     {
         UISkill.I().OnChangeSkill(table);
-        List<SkillData> skills = new List<SkillData>();
-        for (int i = 0; i < TableSkill.childCount; i++)
-        {
-            TableSkill t = TableSkill.GetChild(i);
-            if (t.skillData != null && t.skillData.level > 0) skills.Add(new SkillData(t, t.skillData.level));
-        }
-        Player.I().ChangeSkill(UISkill.I().FindBestWeapon(), skills);
     }
 
     // 有能解锁或升级的炮台

@@ -457,6 +457,8 @@ public class UISkill : UIBase {
     float _newPlayerTime;
     public void NewPlayer()
     {
+        // in a fight the panel prices each skill at its level and hands level-ups to the player
+        _showStyle = Style.Fight;
         _newPlayerTime = Time.time + 1;
     }
     public void Check()
