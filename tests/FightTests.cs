@@ -224,6 +224,12 @@ public class FightTests
         Run(2 * FRAME);
         Assert.True(!c);
         Assert.Equal(full - 1, high.attr.get(Attr.HP));
+        // the boss (Action, as LoadBoss sets it) on the line: its hit part passes on no hit of its own
+        Monster boss = Make("大王", 0, -9.2f);
+        boss.colliderType = MonsterObj.ColliderType.Action;
+        full = boss.attr.get(Attr.HP);
+        Run(2 * FRAME);
+        Assert.Equal(full, boss.attr.get(Attr.HP));
     }
 
     [Fact]

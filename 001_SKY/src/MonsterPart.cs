@@ -23,6 +23,8 @@ public class MonsterPart : MonsterObj
 		part._owner = owner;
 		// a part is on its owner's side (bullets tell sides by isEnemy)
 		part._isEnemy = owner.isEnemy;
+		// a part only passes on the hits that reach it: its touching the line does not hit its owner
+		part._colliderType = ColliderType.None;
 		return part;
 	}
 
