@@ -437,9 +437,15 @@ public class TurretTests
         Assert.Equal(910, save.rmb);
         Assert.False(Ui("BatteryDetail", "btnLeaveUpMax").activeSelf);
         Tap("BatteryDetail_shengxing", "btnDetailReturn");
-        // the top level is never ready: a tap on the upgrade leaves it there
+        // the top level is never ready, and asks no pieces: a tap on the upgrade leaves it there, a one-row turret's too
+        Assert.Equal("0\\0", Ui("BatteryDetail", "expLabel").GetComponent<UILabel>().text);
         Tap("BatteryDetail", "btnLeaveUp");
         Assert.Equal(4, save.FindBattery("骨头战士1", -1).level);
+        Tap("BatteryDetail", "btnDetailReturn");
+        save.FindBattery("火焰塔1", -1).piece = 5;
+        Tap("Ready", "火焰塔1");
+        Tap("BatteryDetail", "btnLeaveUp");
+        Assert.Equal(0, save.FindBattery("火焰塔1", -1).level);
         Tap("BatteryDetail", "btnDetailReturn");
 
         // equipped: sorted after the first equipped one, on the main scene's second slot; unequipped: back

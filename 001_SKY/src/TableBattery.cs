@@ -27,10 +27,10 @@ public class TableBattery : SKY.TableRecordTemplate<TableBattery, string>
         return t;
     }
 
-    // 碎片够升级
+    // 碎片够升级 (解锁, 或未到顶级)
     public bool isLeaveUp(UISave.Battery save)
     {
-        return save.piece >= pieceNum;
+        return save.piece >= pieceNum && (save.isLock() || !save.isMaxLevel());
     }
 
     public string model;

@@ -93,7 +93,7 @@ public class UISave
         foreach (Battery b in _player.batteries)
         {
             TableBattery t = b.isLock() ? b.GetTable().GetTableMax() : b.GetTable();
-            if ((b.isLock() || !b.isMaxLevel()) && t.isLeaveUp(b)) return true;
+            if (t.isLeaveUp(b)) return true;
         }
         return false;
     }
