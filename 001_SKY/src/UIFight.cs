@@ -22,6 +22,8 @@ public class UIFight : UIBase
     GameObject _leaveUp;
     UILabel _title;
     UILabel _wave;
+    Tweener _snakeTween;
+    Vector3 _formPos;   // 界面的位置, 震动从这里开始
 
     public UIFight()
     {
@@ -37,6 +39,7 @@ public class UIFight : UIBase
         _leaveUp = _form.Find("leaveUp").gameObject;
         _title = _form.Find("title").GetComponent<UILabel>();
         _wave = _form.Find("wave").GetComponent<UILabel>();
+        _formPos = _form.form.localPosition;
 
         // the counters follow the player
         Player p = Player.I();
@@ -142,8 +145,11 @@ public class UIFight : UIBase
         };
     }
 
+    // as Scene.CameraSnake: a new shake stops the running one and starts from the form's place
     public void Snake()
     {
-        HOTween.Shake(_form.form, 0.3f, "localPosition", new Vector3(0, 10f, 0), true, 10f);
+        if (_snakeTween != null && !_snakeTween.isComplete) _snakeTween.Kill();
+        _form.form.localPosition = _formPos;
+        _snakeTween = HOTween.Shake(_form.form, 0.3f, "localPosition", new Vector3(0, 10f, 0), true, 10f);
     }
 }
