@@ -27,6 +27,11 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
         // false once destroyed
         public static implicit operator bool(Object exists) { return exists != null && !exists._destroyed; }
+        // as in Unity, a destroyed object equals null
+        public static bool operator ==(Object x, Object y) { return (object)x == (object)y || (object)y == null && x._destroyed || (object)x == null && y._destroyed; }
+        public static bool operator !=(Object x, Object y) { return !(x == y); }
+        public override bool Equals(object other) { return base.Equals(other); }
+        public override int GetHashCode() { return base.GetHashCode(); }
         internal Object Copy() { return (Object)MemberwiseClone(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
     }
