@@ -113,6 +113,9 @@ public class DataTests
         MoveAnimal pingPong = NewAnimal(true, MoveAnimal.DownOver.None);
         MoveAnimal repeat = NewAnimal(false, MoveAnimal.DownOver.Destroy);
         var anim = pingPong.GetComponent<Animation>();
+        // enabled again: the route taken again, not twice
+        repeat.gameObject.SetActive(false);
+        repeat.gameObject.SetActive(true);
 
         // 1.2 s at 5 a second along a route of 5: back at 4 (ping-pong) or again at 1 (repeat)
         Run(1.2f);

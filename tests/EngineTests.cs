@@ -58,6 +58,18 @@ public class EngineTests
         Assert.True(counts[0] < 2 * n);
         for (int i = 1; i < counts.Count; i++) Assert.True(counts[i] < counts[i - 1], string.Join(",", counts));
         Assert.Equal(2, counts[6]);
+
+        // stopped, it loses a node an interval, not a frame
+        snake.Play();
+        for (int i = 0; i < 4; i++) { Thread.Sleep(15); Host.Step(1 / 30f); }
+        snake._segmentInterval = 0.5f;
+        snake.Play();
+        Thread.Sleep(520);
+        Host.Step(1 / 30f);
+        int left = MeshOf(go).vertices.Length;
+        Host.Step(1 / 30f);
+        Host.Step(1 / 30f);
+        Assert.Equal(left, MeshOf(go).vertices.Length);
     }
 
     [Fact]
@@ -88,6 +100,7 @@ public class EngineTests
 
         Mesh m = MeshOf(go);
         Strip(m);
+        Assert.True(m.colors[0].r > 0.99f, "the colour starts at the gradient's start");
         int n = m.vertices.Length / 2;
         Assert.Equal(m.vertices[0], m.vertices[2 * n - 2]);
         Assert.Equal(1f, m.uv[2 * n - 2].x - m.uv[0].x, 4);
@@ -108,6 +121,11 @@ public class EngineTests
         frame._border = 1;
         Host.Step(0.1f);
         Assert.True(corner().x < 5.5f && corner().y < 4.8f, corner().ToString());
+        // a box too small for a whole segment a side still gets one
+        box.size = new Vector3(2, 2, 1);
+        Host.Step(0.1f);
+        Assert.True(MeshOf(go).vertices.Length / 2 >= 6, "a sample a section and the closing one");
+        box.size = new Vector3(10, 6, 1);
 
         MethodInfo play = typeof(ahWaveFrame).GetMethod("Play", BindingFlags.NonPublic | BindingFlags.Instance);
         play.Invoke(frame, null);

@@ -126,6 +126,9 @@ public class FightTests
     {
         Fight();
         int hp = Player.I().hp;
+        // a heal (a negative hit) at full hp keeps it there
+        Player.I().OnHit(null, -1);
+        Assert.Equal(hp, Player.I().hp);
         Monster m = Make("小怪", 4, -9.6f);
         Run(2 * FRAME);
         Assert.True(!m);
@@ -241,6 +244,7 @@ public class FightTests
         m.attr.set(Attr.HP, 4);
         State slow = m.StateAdd("减速", new AttrParam(m, null));
         Assert.Equal(0.5f, m.attr[Attr.MOVE_SCALE]);
+        m.ResetAttr(Attr.HP, 4);
         Run(1.5f);
         Assert.Null(m.StateAdd("减速", new AttrParam(m, null)));
         m.StateAdd("狂暴", new AttrParam(m, null));

@@ -59,6 +59,9 @@ public class GuiTests
         a.ShowEvent += f => shows++;
         ok.ClickEvent += b => clicks++;
         a.Add(ok);
+        var tip = new GuiLabel();
+        a.Add(tip, "tip");
+        Assert.False(new GuiForm().Add(tip));
         a.Show();
         a.Show();
         Assert.False(a.isShow);

@@ -55,6 +55,17 @@ public class Tokens14Tests
     }
 
     [Fact]
+    public void ARandomDropTeamCreatesEveryColumnOfItsRound()
+    {
+        Stage(1);
+        var before = Scene.monsterRoot.GetComponentsInChildren<Monster>();
+        Exec("创建随机下落队形(怪物=快怪,全相同,每轮几列=2,轮数量=0,列数量=1)", GameTask.I());
+        Wait(0.5f);
+        Assert.Equal(2, Scene.monsterRoot.GetComponentsInChildren<Monster>().Except(before).Count(m => m.name == "快怪"));
+        Player.I().enabled = true;
+    }
+
+    [Fact]
     public void BossScriptsDropMonstersRunCommandsOnTimeAndSleepItsAi()
     {
         Stage(3);

@@ -90,6 +90,13 @@ public class TurretTests
         Tap("Sure", "btnOk");
         Assert.True(p.isEmpty);
         Assert.Equal(1, Battery.sellCount);
+        // a one-shot button leaves the list once its battery stands
+        UIBattery.I().AddBattery(TableBattery.Get("火焰塔1"));
+        GameWorld.Run(1);
+        Touch(p.transform);
+        Tap("Battery", "火焰塔1");
+        Assert.Equal("火焰塔1", p.battery.table.id);
+        Assert.False(UIBattery.I().FindBattery("火焰塔1"));
     }
 
     [Fact]
@@ -290,15 +297,17 @@ public class TurretTests
         Assert.Equal(0, UIFight.I().cardRoot.childCount);
         Assert.Equal(hp + 2, Player.I().hp);
 
-        // a price kind's toast shows its icon; the black screen's tap runs its callback once
+        // a price kind's toast shows its icon; the black screen's tap closes it and runs its callback once, which
+        // may show it again with its own
         UIText.I().ScreenText("", UIPrice.Kind.RMB);
         Assert.True(Ui("Text", "RMB").activeSelf);
         Assert.False(Ui("Text", "Money").activeSelf);
         int closed = 0;
-        UIBlack.I().Show(() => closed++);
+        UIBlack.I().Show(() => UIBlack.I().Show(() => closed++));
         Tap("Black", "btnAnykey");
         Tap("Black", "btnAnykey");
         Assert.Equal(1, closed);
+        Assert.False(UIBlack.I().isShow);
     }
 
     [Fact]
@@ -438,6 +447,10 @@ public class TurretTests
         Tap("BatteryDetail_shengxing", "btnDetailReturn");
         Tap("BatteryDetail", "btnLeaveUpMax");
         Assert.Equal(4, save.FindBattery("骨头战士1", -1).level);
+        // the new star of this popup lights, not the one of the popup closed before it
+        GameWorld.Run(2.1f);
+        Assert.True(Ui("BatteryDetail_shengxing", "star3/effect").activeSelf);
+        Assert.False(Ui("BatteryDetail_shengxing", "star4/effect").activeSelf);
         Assert.Equal(910, save.rmb);
         Assert.False(Ui("BatteryDetail", "btnLeaveUpMax").activeSelf);
         Tap("BatteryDetail_shengxing", "btnDetailReturn");
@@ -456,17 +469,22 @@ public class TurretTests
         float cell = Ui("Ready", "grdBattery").GetComponent<UIGrid>().cellWidth;
         Assert.Equal(2 * cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
         Tap("Ready", "冰冻塔1");
-        Tap("BatteryDetail", "btnUnEquip");
+        Assert.False(Ui("BatteryDetail", "btnUnEquip").activeSelf);
+        Tap("BatteryDetail", "btnEquip");
         Assert.True(save.FindBattery("冰冻塔1", -1).isSelect);
         Assert.Equal(cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
         Assert.True(SceneMain.I().六个炮塔[3].transform.parent.gameObject.activeSelf);
-        Tap("BatteryDetail", "btnEquip");
+        Tap("BatteryDetail", "btnUnEquip");
         Assert.Equal(2 * cell, Ui("Ready", "冰冻塔1").transform.localPosition.x);
         Assert.False(SceneMain.I().六个炮塔[3].transform.parent.gameObject.activeSelf);
-        // back to the main menu
+        // back to the main menu; the idle pose of leaving does not cut into the shop pose of coming back
         Tap("BatteryDetail", "btnDetailReturn");
         Tap("Ready", "btnReturn");
         Assert.True(UIMain.I().isShow);
+        Tap("Main", "btnReady");
+        GameWorld.Run(1);
+        Assert.False(SceneMain.I().mainCamera.GetComponent<Animation>()["idle"]._playing);
+        Tap("Ready", "btnReturn");
     }
 
     [Fact]

@@ -66,6 +66,7 @@ class EffectEditor : GuiFormBase
         cameraReset.ClickEvent += (GuiButton sender) =>
         {
             _editor.root.transform.localEulerAngles = new Vector3(0, 0, 0);
+            _editor.ResetPitch();
         };
         _form.Add(cameraReset);
 

@@ -35,6 +35,11 @@ public class EffectMain : MonoBehaviour
     /// </summary>
     private float rotationY = 0F;   //当前竖直方向的旋转角度
     private EffectEditor _editor;
+    // 摄像机重置时竖直角度也归零
+    public void ResetPitch()
+    {
+        rotationY = 0;
+    }
     public GameObject root
     {
         get

@@ -9,6 +9,6 @@ public class EffectTestMain : MonoBehaviour
     void Update()
     {
         transform.LookAt(Camera.main.transform);  //该对象始终面对镜头
-        transform.Rotate(Vector3.left, Maths.AngleToRadian(90)); //再绕左轴旋转
+        transform.Rotate(Vector3.left, 90); //再绕左轴旋转 (角度)
     }
 }

@@ -46,6 +46,7 @@ public class GameFly
 	{
 		UIFight.I().ShowFlyHelp();
 		_flyMain = m;
+		_flyMainTrans = m.transform;
 	}
 
 	public GameFly()

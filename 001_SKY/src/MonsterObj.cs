@@ -152,13 +152,13 @@ public class MonsterObj : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Copies the live attributes into the baseline so the new value survives the next
-	/// StateCalcAttr rebuild.
+	/// Sets the value both live and in the baseline, so it survives the next StateCalcAttr rebuild
+	/// while the states' bonuses stay out of the baseline.
 	/// </summary>
 	public void ResetAttr(Attr attr, double value)
 	{
 		_attr.@set(attr, value);
-		_attrState.Copy(_attr);
+		_attrState.@set(attr, value);
 	}
 
 	public void Look(Vector3 target, float angleSpeed = 0)

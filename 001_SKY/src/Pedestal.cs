@@ -431,7 +431,8 @@ public class Pedestal : MonoBehaviour
 
 	void Update()
 	{
-		if (style == Style.Battery) {
+		// a pedestal without a levelup child has no indicator to show
+		if (style == Style.Battery && _levelUp != null) {
 			if (_battery != null) {
 				_levelUp.SetActive(false);
 			} else {

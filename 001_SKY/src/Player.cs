@@ -137,13 +137,13 @@ public class Player : MonsterObj
             if (_attr[Attr.SHIELD] > 0)
                 return true;
             // Each hit costs exactly one HP whatever the power, and negative power heals exactly
-            // one.
+            // one, up to HP_MAX.
             hp--;
             UIFightWave.I().starIsHarm = true;
         }
         else //减少伤害恢复玩家血量
         {
-            hp++;
+            hp = Math.Min(hp + 1, (int)_attr[Attr.HP_MAX]);
         }
         _attr.set(Attr.HP, hp);
         if (hp <= 0)
@@ -214,7 +214,7 @@ public class Player : MonsterObj
         // Needs _anim, which ChangeModel sets. A positive time stretches the clip to last that
         // long: a 2 s clip with time 0.5 plays at speed 4.
         AnimationState state = _anim[poseName];
-        state.wrapMode = WrapMode.Loop;
+        state.wrapMode = isLoop ? WrapMode.Loop : WrapMode.Once;
         if (time <= 0)
             state.speed = 1;
         else

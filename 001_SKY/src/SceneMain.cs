@@ -134,10 +134,10 @@ public class SceneMain : MonoBehaviour
 				state.speed = -1;
 			}
 			_ani.Play(name);
+			// Cancels an idle still pending from an earlier hide.
+			StopAllCoroutines();
 			if(!isShow)
 			{
-				// Cancels an idle still pending from an earlier hide.
-				StopAllCoroutines();
 				StartCoroutine( _PlayIdle(state.length) );
 			}
 			return state.length;

@@ -118,7 +118,7 @@ public class TokenCreateRandDropTeam : TokenTime {
 				PopSelf();
 				return;
 			}
-			_colNum = (int)AttrValue.Calc(_colCount);
+			_colNum = (int)AttrValue.Calc(_colCount)+1; // 设定轮的这一步不创建
 			_timeColSpace = Mathf.Max(0, (float)AttrValue.Calc(_colTime));
 			// The round interval runs from set-up to the first column, so the first Update only
 			// prepares a round.

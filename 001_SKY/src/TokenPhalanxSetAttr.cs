@@ -33,7 +33,7 @@ public class TokenPhalanxSetAttr : SKY.Token  {
 			node.speedFollow = StringTool.ToFloat(_param, 0);
 			break;
 		case "比例":
-			node.trans.localScale = Vector3.one * StringTool.ToFloat(_param, 0);
+			node.trans.localScale = new Vector3(StringTool.ToFloat(_param, 0), StringTool.ToFloat(_param, 1), StringTool.ToFloat(_param, 2));
 			break;
 		case "透明":
 			bool isAdd = StringTool.ToBool(_param, 0);

@@ -285,7 +285,7 @@ public class UIBattery : UIBase
     }
 
     /// <summary>
-    /// One-shot button: it is destroyed only if Create returns a battery.
+    /// One-shot button: it is destroyed, and leaves the list, only if Create returns a battery.
     /// </summary>
     void BatteryClickOnce(UIBatteryFight batteryFight, GameObject btn)
     {
@@ -296,6 +296,7 @@ public class UIBattery : UIBase
             if (ba != null)
             {
                 batteryFight.Release();
+                _battery.Remove(batteryFight);
             }
         }
     }

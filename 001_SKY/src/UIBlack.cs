@@ -16,13 +16,15 @@ public class UIBlack : UIBase
 
         UIEventListener.Get(_form.Find("btnAnykey").gameObject).onClick = delegate (GameObject btn)
         {
-            // The callback runs at most once and is then cleared. This handler does not hide the
-            // form itself.
-            if (_closeFunc != null)
-            {
-                _closeFunc();
-            }
+            // The form hides and the callback is cleared before it runs at most once, so a callback
+            // that calls Show again keeps its own callback and the form shown.
+            Action closeFunc = _closeFunc;
             _closeFunc = null;
+            Hide();
+            if (closeFunc != null)
+            {
+                closeFunc();
+            }
         };
     }
 

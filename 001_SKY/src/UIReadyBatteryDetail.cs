@@ -477,9 +477,8 @@ public class UIReadyBatteryDetail : UIBase
 
 
 
-        // _leaveUpOK is set further down in this method, so this branch follows the state left by
-        // the previous refresh.
-        if (_leaveUpOK.activeSelf)
+        // The same readiness that sets _leaveUpOK further down, worked out for this battery.
+        if (_save != null && _tableUnlock.isLeaveUp(_save) && _tableUnlock.piecePrice.isEnough())
         {
             TableBattery tableNext = SKY.TableRecordTemplate<TableBattery, string>.Get(_table.next);
             // With no next record, or when not owned or locked, the battery is compared with
@@ -515,6 +514,8 @@ public class UIReadyBatteryDetail : UIBase
 
         if (isEmpty)
         {
+            // not ready, so the gain does not blink
+            _leaveUpOK.SetActive(false);
             _leaveUp.gameObject.SetActive(false);
             _equip.gameObject.SetActive(false);
             _unEquip.gameObject.SetActive(false);
@@ -553,8 +554,8 @@ public class UIReadyBatteryDetail : UIBase
             _leaveUpNO.SetActive(!isEnoughOK);
             _leaveUp.gameObject.SetActive(true);
 
-            _equip.gameObject.SetActive(_save.isSelect);
-            _unEquip.gameObject.SetActive(!_save.isSelect);
+            _equip.gameObject.SetActive(!_save.isSelect);
+            _unEquip.gameObject.SetActive(_save.isSelect);
         }
     }
 }

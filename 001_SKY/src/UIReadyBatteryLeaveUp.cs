@@ -89,9 +89,12 @@ public class UIReadyBatteryLeaveUp : UIBase
             // here.
             int starLast = _save.level + 1;
             // The star and its particle effect appear after the delay of 2. The grid is then
-            // repositioned so the new star takes its place in the layout.
+            // repositioned so the new star takes its place in the layout. Closed, or shown again,
+            // before then, this form is gone and the new star is not its own.
+            NGuiForm form = _form;
             SKY.DelayAction.Exec(2, ()=>
             {
+                if (_form != form) return;
                 _star[starLast].SetActive(true);
                 _starLevelEffect[starLast].gameObject.SetActive(true);
                 _star[starLast].transform.parent.GetComponent<UIGrid>().repositionNow = true;

@@ -394,9 +394,9 @@ public class UISkill : UIBase {
             }
             else
             {
-                if (_skillCurrent.isLevelUp)
+                // A level-up that the stars can't pay for plays nothing.
+                if (_skillCurrent.isLevelUp && _skillCurrent.LevelUp())
                 {
-                    _skillCurrent.LevelUp();
                     // Sets the skill again so that _needExp is worked out for the new level.
                     SetCurrentSkill(_skillCurrent);
                     if (Time.time > UISkill.I()._newPlayerTime)

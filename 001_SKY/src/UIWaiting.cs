@@ -32,10 +32,12 @@ public class UIWaiting : UIBase
         }
         base.Show();
         Next();
-        this._panel.StopCoroutine(OnShow());
+        this._panel.StartCoroutine(OnShow());
     }
     public override void Hide()
     {
+        // the hints stop with the waiting, and start again with its next Show
+        this._panel.StopAllCoroutines();
         base.Hide();
     }
     int _index = -1;

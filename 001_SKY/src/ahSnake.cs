@@ -210,6 +210,7 @@ public class ahSnake : MonoBehaviour
                 // its tail instead of vanishing.
                 if (Nodes.Count > 0)
                 {
+                    _lastTime = now;
                     Nodes.RemoveAt(0);
                     RemoveOldObject(SmoothedNodes);
                 }

@@ -101,7 +101,15 @@ public class ahWaveFrame : MonoBehaviour
             meshRenderer.material = _material;
             SetRenderQueue setRenderQueue = _frameObj.AddComponent<SetRenderQueue>();
             setRenderQueue.renderQueue = _renderQueue;
+            // the wave starts from time zero, as Play does
+            _startTickCount = GetTickCount();
         }
+    }
+
+    void OnDestroy()
+    {
+        // the mesh made in Start is no asset, so it goes with the frame
+        if (_frameMesh != null) Destroy(_frameMesh);
     }
 
     void Update()
@@ -152,15 +160,15 @@ public class ahWaveFrame : MonoBehaviour
             float step = 0.0f;
             // The first and last sections each cover only half the top edge (π/4), so they get
             // half the top edge's segment count. With a 10 m width: (int)(0.5 × 2) = 1 segment,
-            // step π/4.
+            // step π/4. A short side still gets one segment.
             if (nNode == 0 || nNode == _angleNode.Length - 1)
             {
-                nDiv = (int)(0.5f * _GetDivisionNum(0));
+                nDiv = Mathf.Max(1, (int)(0.5f * _GetDivisionNum(0)));
                 step = 0.25f * Mathf.PI / nDiv;
             }
             else
             {
-                nDiv = _GetDivisionNum(nNode);
+                nDiv = Mathf.Max(1, _GetDivisionNum(nNode));
                 step = 0.5f * Mathf.PI / nDiv;
             }
             // alpha carries over between sections, so a section starts where the last step of the

@@ -97,8 +97,8 @@ namespace SKY
             sb.Append(text);
             sb.Append(" ");
             sb.Append(e.Message);
-            // Exception data, when present, is appended as Key/Value pairs; a null value there
-            // would throw on ToString.
+            // Exception data, when present, is appended as Key/Value pairs; a null value is
+            // appended as nothing.
             if (e.Data.Count <= 0)
             {
                 Log(sb.ToString(), type);
@@ -112,7 +112,7 @@ namespace SKY
                 sb.Append(" Key:");
                 sb.Append(d.Key.ToString());
                 sb.Append(" Value:");
-                sb.Append(d.Value.ToString());
+                sb.Append(d.Value);
             }
             sb.Append("]");
             Log(sb.ToString(), type);

@@ -53,21 +53,22 @@ namespace SKY
             {
                 // The Command constructor appends itself to the group's list before any key goes
                 // into the dictionary. If SetCmdType has not run, _lastType is null, the exception
-                // is swallowed, and nothing is registered.
+                // is logged, and nothing is registered.
                 Command command = new Command(detail, func, _lastType, keys);
 
                 for (int i = 0; i < keys.Length; i++)
                 {
                     // A duplicate key makes Add throw. Keys added before it stay registered, while
-                    // later keys and the type key are skipped, yet the command still appears in
-                    // help and find results.
+                    // later keys and the type key are skipped and the error is logged, yet the command
+                    // still appears in help and find results.
                     _funcs.Add(keys[i], command);
                 }
 
                 _funcs.Add(command.typeKey, command);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Util.Log(e, "GM命令注册失败: " + detail);
             }
         }
         /// <summary>

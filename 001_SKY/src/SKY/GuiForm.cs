@@ -209,6 +209,7 @@ namespace SKY
 
             c.name = name;
             _childs.Add(c);
+            c.OnForm(this);
         }
 
 		/// <summary>

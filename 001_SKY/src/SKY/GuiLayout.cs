@@ -70,7 +70,7 @@ namespace SKY
 		protected List<Unit> _childs = new List<Unit>();
 		protected List<GuiLayout> _layout = new List<GuiLayout>();
 
-		private GuiBoxLayout()
+		public GuiBoxLayout()
 		{
 			isVertical = true;
 		}

@@ -25,7 +25,8 @@ namespace SKY
             GMCommand.CommandEventHandler _gm = delegate(string[] param)
             {
                 // All console parameters are joined back with commas into one script string.
-                string re = Execute(StringTool.Merge(param,",", 0, -1)).ToString();
+                // a script with no value (an assignment, say) prints null
+                string re = (Execute(StringTool.Merge(param,",", 0, -1)) ?? "null").ToString();
                 con.Add(re, 1);
             };
             con.AddFunc("计算表达式", _gm, new string[1] { "eval" });
@@ -40,7 +41,7 @@ namespace SKY
             _gm = delegate(string[] param)
             {
                 object o = content.Get(StringTool.Merge(param, ",", 0, -1));
-                con.Add(o.ToString(), 1);
+                con.Add(o == null ? "null" : o.ToString(), 1);
             };
             con.AddFunc("获得表达式指定的临时变量,参数:变量名称", _gm, new string[1] { "eval_get" });
 
@@ -107,8 +108,8 @@ namespace SKY
             {
                 Init();
             }
-            // ClearValue leaves content null, so the first SetValue afterwards starts a fresh
-            // content with no earlier variables.
+            // content is made here if there is none yet; ClearValue itself starts a fresh content
+            // with no earlier variables.
             if ( content == null)
             {
                 content = env.CreateContent();
@@ -119,7 +120,7 @@ namespace SKY
         }
         public static void ClearValue()
         {
-            content = null;
+            content = env.CreateContent();
         }
 
 

@@ -64,7 +64,8 @@ namespace SKY
         {
             _trans = transform;
 
-            //取出路线
+            //取出路线, 重新启用时重新取
+            _points = new PathMove3D();
             Holoville.HOTween.Path.HOPath path = GetComponent<Holoville.HOTween.Path.HOPath>();
             Vector3[] points = path.GetPoints();
             for (int i = 0; i < points.Length; ++i)
