@@ -52,11 +52,6 @@ public class GameStartTests
 
         Host.Click(new Vector2(20, Host.screenHeight - 60));
         Assert.EndsWith("> eval 1+2\n3", Typed("eval 1+2"));
-        // a script with no value, and a variable, kept until eval_clear
-        Assert.EndsWith("> eval int x = 5;\nnull", Typed("eval int x = 5;"));
-        Assert.EndsWith("> eval_get x\n5", Typed("eval_get x"));
-        Typed("eval_clear");
-        Assert.EndsWith("> eval_get x\nnull", Typed("eval_get x"));
         Assert.EndsWith("\tb0|find|f 查找控制台指令(无参时显示所有指令),参数:要查找的字符串\n共找到3条", Typed("ft b"));
         Assert.EndsWith("> nothing\n指令未找到:nothing 请使用find查找指令", Typed("nothing"));
     }

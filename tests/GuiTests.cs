@@ -163,6 +163,14 @@ public class GuiTests
         }
         Frame();
         Assert.Equal(new[] { "5", "> eval a * b", "20", "> eval_get b", "5", "> eval_list", "a=4", "b=5", "> eval_clear", "> eval_list" }, Drawn("Label"));
+        // a script with no value prints null; after eval_clear eval_get finds nothing, and later variables are kept
+        foreach (string line in new[] { "eval_get b", "eval int c = 1;", "eval_get c" })
+        {
+            Host.Type(line);
+            Frame();
+        }
+        Frame();
+        Assert.Equal(new[] { "> eval_get b", "null", "> eval int c = 1;", "null", "> eval_get c", "1" }, Drawn("Label").TakeLast(6));
         Host.Click(new Vector2(900, 625));
         Frame();
     }

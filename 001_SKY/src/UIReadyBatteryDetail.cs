@@ -477,8 +477,10 @@ public class UIReadyBatteryDetail : UIBase
 
 
 
-        // The same readiness that sets _leaveUpOK further down, worked out for this battery.
-        if (_save != null && _tableUnlock.isLeaveUp(_save) && _tableUnlock.piecePrice.isEnough())
+        // Ready needs both enough pieces and enough coins; an unowned battery is never ready. One flag
+        // drives the gain overlay here and, further down, the glow ring, the button state and the blink.
+        bool isEnoughOK = _save != null && _tableUnlock.isLeaveUp(_save) && _tableUnlock.piecePrice.isEnough();
+        if (isEnoughOK)
         {
             TableBattery tableNext = SKY.TableRecordTemplate<TableBattery, string>.Get(_table.next);
             // With no next record, or when not owned or locked, the battery is compared with
@@ -515,7 +517,7 @@ public class UIReadyBatteryDetail : UIBase
         if (isEmpty)
         {
             // not ready, so the gain does not blink
-            _leaveUpOK.SetActive(false);
+            _leaveUpOK.SetActive(isEnoughOK);
             _leaveUp.gameObject.SetActive(false);
             _equip.gameObject.SetActive(false);
             _unEquip.gameObject.SetActive(false);
@@ -546,9 +548,6 @@ public class UIReadyBatteryDetail : UIBase
                 _leaveUpMaxNO.SetActive(!isEnough);
             }
 
-            // Ready needs both enough pieces and enough coins. One flag drives the glow ring, the
-            // button state and the blink.
-            bool isEnoughOK = _tableUnlock.isLeaveUp(_save) && _tableUnlock.piecePrice.isEnough();
             _expReady.SetActive(isEnoughOK);
             _leaveUpOK.SetActive(isEnoughOK);
             _leaveUpNO.SetActive(!isEnoughOK);
