@@ -90,7 +90,7 @@ public class CoreTests
     {
         Host.Reset();
         ShowWave3D wave = new GameObject("wave").AddComponent<ShowWave3D>();
-        wave.gameObject.layer = 8;
+        wave.gameObject.layer = Define.layerNGUI;
         wave.十个数字 = Enumerable.Range(0, 10).Select(i =>
         {
             GameObject d = new GameObject("d" + i);

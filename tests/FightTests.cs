@@ -96,7 +96,7 @@ public class FightTests
         Assert.Equal(0, Time.timeScale);
         Run(1.2f);
         Assert.Equal(1, Time.timeScale);
-        Assert.DoesNotContain(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.gameObject.layer == 9);
+        Assert.DoesNotContain(Scene.bulletRoot.GetComponentsInChildren<Bullet>(), x => x.gameObject.layer == Define.layerEnemy);
         // the empty field ends the stage: the report, then the flying stage
         Until(() => UIFightWave.I().isShow);
         Until(() => GameTask.tableId == 4);
@@ -282,8 +282,8 @@ public class FightTests
         Player.I().attr.set(Attr.HP, 1);
         Assert.Same(Player.I(), Scene.I().FindCureFriend(o));
         double hp = a.attr.get(Attr.HP);
-        Scene.I().Bomb(a.trans.position, 0.5f, 3, "", 9);
-        Assert.Equal(1, Scene.I().Bomb(c, 0.5f, 5, "", "", 9));
+        Scene.I().Bomb(a.trans.position, 0.5f, 3, "", Define.layerEnemy);
+        Assert.Equal(1, Scene.I().Bomb(c, 0.5f, 5, "", "", Define.layerEnemy));
         Scene.I().RectBomb(b, 1, 1, 4, "", "");
         Assert.Equal(new[] { hp - 3, hp - 1, hp - 4 }, new[] { a, c, b }.Select(m => m.attr.get(Attr.HP)));
         Bullet mine = Bullet.Create("model/bullet", Player.I(), o, Vector3.up, 0, 1), theirs = Bullet.Create("model/bullet", a, o, Vector3.up, 0, 1);

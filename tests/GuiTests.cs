@@ -186,9 +186,9 @@ public class GuiTests
     {
         if (x >= 0)
             Host.Click(new Vector2(x, y));
-        for (float t = 0; t < seconds - 0.001f; t += 1f / 30)
+        for (float t = 0; t < seconds - 0.001f; t += GameWorld.FRAME)
         {
-            Host.Step(1f / 30);
+            Host.Step(GameWorld.FRAME);
             Host.GUIPass();
         }
     }

@@ -367,7 +367,7 @@ public class TurretTests
         GameTask.boss.OnHit(null, 1e6f);
         // ground to flying: the ship takes the player away, the field goes up, the ground is hidden
         RunUntil(() => !Scene.防御圈.gameObject.activeSelf);
-        Assert.Equal(1000f, Scene.fightCamera.transform.position.y);
+        Assert.Equal(Define.FLY_OFFSET_Y, Scene.fightCamera.transform.position.y);
         Assert.False(Player.I().gameObject.activeSelf);
         Assert.False(Pedestal.GetPedestal(Pedestal.Style.Battery, 0).gameObject.activeSelf);
         RunUntil(() => GameTask.I().fly.flyMain != null);

@@ -622,7 +622,7 @@ public class Define
 		{
 			// Pays for every remaining level up to 5. For example, level 2 with 10 per level costs
 			// (5-2)*10 = 30, and level 5 costs 0.
-			_batteryPrice.price = (5 - save.level) * BATTERY_LV_PRICE[table.quality];
+			_batteryPrice.price = (BATTERY_LEVEL_MAX - save.level) * BATTERY_LV_PRICE[table.quality];
 		}
 
 		return _batteryPrice;

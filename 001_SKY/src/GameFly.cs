@@ -80,9 +80,9 @@ public class GameFly
 			_table = null;
 			return;
 		}
-		// The +1000 keeps the fly layer offset away from the normal field. The root then scrolls
+		// FLY_OFFSET_Y keeps the fly layer away from the normal field. The root then scrolls
 		// down by speed * time.
-		_root.localPosition = new Vector3(0, _table.startLength + 1000f);
+		_root.localPosition = new Vector3(0, _table.startLength + Define.FLY_OFFSET_Y);
 		_runLength = 0f;
         _startTime = Time.time;
 		_index = -1;
@@ -112,7 +112,7 @@ public class GameFly
 		}
 			float runTime = Time.time - _startTime;
 			_runLength = runTime * _table.speed;	
-			_root.localPosition = new Vector3(0, _table.startLength - _runLength + 1000f);
+			_root.localPosition = new Vector3(0, _table.startLength - _runLength + Define.FLY_OFFSET_Y);
 
 		// After endTime no new rows spawn. Scrolling continues for overLength more distance, then
 		// everything is cleared.

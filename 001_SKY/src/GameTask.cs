@@ -396,8 +396,8 @@ public class GameTask : GameObj
         {
             Ray ray = Scene.fightCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
-            // Only layer 13 is hit, and the hit object must carry an Item component.
-            if (Physics.Raycast(ray, out hit, 100000, 1 << 13))
+            // Only the item layer is hit, and the hit object must carry an Item component.
+            if (Physics.Raycast(ray, out hit, 100000, 1 << Define.layerItem))
             {
                 hit.collider.gameObject.GetComponent<Item>().MouseClick();
             }
@@ -542,8 +542,8 @@ public class GameTask : GameObj
                     Monster main = TableMonster.Create("主角飞船", new Vector3(0, 985, 0), false);
 
                     main.gameObject.SetActive(true);
-                    main.gameObject.tag = "飞船";
-                    main.gameObject.layer = 15;
+                    main.gameObject.tag = Define.tagFlyShip;
+                    main.gameObject.layer = Define.layerFlyShip;
                     main.SwitchAction(new ActionMoveJoystick(), true);
                     main.SwitchAction(new ActionMoveTarget(main, new Vector3(0, 994, 0f), 5f), false);
                     main.attr.set(Attr.POWER, 10);
@@ -627,13 +627,13 @@ public class GameTask : GameObj
         /// </summary>
         static void TestFrame()
         {
-            Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = 1000;
+            Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = Define.FLY_OFFSET_Y;
             Scene.fightCamera.transform.position = fightCameraPos;
 
             Transform itemRootTrans = Scene.itemRoot.transform;
             Transform sceneRootTrans = Scene.sceneRoot.transform;
 
-            Vector3 pos = new Vector3(0, 1000, 0);
+            Vector3 pos = new Vector3(0, Define.FLY_OFFSET_Y, 0);
             sceneRootTrans.position = pos;
             itemRootTrans.position = pos;
             Scene.防御圈.gameObject.SetActive(false);

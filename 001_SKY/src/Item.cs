@@ -20,7 +20,7 @@ public class Item : MonsterObj
         GameObject obj = UnityTool.LoadPrefab(table.model, Scene.itemRoot, Vector3.zero, Vector3.one);
         pos.z = Define.ITEM_Z;
         obj.transform.position = pos;
-        obj.SetLayer(13);
+        obj.SetLayer(Define.layerItem);
         Define.AddBox(obj, false);
         Item item = obj.AddComponent<Item>();
         item._table = table;

@@ -14,8 +14,8 @@ public class MonsterPart : MonsterObj
 		go.transform.localScale = Vector3.one;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localEulerAngles = Vector3.zero;
-		go.tag = "敌人";
-		go.layer = 9;
+		go.tag = Define.tagEnemy;
+		go.layer = Define.layerEnemy;
 		Define.AddBox(go, true, false);
 		var box = go.GetComponent<BoxCollider>();
 		box.size = Vector3.one * size;

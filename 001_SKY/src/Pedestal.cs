@@ -369,9 +369,9 @@ public class Pedestal : MonoBehaviour
 			return;
 
 		var ray = Scene.fightCamera.ScreenPointToRay(Input.mousePosition);
-		// Layer 12 is pedestal colliders; every hit must carry a Pedestal. At most 4 hits are
-		// stored.
-		int hitCount = Physics.RaycastNonAlloc(ray, _update_hit, 100000f, 1 << 12);
+		// The pedestal layer holds the pedestal colliders; every hit must carry a Pedestal. At most 4
+		// hits are stored.
+		int hitCount = Physics.RaycastNonAlloc(ray, _update_hit, 100000f, 1 << Define.layerPedestal);
 		if (hitCount > 0) {
 			// Every hit battery gets the click. A pedestal opens the build menu only if no battery
 			// took it, and then only the first that accepts.
@@ -390,8 +390,8 @@ public class Pedestal : MonoBehaviour
 			}
 		}
 
-		// The player is checked on layer 10 on every click, whatever the pedestals did.
-		hitCount = Physics.RaycastNonAlloc(ray, _update_hit, 100000f, 1 << 10);
+		// The player is checked on its layer on every click, whatever the pedestals did.
+		hitCount = Physics.RaycastNonAlloc(ray, _update_hit, 100000f, 1 << Define.layerPlayer);
 		for (int i = 0; i < hitCount; i++) {
 			var player = _update_hit[i].collider.gameObject.GetComponent<Player>();
 			if (player != null) {

@@ -468,7 +468,7 @@ public class Player : MonsterObj
             RaycastHit hit;
 
             //12点击自身可以向上走,10玩家碰撞盒
-            if (!Physics.Raycast(ray, out hit, 100000, Maths.MaskMerge(12, 10)))
+            if (!Physics.Raycast(ray, out hit, 100000, Maths.MaskMerge(Define.layerPedestal, Define.layerPlayer)))
             {
                 // Nothing on layers 12 or 10 was hit, so the turret aims at the touch point. z is
                 // zeroed to stay in the 2D plane.

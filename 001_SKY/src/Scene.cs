@@ -318,7 +318,7 @@ public class Scene
 		int len = bullets.Length;
 		for (int i = 1; i < len; i++) 
 		{
-			if(bullets[i].gameObject.layer == 9)
+			if(bullets[i].gameObject.layer == Define.layerEnemy)
 			{
 				GameObject.Destroy(bullets[i].gameObject);	
 			}

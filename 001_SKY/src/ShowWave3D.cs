@@ -38,7 +38,7 @@ public class ShowWave3D : MonoBehaviour
 			SKY.UnityTool.ClonePrefab(十个数字[maxWave], this.三字组dummy);
 		}
 		
-		if(gameObject.layer == 8)
+		if(gameObject.layer == Define.layerNGUI)
 		{
 			if(三字组 != null && 三字组.activeSelf)
 			{

@@ -109,7 +109,7 @@ public class TokenPlayerStar : Token {
 		// A copy of the sender flies to expImage. The sender itself is left as it is.
 		GameObject ani = UnityTool.ClonePrefab(t, NGuiForm.aniRoot, pos, Vector3.one * 50);
 		ani.transform.localEulerAngles = new Vector3(0, 0, 0);
-		ani.SetLayer(8);  // ui
+		ani.SetLayer(Define.layerNGUI);
 		ani.transform.position = pos;
 		HOTween.To(ani.transform,0.3f,
 			new TweenParms().Prop("position",_expImage.transform.position).
@@ -176,7 +176,7 @@ public class TokenPlayerCard : Token {
 		Vector3 pos = NGUITool.Pos3DTo2D(t.transform.position, Camera.main, UICamera.currentCamera);
 		GameObject ani = UnityTool.ClonePrefab(t, NGuiForm.aniRoot, pos, Vector3.one * 50);
 		ani.transform.localEulerAngles = new Vector3(0, 0, 0);
-		ani.SetLayer(8);  // ui
+		ani.SetLayer(Define.layerNGUI);
 		ani.transform.position = pos;
 		HOTween.To(ani.transform,0.3f,
 			new TweenParms().Prop("position",UIFight.I().cardRoot.transform.position).

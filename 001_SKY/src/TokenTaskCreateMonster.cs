@@ -275,7 +275,7 @@ public class TokenTaskCreateTeam : TokenTaskCreateMonster {
 		// team runs on RunWay.Max.
 		if(_switchTime > 0) {
 			_teamSingleFree = new List<int>();
-			_teamSingle = new Team[6];
+			_teamSingle = new Team[(int)RunWay.Max];
 			for(int i=0;i<_teamSingle.Length;i++) {
 				_teamSingle[i] = new Team((RunWay)i);
 				_teamSingle[i].Reset();

@@ -214,7 +214,7 @@ public class TokenCreateTeamRandTarget : SKY.Token
     {
         int count = (int)AttrValue.Calc(_count);
         for (int i = 0; i < count; i++) {
-            Monster m = TableMonster.Create(_monster.CalcOne(), Define.posMonsterBirth((RunWay)Maths.Rand(0, 6)), true);
+            Monster m = TableMonster.Create(_monster.CalcOne(), Define.posMonsterBirth((RunWay)Maths.Rand(0, (int)RunWay.Max)), true);
             MonsterObj target = Pedestal.Find();
             if (m != null) m.SwitchAction(new ActionMoveTarget(m, target.trans.position, _speed));
         }

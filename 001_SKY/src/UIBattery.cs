@@ -25,7 +25,7 @@ public class UIBatteryFight
         int ll = _table.level;
         // Levels 1 to 4 light the first ll stars; level 3, for example, shows star1 to star3.
         // Level 0 shows none. Level 5 and above shows star5 alone.
-        if (ll >= 5)
+        if (ll >= Define.BATTERY_LEVEL_MAX)
         {
             int t = 4;
             for (int i = 0; i < t; i++)
