@@ -284,7 +284,7 @@ public class GameTask : GameObj
     }
     public void LoadBoss()
     {
-        DropParse.I().@var.Clear();
+        DropParse.I().var.Clear();
         _hasBoss = true;
         _allowFire = false;//禁止射击
        UIFight.I().cardRoot.gameObject.SetActive(!_table.isFly);

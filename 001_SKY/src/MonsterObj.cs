@@ -132,7 +132,7 @@ public class MonsterObj : MonoBehaviour
 	/// <summary>
 	/// Reference check against the stored idle action instance.
 	/// </summary>
-	public bool actionIsIdle { get { return (object)_action == _idleAction; } }
+	public bool actionIsIdle { get { return _action == _idleAction; } }
 
 	public virtual Transform GetFirePos()
 	{
@@ -157,8 +157,8 @@ public class MonsterObj : MonoBehaviour
 	/// </summary>
 	public void ResetAttr(Attr attr, double value)
 	{
-		_attr.@set(attr, value);
-		_attrState.@set(attr, value);
+		_attr.set(attr, value);
+		_attrState.set(attr, value);
 	}
 
 	public void Look(Vector3 target, float angleSpeed = 0)
@@ -181,7 +181,7 @@ public class MonsterObj : MonoBehaviour
 		if (_action != null) {
 			// Leaving the idle action only deactivates it so it can resume later. Any other
 			// outgoing action is cleared.
-			if (!isIdleAction && (object)_idleAction == _action) {
+			if (!isIdleAction && _idleAction == _action) {
 				_action.OnActive(false);
 			} else {
 				_action.Clear();
@@ -396,7 +396,7 @@ public class MonsterObj : MonoBehaviour
 
 		for (int count = _states.Count, i = 0; i < count; i++) {
 			// Matches by table reference, not by id.
-			if ((object)_states[i].table == info) {
+			if (_states[i].table == info) {
 				return _states[i];
 			}
 		}
@@ -474,7 +474,7 @@ public class MonsterObj : MonoBehaviour
 		if (_attr == null)
 			return;
 
-		double hp = _attr.@get(Attr.HP);
+		double hp = _attr.get(Attr.HP);
 		_attr.Copy(_attrState);
 		if (_states != null) {
 			for (int i = 0; i < _states.Count; i++) {
@@ -482,7 +482,7 @@ public class MonsterObj : MonoBehaviour
 			}
 		}
 		_attr.CalcFinal();
-		_attr.@set(Attr.HP, hp);
+		_attr.set(Attr.HP, hp);
 	}
 
 	public void StateClear()

@@ -522,7 +522,7 @@ public class Pedestal : MonoBehaviour
 		if (style == Style.Battery && b.table.rootTable != null && b.table.rootTable.isAttrCheckSame) {
 			var rootTable = b.table.rootTable;
 			ForEach(bet => {
-				if ((object)bet.table.rootTable == rootTable) {
+				if (bet.table.rootTable == rootTable) {
 					bet.RefreshAttr();
 				}
 			}, Style.Battery);

@@ -49,7 +49,7 @@ public class UILabelAdd : MonoBehaviour
             _label.text = string.Empty;
             // The tween ends at length + 0.5 so the last value is never a whole number. For "abc",
             // 3.5 clamps to 3, which still differs from 3.5, so the full text gets shown.
-            HOTween.To(this, aniTime, new TweenParms().Prop("textIndex", (float)(_text.Length + 0.5f)).Delay(delay).OnComplete(() =>
+            HOTween.To(this, aniTime, new TweenParms().Prop("textIndex", _text.Length + 0.5f).Delay(delay).OnComplete(() =>
             {
                 Scene.I().CameraSnake(0.5f, 0.5f, false);
             }));
