@@ -281,10 +281,9 @@ public class Define
 	/// </summary>
 	static Define()
 	{
-        GameObject pedestal = GameObject.Find("游戏碰撞");
         // The bounds are captured once here. Later moves or resizes of that collider do not change
         // bulletHasValid.
-        _bulletValidArea = pedestal.GetComponent<BoxCollider>().bounds;
+        _bulletValidArea = GameObject.Find("游戏碰撞").GetComponent<BoxCollider>().bounds;
 
         STATE_TYPE_WAVE = STATE_TYPE.Read("每波");
 

@@ -301,8 +301,7 @@ public class GameTask : GameObj
         // Turns the boss to face world up (+Y).
         _boss.Look(_boss.trans.position + Vector3.up, 0);
 
-        AiScript s = _boss.ai as AiScript;
-        _bossScript = s.script.script.owner;
+        _bossScript = (_boss.ai as AiScript).script.script.owner;
         _lastBossTable = _boss.table;
         StartRun();
     }
@@ -499,8 +498,7 @@ public class GameTask : GameObj
         {
             _table = t;
             _state = State.Switch;
-            TokenSceneSwitchAni token = new TokenSceneSwitchAni();
-            token.Exec(this, null);
+            new TokenSceneSwitchAni().Exec(this, null);
         }
         else
             _Load(t);
@@ -581,12 +579,8 @@ public class GameTask : GameObj
                     Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = 0;
                     Scene.fightCamera.transform.position = fightCameraPos;
 
-                    Transform itemRootTrans = Scene.itemRoot.transform;
-                    Transform sceneRootTrans = Scene.sceneRoot.transform;
-
-                    Vector3 pos = Vector3.zero;
-                    sceneRootTrans.position = pos;
-                    itemRootTrans.position = pos;
+                    Scene.sceneRoot.transform.position = Vector3.zero;
+                    Scene.itemRoot.transform.position = Vector3.zero;
 
                     Scene.防御圈.gameObject.SetActive(true);
 
@@ -630,12 +624,9 @@ public class GameTask : GameObj
             Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = Define.FLY_OFFSET_Y;
             Scene.fightCamera.transform.position = fightCameraPos;
 
-            Transform itemRootTrans = Scene.itemRoot.transform;
-            Transform sceneRootTrans = Scene.sceneRoot.transform;
-
             Vector3 pos = new Vector3(0, Define.FLY_OFFSET_Y, 0);
-            sceneRootTrans.position = pos;
-            itemRootTrans.position = pos;
+            Scene.sceneRoot.transform.position = pos;
+            Scene.itemRoot.transform.position = pos;
             Scene.防御圈.gameObject.SetActive(false);
             UIFight.I().batteryHpRoot.SetActive(false);
             Pedestal.ForEachPedstal(Pedestal_Hide);

@@ -280,12 +280,9 @@ public class Player : MonsterObj
         Maths.RandomNowTickSeed();//以当前时间设置随机种子
         Define.SCENE_NORMAL.Reset(null);
         NewPlayerTime = Time.time;
-        TokenIntance tokenInstance = GameTask.tokenInstance;
-        tokenInstance.Clear(true);
-        Transform trans = Scene.itemRoot.transform;
-        Vector3 zero = Vector3.zero;
-        Scene.sceneRoot.transform.position = zero;
-        trans.position = zero;
+        GameTask.tokenInstance.Clear(true);
+        Scene.sceneRoot.transform.position = Vector3.zero;
+        Scene.itemRoot.transform.position = Vector3.zero;
         Vector3 position = Scene.fightCamera.transform.position;
         position.y = 0f;
         Scene.fightCamera.transform.position = position;

@@ -495,8 +495,7 @@ public class Scene
 			list.Add(t);
 		}
 		list.Sort(delegate(Transform lft, Transform rhs) {
-			Vector3 tmp = lft.position;
-			return tmp.y.CompareTo(rhs.position.y);
+			return lft.position.y.CompareTo(rhs.position.y);
 		});
 	}
 	

@@ -17,13 +17,11 @@ public class TokenPhalanxCheckOver : Token {
 		if(!t) return false;
 		Phalanx node = t.GetComponent<Phalanx>();
 		if(node == null) return false;
-		Monster m;
 		int len = node.monsterCount;
 		// Destroyed or empty slots test false through Unity's object bool. So only a formation
 		// with no live monster gets destroyed.
 		for(int i=0;i<len;i++) {
-			m = node.GetMonster(i);
-			if(m) return true;
+			if(node.GetMonster(i)) return true;
 		}
 		GameObject.Destroy(node.gameObject);
 		return true;

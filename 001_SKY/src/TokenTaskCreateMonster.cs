@@ -190,7 +190,6 @@ public class TokenTaskCreatePhalanx : TokenTaskCreateMonster {
 		int count = (int)AttrValue.Calc(_createCountExpress);
 		if(count <= 0) count = 1;
 		string teamid;
-		GameTask task = GameTask.I();
 		for(int i=0;i<count;i++) {
 			teamid = _monsterDrop.CalcOne();
 			Phalanx node = TablePhalanx.Create(teamid, GameTask.GetCreatePos(_createBox.CalcOne()));

@@ -512,8 +512,6 @@ public class UIReadyBatteryDetail : UIBase
         }
 
 
-        Transform transRoot = _rootObj.transform;
-
         if (isEmpty)
         {
             // not ready, so the gain does not blink

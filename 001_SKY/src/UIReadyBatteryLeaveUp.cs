@@ -34,9 +34,6 @@ public class UIReadyBatteryLeaveUp : UIBase
         _save = save;
         _battery = battery;
 
-        TableBattery tableRoot = SKY.TableRecordTemplate<TableBattery, string>.Get(table.root);
-
-
         TableBattery tableNext = null;
         if (isMaxLevel)
         {
@@ -163,7 +160,7 @@ public class UIReadyBatteryLeaveUp : UIBase
         Transform transRoot = _rootObj.transform;
         _方形图标 = UnityTool.Find(transRoot, "方形图标").GetComponent<UITexture>();
 
-        _攻击状态根 = UnityTool.Find(transRoot, "状态").gameObject;;
+        _攻击状态根 = UnityTool.Find(transRoot, "状态").gameObject;
         _攻击状态图标 = UnityTool.Find(_攻击状态根.transform, "攻击状态图标").GetComponent<UITexture>();
         _攻击状态描述 = UnityTool.Find(_攻击状态根.transform, "攻击状态描述").GetComponent<UILabel>();
 

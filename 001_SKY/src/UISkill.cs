@@ -373,8 +373,7 @@ public class UISkill : UIBase {
 
                             for (int i = 0, imax = next.Count; i < imax; ++i)
                             {
-                                TableSkill tableNext = next[i];
-                                Skill skillNext = UISkill.I().Find(tableNext);
+                                Skill skillNext = UISkill.I().Find(next[i]);
                                 skillNext.ShowLeaveUp(); 
                             }
                             // Sound and animation stay quiet until one second after NewPlayer.
@@ -514,9 +513,7 @@ public class UISkill : UIBase {
         for (int i = 0; i < skills.childCount; ++i)
         {
             Transform child = skills.GetChild(i);
-            string skillName = child.name;
-            
-            TableSkill tableSkill = TableSkill.Get(skillName);
+            TableSkill tableSkill = TableSkill.Get(child.name);
             if (tableSkill == null)
             {
                 // Children whose name has no TableSkill are left out of the tree.
@@ -572,8 +569,7 @@ public class UISkill : UIBase {
 
     public double OnViewPower(bool isLog = false)
     {
-        double value = 0d;
-        return value;
+        return 0d;
     }
 
     /// <summary>

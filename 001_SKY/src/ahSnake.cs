@@ -169,8 +169,7 @@ public class ahSnake : MonoBehaviour
 
                     // The spline runs through the last four raw nodes, so the recent curve is
                     // refined again each time a node arrives.
-                    IEnumerable<cNodeType> newList = NewCatmullRom(tmplist, false);
-                    List<cNodeType> cur = new List<cNodeType>(newList);
+                    List<cNodeType> cur = new List<cNodeType>(NewCatmullRom(tmplist, false));
                     if (cur.Count > 0)
                     {
                         for (int k = 0; k < cur.Count; k++)

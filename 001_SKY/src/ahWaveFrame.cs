@@ -325,8 +325,7 @@ public class ahWaveFrame : MonoBehaviour
         int nodeIndex = _GetIndex(alpha);
         // Scales the unit direction so it reaches the edge of a unit square, then by the
         // half-size. At alpha 0, the length is 1/|cos 0| = 1, giving (0, half height).
-        float a = _GetDirLength(nodeIndex, alpha);
-        basePos = dir * a;
+        basePos = dir * _GetDirLength(nodeIndex, alpha);
         basePos.x *= _size.x;    //按尺寸缩放
         basePos.y *= _size.y;
         basePos += _box.center;  //移动中心

@@ -323,7 +323,7 @@ namespace UnityEngine
         static List<RaycastHit> Cast(Ray ray, float radius, float maxDistance, int layerMask)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
-            Vector3 d = ray.direction.normalized, grow = Vector3.one * radius;
+            Vector3 d = ray.direction.normalized;
             foreach (Collider c in Colliders(layerMask))
             {
                 Bounds b = c.Box();

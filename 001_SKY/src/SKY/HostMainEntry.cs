@@ -26,8 +26,7 @@ namespace SKY
             {
                 // All console parameters are joined back with commas into one script string.
                 // a script with no value (an assignment, say) prints null
-                string re = (Execute(StringTool.Merge(param,",", 0, -1)) ?? "null").ToString();
-                con.Add(re, 1);
+                con.Add((Execute(StringTool.Merge(param,",", 0, -1)) ?? "null").ToString(), 1);
             };
             con.AddFunc("计算表达式", _gm, new string[1] { "eval" });
 
@@ -94,7 +93,7 @@ namespace SKY
             ICLS_Expression expr = env.Expr_CompilerToken(tl, false);
             CLS_Content.Value v = env.Expr_Execute(expr, content);
             if (v == null) return null;
-            return v.value; ;
+            return v.value;
         }
 
         public static void BuildFile(string filename, string code)
