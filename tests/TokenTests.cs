@@ -33,7 +33,7 @@ public class TokenTests
         protected override void Clear() { cleared = true; base.Clear(); }
     }
 
-    static object F(object o, string name)
+    static object Field(object o, string name)
     {
         return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
@@ -43,7 +43,7 @@ public class TokenTests
     {
         TokenRegedit.RegeditGame();
         // helpText needs UIPrice.Detail (加钱), which a later issue writes: read the registry itself
-        var names = ((Dictionary<string, (TokenBase token, string type)>)F(TokenGame.I(), "_tokens")).ToDictionary(n => n.Key, n => n.Value.type);
+        var names = ((Dictionary<string, (TokenBase token, string type)>)Field(TokenGame.I(), "_tokens")).ToDictionary(n => n.Key, n => n.Value.type);
         Assert.Equal(140, names.Count(n => n.Value != "测试"));
         Assert.Equal("游戏", names["创建随机下落队形"]);
         Assert.Equal("主角", names["加血"]);
@@ -53,10 +53,10 @@ public class TokenTests
 
         TokenBase t = TokenGame.I().Parse("创建随机下落队形(怪物=shuffle(m1, m2),全随机,起始高度=12, 5)");
         Assert.IsType<TokenCreateRandDropTeam>(t);
-        Assert.Equal(new[] { "m1", "m2" }, (List<string>)F(F(t, "_monsterDrop"), "_items"));
-        Assert.Equal("One", F(t, "_rand").ToString());
-        Assert.Equal(12f, F(t, "_startY"));
-        Assert.Equal(5f, F(t, "_speed"));
+        Assert.Equal(new[] { "m1", "m2" }, (List<string>)Field(Field(t, "_monsterDrop"), "_items"));
+        Assert.Equal("One", Field(t, "_rand").ToString());
+        Assert.Equal(12f, Field(t, "_startY"));
+        Assert.Equal(5f, Field(t, "_speed"));
         Assert.Null(TokenGame.I().Parse("没有的指令(1)"));
         Assert.False(TokenGame.I().Regedit(new TokenPlayerHp(), "主角"));
     }
@@ -71,12 +71,12 @@ public class TokenTests
         Assert.Equal(new[] { "a", "b(1,2;3)" }, Mark.ran);
 
         TokenBase attr = TokenGame.I().Parse("设定阵型属性(比例, 2, 3)");
-        Assert.Equal("比例", F(attr, "_attr"));
-        Assert.Equal(new[] { "2", "3" }, (string[])F(attr, "_param"));
+        Assert.Equal("比例", Field(attr, "_attr"));
+        Assert.Equal(new[] { "2", "3" }, (string[])Field(attr, "_param"));
         // a named parameter does not fill the position of another name
         TokenBase click = TokenGame.I().Parse("状态点击(音效=s, 1.5)");
-        Assert.Equal(0f, F(click, "_time"));
-        Assert.Equal("1.5", F(click, "_effect"));
+        Assert.Equal(0f, Field(click, "_time"));
+        Assert.Equal("1.5", Field(click, "_effect"));
     }
 
     [Fact]

@@ -529,7 +529,7 @@ public class GameTask : GameObj
 
                 //等待场景切换
                 seq.AppendInterval(1.1f);
-                seq.AppendCallback(TestFrame);
+                seq.AppendCallback(LiftToFlyLayer);
                 seq.AppendInterval(1.2f);
                 seq.AppendCallback(delegate
                 {
@@ -575,7 +575,7 @@ public class GameTask : GameObj
                 seq.AppendCallback(delegate
                 {
                     t._fly.Clear();
-                    // Returns the camera to ground height, keeping x and z, to undo TestFrame.
+                    // Returns the camera to ground height, keeping x and z, to undo LiftToFlyLayer.
                     Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = 0;
                     Scene.fightCamera.transform.position = fightCameraPos;
 
@@ -619,7 +619,7 @@ public class GameTask : GameObj
         /// Lifts the camera and the scene and item roots to y = 1000, so the flying stage is set
         /// apart from the ground stage. The camera keeps its x and z.
         /// </summary>
-        static void TestFrame()
+        static void LiftToFlyLayer()
         {
             Vector3 fightCameraPos = Scene.fightCamera.transform.position; fightCameraPos.y = Define.FLY_OFFSET_Y;
             Scene.fightCamera.transform.position = fightCameraPos;

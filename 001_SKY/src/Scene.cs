@@ -407,17 +407,17 @@ public class Scene
 	public Monster FindRand(Vector3 pos, float lowY = -100, MonsterObj ignore = null)
 	{
 		int len = monsterRoot.childCount;
-		Vector3 tmp;
-		Transform temp;
+		Vector3 childPos;
+		Transform child;
 		Transform ignore_Trans = ignore != null ? ignore.trans : null;
 		_randMonster.Clear();
 		for (int i = 0; i < len; i++) 
 		{
-			temp = monsterRoot.GetChild(i);
-			if(temp == ignore_Trans) continue;
-			tmp = temp.position;
-			if(tmp.y <= lowY) continue;
-			_randMonster.Add(temp);
+			child = monsterRoot.GetChild(i);
+			if(child == ignore_Trans) continue;
+			childPos = child.position;
+			if(childPos.y <= lowY) continue;
+			_randMonster.Add(child);
 		}
 		// Returns null when no monster qualifies.
 		return _randMonster.Count > 0 ? _randMonster[Maths.Rand(0, _randMonster.Count)].GetComponent<Monster>() : null;
@@ -460,18 +460,18 @@ public class Scene
 	/// </summary>
 	public MonsterObj FindCureFriend(Vector3 pos)
 	{
-		float tmp;
+		float distance;
 		float dis = 10000f;
 		MonsterObj obj = null;
 		ForEach(false, m=>{
 			if(m.isDied) return;
 			if(m.isFullHp) return;
 			
-			tmp = Vector3.Distance(pos, m.trans.position);
-			if(tmp < dis)
+			distance = Vector3.Distance(pos, m.trans.position);
+			if(distance < dis)
 			{
 				obj = m;
-				dis = tmp;
+				dis = distance;
 			}
 		});
 		return obj;
@@ -506,10 +506,10 @@ public class Scene
 	{
 		int len = monsterRoot.childCount;
 		float dis = 10000;
-		float tmp;
+		float distance;
 		Transform t = null;
-		Vector3 tmp2;
-		Transform temp;
+		Vector3 childPos;
+		Transform child;
 		Transform ignore_Trans = ignore != null ? ignore.trans : null;
 		if(lowY <= -1000)
 		{
@@ -517,15 +517,15 @@ public class Scene
 		}
 		for (int i = 0; i < len; i++) 
 		{
-			temp = monsterRoot.GetChild(i);
-			if(temp == ignore_Trans) continue;
-			tmp2 = temp.position;
-			if(tmp2.y <= lowY) continue;
-			tmp = Vector3.Distance(pos, tmp2);
-			if(tmp < dis)
+			child = monsterRoot.GetChild(i);
+			if(child == ignore_Trans) continue;
+			childPos = child.position;
+			if(childPos.y <= lowY) continue;
+			distance = Vector3.Distance(pos, childPos);
+			if(distance < dis)
 			{
-				t = temp;
-				dis = tmp;
+				t = child;
+				dis = distance;
 			}
 		}
 		return t != null ? t.GetComponent<Monster>() : null;
@@ -539,7 +539,7 @@ public class Scene
 	{
 		int len = monsterRoot.childCount;
 		float dis = 10000;
-		float tmp;
+		float y;
 		Transform t = null;
 		if(lowY <= -1000)
 		{
@@ -551,12 +551,12 @@ public class Scene
 		for (int i = 0; i < len; i++) 
 		{
 			var p = monsterRoot.GetChild(i).position;
-			tmp = p.y;
-			if(tmp <= lowY || Mathf.Abs(p.x - x) > 1) continue;
-			if(tmp < dis)
+			y = p.y;
+			if(y <= lowY || Mathf.Abs(p.x - x) > 1) continue;
+			if(y < dis)
 			{
 				t = monsterRoot.GetChild(i);
-				dis = tmp;
+				dis = y;
 			}
 		}
 		return t != null ? t.GetComponent<Monster>() : null;
@@ -569,7 +569,7 @@ public class Scene
 	{
 		int len = monsterRoot.childCount;
 		float dis = 10000;
-		float tmp;
+		float y;
 		Transform t = null;
 		if(lowY <= -1000)
 		{
@@ -577,12 +577,12 @@ public class Scene
 		}
 		for (int i = 0; i < len; i++) 
 		{
-			tmp = monsterRoot.GetChild(i).position.y;
-            if (tmp <= lowY) continue;
-			if(tmp < dis)
+			y = monsterRoot.GetChild(i).position.y;
+            if (y <= lowY) continue;
+			if(y < dis)
 			{
 				t = monsterRoot.GetChild(i);
-				dis = tmp;
+				dis = y;
 			}
         }
         return t != null ? t.GetComponent<Monster>() : null;

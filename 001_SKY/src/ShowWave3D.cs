@@ -19,11 +19,11 @@ public class ShowWave3D : MonoBehaviour
 		{
 			三字组.SetActive(false);
 			四字组.SetActive(true);
-			var tmp = maxWave.ToString();
+			var digits = maxWave.ToString();
 			SKY.UnityTool.DelChilds(四字组dummy00.gameObject, true);
 			SKY.UnityTool.DelChilds(四字组dummy0.gameObject, true);
-			SKY.UnityTool.ClonePrefab(十个数字[tmp[0]-48], this.四字组dummy00);
-			SKY.UnityTool.ClonePrefab(十个数字[tmp[1]-48], this.四字组dummy0);
+			SKY.UnityTool.ClonePrefab(十个数字[digits[0]-48], this.四字组dummy00);
+			SKY.UnityTool.ClonePrefab(十个数字[digits[1]-48], this.四字组dummy0);
 		}
 		else
 		{

@@ -98,15 +98,15 @@ public class TokenTaskCreateMonster : TokenTaskCreate {
 		// monster.
 		int count = (int)AttrValue.Calc(_createCountExpress);
 		if(count <= 0) count = 1;
-		string teamid;
+		string monsterId;
 		for(int i=0;i<count;i++) {
-			teamid = _monsterDrop.CalcOne();
-			TableMonster node = TableRecordTemplate<TableMonster,string>.Get(teamid);
+			monsterId = _monsterDrop.CalcOne();
+			TableMonster node = TableRecordTemplate<TableMonster,string>.Get(monsterId);
 			// Ids with no monster record are skipped, so the list can be shorter than the count.
 			if(node != null) {
 				// The interval is evaluated once per entry, so a random expression gives each
 				// monster its own delay.
-				_monsterList.Add(new Pair<string, float>(teamid,(float)AttrValue.Calc(_timeCreate)));
+				_monsterList.Add(new Pair<string, float>(monsterId,(float)AttrValue.Calc(_timeCreate)));
 			}
 		}
 	}

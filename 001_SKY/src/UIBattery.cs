@@ -22,10 +22,10 @@ public class UIBatteryFight
         {
             star[i] = UnityTool.Find(_ui.transform, "star" + (i + 1).ToString()).gameObject;
         }
-        int ll = _table.level;
-        // Levels 1 to 4 light the first ll stars; level 3, for example, shows star1 to star3.
+        int level = _table.level;
+        // Levels 1 to 4 light that many stars; level 3, for example, shows star1 to star3.
         // Level 0 shows none. Level 5 and above shows star5 alone.
-        if (ll >= Define.BATTERY_LEVEL_MAX)
+        if (level >= Define.BATTERY_LEVEL_MAX)
         {
             int t = 4;
             for (int i = 0; i < t; i++)
@@ -34,7 +34,7 @@ public class UIBatteryFight
             }
             star[t].SetActive(true);
         }
-        else if (ll == 0)
+        else if (level == 0)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -43,11 +43,11 @@ public class UIBatteryFight
         }
         else
         {
-            for (int i = ll; i < 5; i++)
+            for (int i = level; i < 5; i++)
             {
                 star[i].SetActive(false);
             }
-            for (int i = 0; i < ll; i++)
+            for (int i = 0; i < level; i++)
             {
                 star[i].SetActive(true);
             }
@@ -135,7 +135,7 @@ public class UIBattery : UIBase
     private TableBattery _table;
     private GameObject _prefab;
     private UISprite _bkgSprite;
-    private int _batteryStar = 0;
+    private int _lastGear = 0;
 
     public UIBattery()
     {
@@ -247,9 +247,9 @@ public class UIBattery : UIBase
         {
             return;
         }
-        if (_batteryStar != Player.I().gear)
+        if (_lastGear != Player.I().gear)
         {
-            _batteryStar = Player.I().gear;
+            _lastGear = Player.I().gear;
             bool ready = false;
             for (int i = 0; i < _battery.Count; i++)
             {
@@ -357,9 +357,8 @@ public class UIBattery : UIBase
             _levelUpRoot.gameObject.SetActive(true);
 
             _table.sellPrice.SetUI(_sellGoldRoot, Define.BATTERY_SELL_PRICE_RATE);
-            // ccc counts the visible buttons. Sell is always shown, so the count starts at 1 and
-            // can reach at most 4.
-            int ccc = 1;
+            // Sell is always shown, so the count of visible buttons starts at 1 and can reach at most 4.
+            int buttonCount = 1;
 
             TableBattery t = TableBattery.Get(ped.battery.table.levelUpNext);
             _btnLvMax.gameObject.SetActive(false);
@@ -371,14 +370,14 @@ public class UIBattery : UIBase
             }
             else
             {
-                ccc++;
+                buttonCount++;
                 _btnLevelUp.gameObject.SetActive(true);
                 t.createPrice.SetUI(_levelupGoldRoot);
 
                 t = ped.battery.table;
                 if (!string.IsNullOrEmpty(t.levelUpNext) && t.levelUpLevel < 4)
                 {
-                    ccc++;
+                    buttonCount++;
                     _btnLvMax.gameObject.SetActive(true);
                     t.createMaxPrice.SetUI(_lvMaxGoldRoot);
                 }
@@ -388,44 +387,44 @@ public class UIBattery : UIBase
             if (_btnRepair.gameObject.activeSelf)
             {
                 _table.repairPrice.SetUI(_repairGoldRoot, Define.BATTERY_REAPIR_PRICE_RATE);
-                ccc++;
+                buttonCount++;
             }
             // Repositioning closes the gaps left by hidden buttons.
             _grid.Reposition();
-            int iii = 0;
-            int yy = 0;
+            int bkgWidth = 0;
+            int maxX = 0;
             // Each button count sets a background width and an x limit. With 3 buttons, for
             // example, the width is 492 and x is clamped to ±119. A wider panel gets a tighter
             // clamp.
-            switch (ccc)
+            switch (buttonCount)
             {
                 case 1:
-                    iii = 289;
-                    yy = 216;
+                    bkgWidth = 289;
+                    maxX = 216;
                     break;
                 case 2:
-                    iii = 345;
-                    yy = 184;
+                    bkgWidth = 345;
+                    maxX = 184;
                     break;
                 case 3:
-                    iii = 492;
-                    yy = 119;
+                    bkgWidth = 492;
+                    maxX = 119;
                     break;
                 case 4:
-                    iii = 622;
-                    yy = 53;
+                    bkgWidth = 622;
+                    maxX = 53;
                     break;
             }
-            _bkgSprite.width = iii;
+            _bkgSprite.width = bkgWidth;
 
             Vector3 pos = _levelUpRoot.localPosition;
-            if (pos.x < -yy)
+            if (pos.x < -maxX)
             {
-                pos.x = -yy;
+                pos.x = -maxX;
             }
-            if (pos.x > yy)
+            if (pos.x > maxX)
             {
-                pos.x = yy;
+                pos.x = maxX;
             }
             _levelUpRoot.localPosition = pos;
         }

@@ -489,10 +489,10 @@ public class UISkill : UIBase {
     /// </summary>
     public void OnChangeSkill(TableHero t)
     {
-        string skill1 = t.skill[0];
+        string skillType = t.skill[0];
         string skillDefault = t.skill[1];
 
-        _skillType = skill1;
+        _skillType = skillType;
         
         for (int i = 0; i < _skill.Count; ++i)
         {
@@ -506,7 +506,7 @@ public class UISkill : UIBase {
             _skillRoot.localPosition = Vector3.left * 2000;
         }
 
-        Transform skillRoot = _form.Find(skill1);
+        Transform skillRoot = _form.Find(skillType);
         skillRoot.localPosition = Vector3.zero;
         _skillRoot = skillRoot;
         Transform skills = UnityTool.Find(skillRoot, "skillList");

@@ -152,7 +152,7 @@ public class ahWaveFrame : MonoBehaviour
 
         List<cNodeType> Nodes = new List<cNodeType>();
         float alpha = 0.0f;                     //角度进度
-        float a = 2.0f * Mathf.PI;              //整圈弧度
+        float fullCircle = 2.0f * Mathf.PI;     //整圈弧度
         float time = (float)nNowTickCount / (float)_durationMS;      //播放进度
         for (int nNode = 0; nNode < _angleNode.Length; ++nNode)
         {
@@ -178,7 +178,7 @@ public class ahWaveFrame : MonoBehaviour
                 //角度进度对应的向量
                 Vector3 dir = _GetDir(alpha);
                 //计算波形进度, t的计算公式
-                float t = time + (alpha / a);
+                float t = time + (alpha / fullCircle);
                 while (t > 1.0f)
                 {
                     t -= 1.0f;

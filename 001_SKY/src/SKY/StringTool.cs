@@ -49,11 +49,11 @@ namespace SKY
             Array.Resize(ref f, 3);
             return new Vector3(f[0], f[1], f[2]);
         }
-        // flag 为真时保留空项(为 0)
-        public static int[] ToArrayInt(this string s, char split = ',', bool flag = false)
+        // keepEmpty 为真时保留空项(为 0)
+        public static int[] ToArrayInt(this string s, char split = ',', bool keepEmpty = false)
         {
             if (string.IsNullOrEmpty(s)) return new int[0];
-            return Array.ConvertAll(s.Split(new char[] { split }, flag ? StringSplitOptions.None : StringSplitOptions.RemoveEmptyEntries), p => ToInt(p.Trim()));
+            return Array.ConvertAll(s.Split(new char[] { split }, keepEmpty ? StringSplitOptions.None : StringSplitOptions.RemoveEmptyEntries), p => ToInt(p.Trim()));
         }
         public static float[] ToArrayFloat(string s)
         {

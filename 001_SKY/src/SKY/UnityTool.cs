@@ -36,14 +36,14 @@ namespace SKY
             for (int i = 0; i < root.childCount; i++) act(root.GetChild(i));
         }
 
-        // 删除所有子物体; flag 为真时立刻从层级里摘掉
-        public static void DelChilds(this GameObject obj, bool flag = false)
+        // 删除所有子物体; detach 为真时立刻从层级里摘掉
+        public static void DelChilds(this GameObject obj, bool detach = false)
         {
             Transform root = obj.transform;
             for (int i = root.childCount - 1; i >= 0; i--)
             {
                 Transform t = root.GetChild(i);
-                if (flag) t.parent = null;
+                if (detach) t.parent = null;
                 UnityEngine.Object.Destroy(t.gameObject);
             }
         }
