@@ -32,7 +32,7 @@ public class DataTests
         Singleton<SqliteDB>.Instance.Load("game.db", true);
         TableEffect.Table().LoadTable(true, null);
         new GameObject("app").AddComponent<RPGApp>();
-        // the App (not yet written) steps the game clock each frame
+        // the game clock steps each frame, as App steps it
         if (!_stepGame) RPGApp.UpdateEvent += () => GameTask.runTime.Update();
         _stepGame = true;
     }

@@ -19,7 +19,6 @@ public class TokenTests
     }
 
     // 创建怪物 with its own timing and end; only the monster table is replaced by two noted names
-    // (TableMonster.Create comes with a later issue)
     class CountCreate : TokenTaskCreateMonster
     {
         public List<string> created = new List<string>();
@@ -42,7 +41,7 @@ public class TokenTests
     public void RegeditGameRegistersEveryTokenAndParseMakesNewOnes()
     {
         TokenRegedit.RegeditGame();
-        // helpText needs UIPrice.Detail (加钱), which a later issue writes: read the registry itself
+        // each registered name with its category, read from the registry itself
         var names = ((Dictionary<string, (TokenBase token, string type)>)Field(TokenGame.I(), "_tokens")).ToDictionary(n => n.Key, n => n.Value.type);
         Assert.Equal(140, names.Count(n => n.Value != "测试"));
         Assert.Equal("游戏", names["创建随机下落队形"]);

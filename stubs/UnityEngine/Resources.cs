@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Resources, read from the folder the host names (Host.resourcesPath), with the
-// prefab text format of the shared design (one object a line, its components and their serialized values).
+// Stand-in for the Unity engine: Resources, read from the folder the host names (Host.resourcesPath), with a
+// prefab text format (one object a line, its components and their serialized values).
 using System;
 using System.Collections;
 using System.Collections.Generic;

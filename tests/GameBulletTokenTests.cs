@@ -6,7 +6,7 @@ using Xunit;
 
 // The game and bullet tokens, run from scripts in the game layout: a stage loaded (its monsters not yet come),
 // the player's turret still.
-public class Tokens14Tests
+public class GameBulletTokenTests
 {
     static void Stage(uint task)
     {

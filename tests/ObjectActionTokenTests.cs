@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // Object tokens, monster actions and dummy children, run from scripts in the game's world.
-public class Tokens13Tests
+public class ObjectActionTokenTests
 {
     // a monster alone on the field, no fight of another test going on
     static Monster NewMonster(string id, float x, float y)

@@ -3,8 +3,8 @@ using SKY;
 using UnityEngine;
 using Xunit;
 
-// Script tokens part 1 in the game: cards, hits, AI, drops, formations, the tutorial.
-public class Tokens12Tests
+// Script tokens of a fight: cards, hits, AI, drops, formations, the tutorial.
+public class FightTokenTests
 {
     static void Fight(uint task)
     {
