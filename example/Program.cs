@@ -22,7 +22,7 @@ class Program
         string dir = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "SKY.sln")))
             dir = Path.GetDirectoryName(dir);
-        Host.resourcesPath = Path.Combine(dir, "001_SKY", "Resources");
+        Host.resourcesPath = Path.Combine(dir, "SKY", "Resources");
         // the game's scripts, where the layouts' components are
         System.Reflection.Assembly.Load("SKY");
         Host.LoadScene(args.Length > 0 ? args[0] : "game");

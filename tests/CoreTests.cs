@@ -195,7 +195,7 @@ public class CoreTests
         Assert.Equal("x", Config.I().Read("炮台", "无", "x"));
         Assert.Null(Config.I().Read("无", "缩放曲线"));
 
-        var src = Path.Combine(TestPaths.Repo, "001_SKY", "src");
+        var src = Path.Combine(TestPaths.Repo, "SKY", "src");
         var reads = Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories)
             .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"Config\.I\(\)\.Read\((""[^""]*""|\w+), ""([^""]*)""\)"))
             .Select(m => (m.Groups[1].Value.Trim('"') == "tagItem" ? Define.tagItem : m.Groups[1].Value.Trim('"'), m.Groups[2].Value))

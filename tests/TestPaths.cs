@@ -8,7 +8,7 @@ using System.IO;
 public static class TestPaths
 {
     public static readonly string Repo = FindRepo();
-    public static readonly string Resources = Path.Combine(Repo, "001_SKY", "Resources");
+    public static readonly string Resources = Path.Combine(Repo, "SKY", "Resources");
 
     static string FindRepo()
     {

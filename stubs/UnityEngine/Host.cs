@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static partial class Host
     {
-        // folder that Resources.Load reads (001_SKY/Resources)
+        // folder that Resources.Load reads (SKY/Resources)
         public static string resourcesPath;
         // the mouse in screen pixels (origin bottom left, as Unity), buttons 0 left, 1 right, 2 middle
         public static Vector3 mousePosition;
